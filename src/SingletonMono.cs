@@ -1,0 +1,59 @@
+using UnityEngine;
+
+//
+// Thread Safe Unity MonoBehaviour Singleton.
+//
+public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
+{
+    /// <summary>
+    /// Returns null for every caller once any instance of T has been destroyed, since OnDestroy
+    /// sets the shared quitting flag.
+    /// </summary>
+    public static T Instance
+    {
+        get
+        {
+            if (applicationIsQuitting)
+            {
+                return null;
+            }
+
+            lock (_lock)
+            {
+                if (_instance == null)
+                {
+                    _instance = (T)FindObjectOfType(typeof(T));
+
+                    // When several instances exist, the first one found is cached and returned,
+                    // and no new object is created.
+                    if (FindObjectsOfType(typeof(T)).Length > 1)
+                    {
+                        return _instance;
+                    }
+
+                    if (_instance == null)
+                    {
+                        GameObject singletonObject = new GameObject();
+                        _instance = singletonObject.AddComponent<T>();
+                        singletonObject.name = "(singleton) " + typeof(T).ToString();
+
+                        // The created object survives scene loads, so later lookups find this same
+                        // instance.
+                        DontDestroyOnLoad(singletonObject);
+                    }
+                }
+
+                return _instance;
+            }
+        }
+    }
+
+    public void OnDestroy()
+    {
+        applicationIsQuitting = true;
+    }
+    private static object _lock = new object();
+    private static T _instance;
+
+    private static bool applicationIsQuitting = false;
+}
