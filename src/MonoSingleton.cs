@@ -3,7 +3,7 @@ using UnityEngine;
 //
 // Thread Safe Unity MonoBehaviour Singleton.
 //
-public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
+public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     /// <summary>
     /// Returns null for every caller once any instance of T has been destroyed, since OnDestroy
@@ -46,6 +46,15 @@ public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
                 return _instance;
             }
         }
+    }
+
+    /// <summary>
+    /// The instance placed in the scene registers itself on Awake.
+    /// </summary>
+    protected virtual void Awake()
+    {
+        if (_instance == null)
+            _instance = this as T;
     }
 
     public void OnDestroy()
