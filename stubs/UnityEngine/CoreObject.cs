@@ -168,7 +168,7 @@ namespace UnityEngine
         {
             bool found = false;
             foreach (Component c in components.ToList())
-                if (c is MonoBehaviour mb && (mb.enabled || true)) found |= mb.Call(method, value);
+                if (c is MonoBehaviour mb) found |= mb.Call(method, value);
             if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!");
         }
         public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
