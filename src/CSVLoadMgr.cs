@@ -1,4 +1,5 @@
 using UnityEngine;
+using config;
 
 public class CSVLoadMgr : Singleton<CSVLoadMgr>
 {

@@ -29,6 +29,7 @@ namespace LuaFramework
         {
             DontDestroyOnLoad(gameObject);
             EngineConfig.Instance.Init();
+            Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Application.targetFrameRate = EngineConfig.Instance.GameFrameRate;
             StartCoroutine(CheckExtractResource());

@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using UnityEngine;
+using config;
+
+public static class FishUtil
+{
+    // Fish types 0..3 are the little fish (Defines.FishPrefabDefine); props are laid out after them.
+    public const int littleFishNum = 4;
+
+    // The tip text of error code n is string ErrorStringBase + n.
+    private const int ErrorStringBase = 1600;
+
+    public static WeaponInfoStruct GetWeaponInfoById(int id)
+    {
+        return Singleton<CSVLoadMgr>.Instance.m_WeaponInfoCsv.Dict[id];
+    }
+
+    // Defines.SpecialBatteryType: chaoneng 21, zuantou 22.
+    public static bool IsSpecialBattery(int type)
+    {
+        return type == 21 || type == 22;
+    }
+
+    // Defines.PropType: bomb_putong 41 .. bomb_qicai 45.
+    public static bool IsBombProp(int type)
+    {
+        return type >= 41 && type <= 45;
+    }
+
+    // The special batteries follow the six normal ones in the prefab and sound arrays: 21 -> 6, 22 -> 7.
+    public static int ChangeSpecialBatteryIndex(int type)
+    {
+        return type - 15;
+    }
+
+    public static string LoadStringCsvFromDict(int id)
+    {
+        return Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(id);
+    }
+
+    public static string FindErrorContentFromErrorType(Defines.LOCAL_ERROR_CODE errorCode)
+    {
+        return LoadStringCsvFromDict(ErrorStringBase + (int)errorCode);
+    }
+
+    public static List<int> FindInstructFormType(InstructTypeE type)
+    {
+        List<int> ids = new List<int>();
+        foreach (KeyValuePair<int, InstructCsvStruct> kv in Singleton<CSVLoadMgr>.Instance.m_instructCSV.Dict)
+        {
+            if (kv.Value.type == type)
+            {
+                ids.Add(kv.Key);
+            }
+        }
+        return ids;
+    }
+
+    public static InstructCsvStruct FindInstructFormId(int id)
+    {
+        InstructCsvStruct info;
+        Singleton<CSVLoadMgr>.Instance.m_instructCSV.Dict.TryGetValue(id, out info);
+        return info;
+    }
+
+    private static UpgradeAwardsStruct FindUpgradeAward(int level)
+    {
+        foreach (UpgradeAwardsStruct award in Singleton<CSVLoadMgr>.Instance.m_upgradeAwardCSV.Dict.Values)
+        {
+            if (award.LevelNum == level)
+            {
+                return award;
+            }
+        }
+        return null;
+    }
+
+    public static int GetReAwardNumberFromLevel(int level)
+    {
+        UpgradeAwardsStruct award = FindUpgradeAward(level);
+        return award != null ? award.ReAwardsNumber : 0;
+    }
+
+    public static int FindTypeFormLevel(int level)
+    {
+        UpgradeAwardsStruct award = FindUpgradeAward(level);
+        return award != null ? award.type : 0;
+    }
+
+    // "x:y:z" with the given separator.
+    public static Vector3 StrToVector3(string str, char separator)
+    {
+        string[] parts = str.Split(separator);
+        return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
+    }
+}
