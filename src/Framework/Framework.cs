@@ -132,6 +132,7 @@ namespace LuaFramework
         public override void Execute(IMessage message)
         {
             AppFacade.Instance.AddManager<GameManager>(ManagerName.Game);
+            AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
         }
     }
 
