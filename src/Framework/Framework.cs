@@ -131,6 +131,8 @@ namespace LuaFramework
     {
         public override void Execute(IMessage message)
         {
+            AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua);
+            AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
             AppFacade.Instance.AddManager<GameManager>(ManagerName.Game);
         }
     }

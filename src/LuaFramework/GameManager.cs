@@ -94,6 +94,30 @@ namespace LuaFramework
         {
             UpdateInitProgress(eInitStat.Inited);
             Debug.Log("OnResourceInited");
+            AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua).InitStart();
+        }
+
+        /// <summary>
+        /// 重启: 关闭 Lua 虚拟机, 再重新初始化
+        /// </summary>
+        public void Restart()
+        {
+            StartCoroutine(RestartLua());
+        }
+
+        IEnumerator RestartLua()
+        {
+            yield return CloseLuaVM();
+            yield return CheckExtractResource();
+        }
+
+        /// <summary>
+        /// 关闭 Lua 虚拟机; 等一帧, 不在 Lua 的调用之中关闭
+        /// </summary>
+        public IEnumerator CloseLuaVM()
+        {
+            yield return null;
+            AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua).Close();
         }
     }
 }

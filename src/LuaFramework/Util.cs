@@ -1,5 +1,6 @@
 using System.IO;
 using System.Security.Cryptography;
+using LuaInterface;
 using UnityEngine;
 
 namespace LuaFramework
@@ -32,6 +33,25 @@ namespace LuaFramework
                     sb.Append(retVal[i].ToString("x2"));
                 return sb.ToString();
             }
+        }
+
+        /// <summary>
+        /// 调用 Lua 模块函数 module.func; 没有 Lua 管理器时返回 null
+        /// </summary>
+        public static object[] CallMethod(string module, string func, params object[] args)
+        {
+            LuaManager luaMgr = AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua);
+            if (luaMgr == null) return null;
+            return luaMgr.CallFunction(module + "." + func, args);
+        }
+
+        /// <summary>
+        /// 调用 Lua 表的函数 (self 由调用者放在参数里); 表里没有该函数时返回 null
+        /// </summary>
+        public static object[] CallTableMethod(LuaTable table, string func, params object[] args)
+        {
+            LuaFunction f = table.GetLuaFunction(func);
+            return f == null ? null : f.Call(args);
         }
     }
 }

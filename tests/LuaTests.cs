@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using LuaFramework;
+using LuaInterface;
+using UnityEngine;
+using Xunit;
+
+public class LuaTests
+{
+    class Probe : MonoBehaviour
+    {
+        public float got = -1;
+        void UpdateProgess(float p) { got = p; }
+    }
+
+    static GameManager Bound(out LuaState L, bool active)
+    {
+        L = new LuaState();
+        LuaBinder.Bind(L);
+        GameObject go = new GameObject("lua-test");
+        go.SetActive(active);
+        return go.AddComponent<GameManager>();
+    }
+
+    [Fact]
+    public void LuaDrivesGameManagerAndReadsEngineConfigThroughTheirWraps()
+    {
+        GameManager gm = Bound(out LuaState L, false);
+        Probe probe = new GameObject("probe").AddComponent<Probe>();
+        L.DoString(@"function f(gm)
+            gm:UpdateInitProgress(LuaFramework.eInitStat.Extract, 0.5)
+            local c = LuaFramework.EngineConfig.New()
+            c:Init()
+            return c.SocketAddress, c.GameFrameRate, c.WithResIn
+        end");
+        object[] r = L.GetFunction("f").Call(new object[] { gm });
+        L.Dispose();
+        Assert.Equal(0.5f, probe.got);
+        Assert.Equal(new object[] { "127.0.0.1", 30.0, false }, r);
+    }
+
+    [Fact]
+    public void AWrongArgumentFromLuaIsALuaError()
+    {
+        GameManager gm = Bound(out LuaState L, false);
+        L.DoString("function f(gm) gm:UpdateInitProgress(1) end");
+        LuaException e = Assert.Throws<LuaException>(() => L.GetFunction("f").Call(new object[] { gm }));
+        Assert.Contains("bad argument #2 (LuaFramework.eInitStat expected, got number)", e.Message);
+        Assert.Equal(new object[] { false, "invalid arguments to ctor method: LuaFramework.EngineConfig.New" },
+            L.DoString("return pcall(LuaFramework.EngineConfig.New, 1)"));
+        L.Dispose();
+    }
+
+    [Fact]
+    public void OnResourceInitedRunsMainLuaWhichUtilCallMethodReachesAndRestartRunsItAgain()
+    {
+        StringWriter log = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua);
+            GameManager gm = Bound(out LuaState L, true);
+            Assert.Equal(new object[] { false }, Util.CallMethod("GameCenterUtil", "StartPayFishMonth", false));
+            L.DoString("function f(gm) gm:Restart() end");
+            L.GetFunction("f").Call(new object[] { gm });
+            L.Dispose();
+            for (int i = 0; i < 2; i++) EngineLoop.Frame();
+        }
+        finally { Console.SetOut(old); }
+        Assert.Contains("Billing.Pay fishMonth: unpaid", log.ToString());
+        Assert.Equal(2, Regex.Matches(log.ToString(), "Lua Main: FishGame").Count);
+    }
+}
