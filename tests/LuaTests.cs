@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using LuaFramework;
 using LuaInterface;
 using UnityEngine;
@@ -71,5 +72,18 @@ public class LuaTests
         finally { Console.SetOut(old); }
         Assert.Contains("Billing.Pay fishMonth: unpaid", log.ToString());
         Assert.Equal(2, Regex.Matches(log.ToString(), "Lua Main: FishGame").Count);
+    }
+
+    [Fact]
+    public void LuaFuncManagerRunsCallsQueuedFromOtherThreadsOnTheNextFrame()
+    {
+        LuaState L = new LuaState();
+        LuaTable t = (LuaTable)L.DoString("local t = {} function t.OnOpen(self, n) self.opened = n end return t")[0];
+        LuaFuncManager mgr = AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
+        Task.Run(() => mgr.PushLuaFunc(new LuaFunInfo(t, "OnOpen", new object[] { t, 7 }))).Wait();
+        Assert.Null(t["opened"]);
+        EngineLoop.Frame();
+        Assert.Equal(7.0, t["opened"]);
+        L.Dispose();
     }
 }
