@@ -29,7 +29,10 @@ namespace LuaFramework
         public object[] CallFunction(string funcName, params object[] args)
         {
             LuaFunction func = lua == null ? null : lua.GetFunction(funcName);
-            return func == null ? null : func.Call(args);
+            if (func == null) return null;
+            object[] r = func.Call(args);
+            func.Dispose();
+            return r;
         }
 
         public void Close()

@@ -51,7 +51,10 @@ namespace LuaFramework
         public static object[] CallTableMethod(LuaTable table, string func, params object[] args)
         {
             LuaFunction f = table.GetLuaFunction(func);
-            return f == null ? null : f.Call(args);
+            if (f == null) return null;
+            object[] r = f.Call(args);
+            f.Dispose();
+            return r;
         }
     }
 }

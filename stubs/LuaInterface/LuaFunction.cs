@@ -17,6 +17,11 @@ namespace LuaInterface
             state.L.RawGetInteger(LuaRegistry.Index, reference);
             return state.L;
         }
+
+        public void Dispose()
+        {
+            if (state.L != null) state.L.Unref(LuaRegistry.Index, reference);
+        }
     }
 
     public class LuaFunction : LuaBaseRef

@@ -31,7 +31,7 @@ function print(...)
   log(table.concat(t, '\t'))
 end
 local ERR, rawget, rawset, getmetatable, error, tostring = {}, rawget, rawset, getmetatable, error, tostring
-local function chk(a, ...) if a == ERR then error((...), 2) end return a, ... end
+local function chk(...) if ... == ERR then error((select(2, ...)), 2) end return ... end
 local function wrap(f) return function(...) return chk(f(...)) end end
 local function find(c, k)
   while c do
@@ -78,7 +78,7 @@ return ERR, wrap, index, newindex, smeta, ubox";
         readonly Dictionary<Type, int> classes = new Dictionary<Type, int>();
         readonly HashSet<Type> registered = new HashSet<Type>();
         int nextId = 1, errRef, wrapRef, indexRef, newindexRef, smetaRef, uboxRef;
-        public string LuaPath = Path.Combine(AppContext.BaseDirectory, "Lua");
+        static readonly string LuaPath = Path.Combine(AppContext.BaseDirectory, "Lua");
 
         public LuaState()
         {
