@@ -58,6 +58,7 @@ local function newindex(o, k, v)
   s(o, v)
 end
 local smeta = {
+  __call = function(c, ...) return c.New(...) end,
   __index = function(c, k) local v, g = find(c, k) if g then return g(c) end return v end,
   __newindex = function(c, k, v) local s = setter(c, k) if s then s(c, v) else rawset(c, k, v) end end }
 local ubox = setmetatable({}, { __mode = 'v' })

@@ -198,6 +198,7 @@ namespace LuaInterface
         static bool Is(IntPtr L, int pos, Type t)
         {
             Lua l = Lua.FromIntPtr(L);
+            if (t == typeof(object)) return true;
             switch (l.Type(pos))
             {
                 case LuaType.Nil: return !t.IsValueType;
@@ -207,7 +208,7 @@ namespace LuaInterface
                 case LuaType.Table: return t == typeof(LuaTable) || (t.IsValueType && !t.IsPrimitive && !t.IsEnum) || t.IsArray;
                 case LuaType.Function: return t == typeof(LuaFunction);
                 case LuaType.UserData: return t.IsInstanceOfType(ToLua.ToObject(L, pos));
-                default: return t == typeof(object);
+                default: return false;
             }
         }
 
