@@ -1,0 +1,3 @@
+// Message namespaces imported by the game (bulletObject.cs) that hold no class the code uses.
+namespace protos.GPBMsgDefine { }
+namespace protos.PBMsgDefine { }

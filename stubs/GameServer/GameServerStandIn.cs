@@ -1,0 +1,286 @@
+// Stand-in for the fishing game's server (not rebuilt): a plain WebSocket + HTTP server on loopback answering the game's requests.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using protos.Common;
+using protos.FishNet;
+using WebSocketSharp;
+using WebSocketSharp.Server;
+
+namespace GameServer
+{
+    public static class GameServerStandIn
+    {
+        public const int DefaultPort = 8650;
+        const int Seats = 4;
+        const long StartGold = 100000;
+        static readonly int[] Ratios = { 2, 2, 3, 4, 5, 6, 7, 8, 9, 10, 12, 15, 18, 20, 25, 30, 40, 50, 60, 70, 80, 100, 120, 150, 200, 250, 300 };
+
+        internal class Player
+        {
+            public Conn conn;
+            public long roleId, gold, point;
+            public string nick;
+            public int weapon, rate = 1000;
+            public Desk desk;
+            public int pos;
+            public readonly Dictionary<int, int> bullets = new Dictionary<int, int>();
+            public DeskRole Role() => new DeskRole { roleId = roleId, pos = pos, gold = gold, weapon = weapon, rate = rate, nick = nick };
+        }
+
+        internal class Fish { public int ratio, hits; public DateTime born; }
+
+        internal class Desk
+        {
+            public int roomId;
+            public readonly Player[] seats = new Player[Seats];
+            public readonly Dictionary<int, Fish> fishes = new Dictionary<int, Fish>();
+            public int nextFishId = 1;
+            public IEnumerable<Player> Players => seats.Where(p => p != null);
+        }
+
+        static readonly object Gate = new object();
+        static readonly List<Desk> Desks = new List<Desk>();
+        static readonly Dictionary<string, long> Roles = new Dictionary<string, long>();
+        static readonly Random Rand = new Random();
+        static HttpServer server;
+        static Timer fishTimer;
+
+        public static int Port => server == null ? 0 : server.Port;
+
+        public static void Start(int port = DefaultPort, int fishIntervalMs = 1500)
+        {
+            Stop();
+            server = new HttpServer(IPAddress.Loopback, port);
+            server.Log.Output = (d, s) => { };
+            server.AddWebSocketService<Conn>("/");
+            server.OnPost += (s, e) =>
+            {
+                MemoryStream input = new MemoryStream();
+                e.Request.InputStream.CopyTo(input);
+                MemoryStream output = new MemoryStream();
+                foreach (var f in ReadFrames(input.ToArray()))
+                {
+                    byte[] reply = Pay(f.Key, f.Value);
+                    output.Write(reply, 0, reply.Length);
+                }
+                e.Response.StatusCode = 200;
+                e.Response.Close(output.ToArray(), false);
+            };
+            server.Start();
+            fishTimer = new Timer(_ => OutFish(), null, fishIntervalMs, fishIntervalMs);
+        }
+
+        public static void Stop()
+        {
+            fishTimer?.Dispose();
+            fishTimer = null;
+            server?.Stop();
+            server = null;
+            lock (Gate) Desks.Clear();
+        }
+
+        public static byte[] Frame(MsgID id, object msg = null)
+        {
+            MemoryStream body = new MemoryStream();
+            if (msg != null) ProtoBuf.Serializer.NonGeneric.Serialize(body, msg);
+            int len = (int)body.Length + 4, n = (int)id;
+            byte[] head = { (byte)(len >> 8), (byte)len, (byte)(n >> 24), (byte)(n >> 16), (byte)(n >> 8), (byte)n };
+            return head.Concat(body.ToArray()).ToArray();
+        }
+
+        public static List<KeyValuePair<MsgID, byte[]>> ReadFrames(byte[] data)
+        {
+            var frames = new List<KeyValuePair<MsgID, byte[]>>();
+            for (int at = 0; at + 6 <= data.Length;)
+            {
+                int len = (data[at] << 8) | data[at + 1];
+                int id = (data[at + 2] << 24) | (data[at + 3] << 16) | (data[at + 4] << 8) | data[at + 5];
+                frames.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data.Skip(at + 6).Take(len - 4).ToArray()));
+                at += len + 2;
+            }
+            return frames;
+        }
+
+        static T Read<T>(byte[] body) => ProtoBuf.Serializer.Deserialize<T>(new MemoryStream(body));
+
+        static void ToDesk(Desk desk, byte[] data, Player except = null)
+        {
+            foreach (Player p in desk.Players) if (p != except) p.conn.Push(data);
+        }
+
+        internal class Conn : WebSocketBehavior
+        {
+            Player player;
+
+            internal void Push(byte[] data)
+            {
+                if (State == WebSocketState.Open) Send(data);
+            }
+
+            protected override void OnMessage(MessageEventArgs e)
+            {
+                if (!e.IsBinary) return;
+                lock (Gate)
+                    foreach (var f in ReadFrames(e.RawData)) Handle(f.Key, f.Value);
+            }
+
+            protected override void OnClose(CloseEventArgs e)
+            {
+                lock (Gate) Leave();
+            }
+
+            void Handle(MsgID id, byte[] body)
+            {
+                if (id == MsgID.MSGID_Heart_Rq) { Push(Frame(MsgID.MSGID_HeartRs)); return; }
+                if (id == MsgID.MSGID_Login_Rq)
+                {
+                    StrList login = Read<StrList>(body);
+                    string token = login.strs.Count > 0 ? login.strs[0] : "";
+                    long roleId;
+                    if (!Roles.TryGetValue(token, out roleId)) Roles[token] = roleId = 10001 + Roles.Count;
+                    player = new Player { conn = this, roleId = roleId, nick = "Player" + roleId, gold = StartGold };
+                    Push(Frame(MsgID.MSGID_Login_Rs, new RoleInfo { roleId = roleId, nick = player.nick, portrait = 1 }));
+                    ItemNoticeRs items = new ItemNoticeRs();
+                    items.items.Add(new IntLong { v1 = 1, v2 = player.gold });
+                    Push(Frame(MsgID.MSGID_ItemNotice_Rs, items));
+                    return;
+                }
+                if (player == null) return;
+                if (id == MsgID.MSGID_ExitGame_Rq) { Leave(); Push(Frame(MsgID.MSGID_ExitGame_Rs)); return; }
+                if (id == MsgID.MSGID_EnterDesk_Rq) { EnterDesk(Read<StrList>(body)); return; }
+                Desk desk = player.desk;
+                if (desk == null) return;
+                switch (id)
+                {
+                    case MsgID.iMSGID_QuitDesk_Rq: Leave(); break;
+                    case MsgID.MSGID_ShootFish_Rq: Shoot(Read<ShootFishRq>(body)); break;
+                    case MsgID.MSGID_HitFish_Rq: Hit(Read<HitFishRq>(body)); break;
+                    case MsgID.MSGID_LockFish_Rq:
+                        LockFish lockFish = Read<LockFish>(body);
+                        lockFish.pos = player.pos;
+                        ToDesk(desk, Frame(MsgID.MSGID_LockFish_Rs, lockFish), player);
+                        break;
+                    case MsgID.MSGID_SwitchWeapon_Rq:
+                        player.weapon = Read<PBInt32>(body).value;
+                        ToDesk(desk, Frame(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = player.pos, weapon = player.weapon }));
+                        break;
+                }
+            }
+
+            void EnterDesk(StrList req)
+            {
+                Leave();
+                int room = int.Parse(req.strs[0]);
+                player.weapon = req.strs.Count > 1 ? int.Parse(req.strs[1]) : 0;
+                Desk desk = Desks.FirstOrDefault(d => d.roomId == room && d.seats.Contains(null));
+                if (desk == null) Desks.Add(desk = new Desk { roomId = room });
+                player.pos = Array.IndexOf(desk.seats, null);
+                desk.seats[player.pos] = player;
+                player.desk = desk;
+                DeskRoles roles = new DeskRoles { myDeskRole = player.Role(), roomId = room, roomType = room, point = player.point };
+                roles.deskRoles.AddRange(desk.Players.Select(p => p.Role()));
+                if (room == 2)
+                    for (int i = 1; i <= 3; i++) roles.redTask.Add(new RedTask { id = i, name = "RedTask" + i, number = i * 100000 });
+                Push(Frame(MsgID.MSGID_EnterDesk_Rs, roles));
+                ToDesk(desk, Frame(MsgID.iMSGID_SomeEnterDesk_Rs, player.Role()), player);
+            }
+
+            void Leave()
+            {
+                Desk desk = player?.desk;
+                if (desk == null) return;
+                StrList quit = new StrList();
+                quit.strs.Add(player.pos.ToString());
+                quit.strs.Add(player.roleId.ToString());
+                ToDesk(desk, Frame(MsgID.MSGID_QuitDesk_Rs, quit), player);
+                desk.seats[player.pos] = null;
+                player.desk = null;
+                player.bullets.Clear();
+                if (!desk.Players.Any()) Desks.Remove(desk);
+            }
+
+            void Shoot(ShootFishRq req)
+            {
+                long cost = (long)req.paoVal * Math.Max(1, req.paodan.Count);
+                if (req.paodan.Count == 0 || cost > player.gold) return;
+                player.gold -= cost;
+                player.point += cost;
+                player.rate = req.paoVal;
+                foreach (PBPaoDan p in req.paodan)
+                {
+                    player.bullets[p.paodanId] = req.paoVal;
+                    Push(Frame(MsgID.MSGID_ShootFish_Rs, new ShootFishRs { paodanId = p.paodanId, gold = player.gold, point = player.point }));
+                }
+                SynShootFishRs syn = new SynShootFishRs { posNo = player.pos, gold = player.gold, paoVal = req.paoVal, lockfishId = req.lockfishId };
+                syn.paodan.AddRange(req.paodan);
+                ToDesk(player.desk, Frame(MsgID.MSGID_SynShootFish_Rs, syn), player);
+            }
+
+            // A fish dies once it has taken as many hits as its ratio; the catch pays ratio x the bullet's value.
+            void Hit(HitFishRq req)
+            {
+                int paoVal;
+                Fish fish;
+                Desk desk = player.desk;
+                if (!player.bullets.TryGetValue(req.paodanId, out paoVal)) return;
+                player.bullets.Remove(req.paodanId);
+                if (!desk.fishes.TryGetValue(req.fishId, out fish) || ++fish.hits < fish.ratio) return;
+                DeadFishRs dead = new DeadFishRs { posNo = player.pos };
+                foreach (int id in new[] { req.fishId }.Concat(req.boomFishIds).Distinct())
+                    if (desk.fishes.TryGetValue(id, out fish))
+                    {
+                        desk.fishes.Remove(id);
+                        dead.deadFishIds.Add(id);
+                        dead.gainGold += (long)fish.ratio * paoVal;
+                    }
+                player.gold += dead.gainGold;
+                dead.gold = player.gold;
+                ToDesk(desk, Frame(MsgID.MSGID_DeadFish_Rs, dead));
+            }
+        }
+
+        static void OutFish()
+        {
+            lock (Gate)
+                foreach (Desk desk in Desks)
+                {
+                    foreach (int old in desk.fishes.Where(f => (DateTime.Now - f.Value.born).TotalSeconds > 90).Select(f => f.Key).ToList())
+                        desk.fishes.Remove(old);
+                    int kind = Rand.Next(Ratios.Length);
+                    OutFishRs fish = new OutFishRs { id = desk.nextFishId, type = 0, fishId = kind, num = 1, ratio = Ratios[kind], line = 4 + Rand.Next(56) };
+                    desk.nextFishId = desk.nextFishId % 9999 + 1;
+                    desk.fishes[fish.id] = new Fish { ratio = fish.ratio, born = DateTime.Now };
+                    ToDesk(desk, Frame(MsgID.MSGID_OutFish_Rs, fish));
+                }
+        }
+
+        // The pay service: offers are listed, but no order is ever paid.
+        static byte[] Pay(MsgID id, byte[] body)
+        {
+            switch (id)
+            {
+                case MsgID.MSGID_QueryRechargeList_Rq:
+                    ChargeInfo offer = new ChargeInfo { v1 = 2, v2 = 10 };
+                    offer.v3.AddRange(new[] { "10", "50", "100", "500", "1000", "5000" });
+                    ChargeList list = new ChargeList();
+                    list.chargeInfo.Add(offer);
+                    return Frame(MsgID.MSGID_QueryRechargeList_Rs, list);
+                case MsgID.MSGID_QueryVipRechargeList_Rq:
+                    return Frame(MsgID.MSGID_QueryVipRechargeList_Rs, new RepStrReaptStr());
+                case MsgID.MSGID_Pay_Rq:
+                    StrList order = new StrList();
+                    order.strs.AddRange(new[] { "order" + DateTime.Now.Ticks, "", "<html><body>Payment is not available.</body></html>", "html" });
+                    return Frame(MsgID.MSGID_Pay_Rs, order);
+                case MsgID.MSGID_QueryPayResult_Rq:
+                    StrList query = Read<StrList>(body), result = new StrList();
+                    result.strs.AddRange(new[] { query.strs.Count > 2 ? query.strs[2] : "", "0", "" });
+                    return Frame(MsgID.MSGID_QueryPayResult_Rs, result);
+            }
+            return new byte[0];
+        }
+    }
+}

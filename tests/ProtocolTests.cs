@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using GameServer;
+using LuaFramework;
+using protos.Common;
+using protos.FishNet;
+using UnityEngine;
+using Xunit;
+
+public class ProtocolTests : IDisposable
+{
+    const int Port = 18650;
+    readonly List<KeyValuePair<MsgID, byte[]>> got = new List<KeyValuePair<MsgID, byte[]>>();
+
+    public ProtocolTests() { GameServerStandIn.Start(Port, 200); }
+    public void Dispose() { GameServerStandIn.Stop(); }
+
+    bool Got(MsgID id) => got.Exists(m => m.Key == id);
+    T Body<T>(MsgID id) => PackCodec.Deserialize<T>(got.FindLast(m => m.Key == id).Value);
+
+    void FramesUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 500 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(10); }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void WriteMsgFrameIsReadByTheServer()
+    {
+        StrList login = new StrList();
+        login.strs.Add("token");
+        login.strs.Add("7");
+        byte[] frame = Singleton<FishMsgHelper>.Instance.WriteMsg((int)MsgID.MSGID_Login_Rq, login);
+        Assert.Equal(frame.Length - 2, (frame[0] << 8) | frame[1]);
+
+        var read = GameServerStandIn.ReadFrames(frame);
+        Assert.Single(read);
+        Assert.Equal(MsgID.MSGID_Login_Rq, read[0].Key);
+        Assert.Equal(new[] { "token", "7" }, PackCodec.Deserialize<StrList>(read[0].Value).strs);
+    }
+
+    [Fact]
+    public void LoginThenEnterDeskOverLoopback()
+    {
+        FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
+        NetWorkMgr net = null;
+        net = new NetWorkMgr((id, data) =>
+        {
+            got.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data));
+            StrList req = new StrList();
+            if (id == (int)MsgID.iMSG_Socket_Start)
+            {
+                req.strs.AddRange(new[] { "token-a", "7" });
+                net.SendMessage(helper.WriteMsg((int)MsgID.MSGID_Login_Rq, req));
+            }
+            else if (id == (int)MsgID.MSGID_Login_Rs)
+            {
+                req.strs.AddRange(new[] { "1", "2" });
+                net.SendMessage(helper.WriteMsg((int)MsgID.MSGID_EnterDesk_Rq, req));
+            }
+        });
+        net.Connect("127.0.0.1", Port);
+        FramesUntil(() => Got(MsgID.MSGID_OutFish_Rs));
+
+        RoleInfo role = Body<RoleInfo>(MsgID.MSGID_Login_Rs);
+        Assert.Equal(100000, Body<ItemNoticeRs>(MsgID.MSGID_ItemNotice_Rs).items[0].v2);
+        DeskRoles desk = Body<DeskRoles>(MsgID.MSGID_EnterDesk_Rs);
+        Assert.Equal(role.roleId, desk.myDeskRole.roleId);
+        Assert.Equal(1, desk.roomId);
+        Assert.Contains(desk.deskRoles, r => r.roleId == role.roleId && r.pos == desk.myDeskRole.pos);
+        net.Close();
+    }
+
+    [Fact]
+    public void ServerGoingAwayReachesSocketClose()
+    {
+        NetWorkMgr net = new NetWorkMgr((id, data) => got.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data)));
+        net.Connect("127.0.0.1", Port);
+        FramesUntil(() => Got(MsgID.iMSG_Socket_Start));
+        GameServerStandIn.Stop();
+        FramesUntil(() => Got(MsgID.iMSG_Socket_Close));
+
+        net.Connect("127.0.0.1", Port);
+        FramesUntil(() => Got(MsgID.iMSG_Socket_ConnectFail));
+    }
+}
