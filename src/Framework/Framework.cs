@@ -133,6 +133,8 @@ namespace LuaFramework
         {
             AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua);
             AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
+            AppFacade.Instance.AddManager<PanelManager>(ManagerName.Panel);
+            AppFacade.Instance.AddManager<ThreadManager>(ManagerName.Thread);
             AppFacade.Instance.AddManager<GameManager>(ManagerName.Game);
         }
     }
