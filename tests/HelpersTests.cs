@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using LuaFramework;
 using UnityEngine;
@@ -60,4 +63,45 @@ public class HelpersTests
         Assert.Equal(7, got);
         UnityEngine.Object.Destroy(go);
     }
+}
+
+// A local HTTP server on 127.0.0.1 for the download tests: Files by path, 404 otherwise; "slow/..." never answers in time.
+sealed class LocalHttp : IDisposable
+{
+    readonly HttpListener listener = new HttpListener();
+    public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+    public readonly List<string> Requests = new List<string>();
+    public readonly string Url;
+
+    public LocalHttp()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        listener.Prefixes.Add(Url);
+        listener.Start();
+        new Thread(Serve) { IsBackground = true }.Start();
+    }
+
+    void Serve()
+    {
+        while (listener.IsListening)
+        {
+            HttpListenerContext ctx;
+            try { ctx = listener.GetContext(); } catch { return; }
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                string path = ctx.Request.Url.AbsolutePath.TrimStart('/');
+                lock (Requests) Requests.Add(path);
+                if (path.StartsWith("slow/")) Thread.Sleep(5000);
+                byte[] body;
+                lock (Files) Files.TryGetValue(path, out body);
+                ctx.Response.StatusCode = body == null ? 404 : 200;
+                try { ctx.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0); ctx.Response.Close(); } catch { }
+            });
+        }
+    }
+
+    public void Dispose() => listener.Close();
 }
