@@ -49,7 +49,7 @@ public class LuaTableBehaviour : MonoBehaviour {
         }
     }
 
-    void LateUpate() {
+    void LateUpdate() {
         if ((funcMask & MaskLateUpate) > 0) {
             Util.CallTableMethod(luaTable, "LateUpate", luaTable, this);
         }

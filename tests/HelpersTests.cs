@@ -1,5 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using LuaInterface;
+using UnityEngine.EventSystems;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -62,6 +68,157 @@ public class HelpersTests
         EngineLoop.Frame();
         Assert.Equal(7, got);
         UnityEngine.Object.Destroy(go);
+    }
+
+    static void FramesUntil(Func<bool> done)
+    {
+        var sw = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && sw.ElapsedMilliseconds < 10000) { EngineLoop.Frame(); Thread.Sleep(2); }
+    }
+
+    static string Md5(byte[] b) => Convert.ToHexString(MD5.HashData(b)).ToLowerInvariant();
+
+    [Fact]
+    public void DownloadManagerFetchesOnlyTheChangedFilesOfASubGame()
+    {
+        EngineConfig.Instance.Init();
+        byte[] a = Encoding.UTF8.GetBytes("print('a')"), b = Encoding.UTF8.GetBytes("print('b')");
+        string dir = Util.DataPath + "sub/";
+        Directory.CreateDirectory(dir + "lib");
+        File.WriteAllText(dir + "a.lua", "stale");                  // bad md5: fetched again
+        File.WriteAllBytes(dir + "lib/b.lua", b);                    // up to date: kept
+        AppFacade.Instance.AddManager<ThreadManager>(ManagerName.Thread);
+        var L = new LuaState();
+        L.DoString("progress = {} function p(n) progress[#progress + 1] = n end function done(c) result = c end");
+        DownloadManager dm = new GameObject("download").AddComponent<DownloadManager>();
+        using (var http = new LocalHttp())
+        {
+            http.Files["sub/files.txt"] = Encoding.UTF8.GetBytes("a.lua|" + Md5(a) + "\nlib/b.lua|" + Md5(b) + "\n");
+            http.Files["sub/a.lua"] = a;
+            http.Files["sub/lib/b.lua"] = b;
+            dm.DownloadToPath(http.Url, "sub", L.GetFunction("p"), L.GetFunction("done"));
+            FramesUntil(() => L.DoString("return result")[0] != null);
+            Assert.Equal(new object[] { 0.0, "3,0,3" }, L.DoString("return result, table.concat(progress, ',')"));
+            Assert.Equal(a, File.ReadAllBytes(dir + "a.lua"));
+            Assert.Equal(new[] { "sub/files.txt", "sub/a.lua" }, http.Requests);
+
+            L.DoString("result = nil");
+            dm.DownloadToPath(http.Url, "nosuch", L.GetFunction("p"), L.GetFunction("done"));
+            FramesUntil(() => L.DoString("return result")[0] != null);
+            Assert.Equal(404.0, L.DoString("return result")[0]);
+        }
+        Assert.True(dm.CheckUrlVisit("http://127.0.0.1:1/") == false);
+        L.Dispose();
+        UnityEngine.Object.Destroy(dm.gameObject);
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void NetWorkOperationCallsBackOnceWithTheBodyOrAnErrorCode()
+    {
+        var L = new LuaState();
+        L.DoString("got = {} function cb(v) got[#got + 1] = v end");
+        NetWorkOperation op = new GameObject("net").AddComponent<NetWorkOperation>();
+        using (var http = new LocalHttp())
+        {
+            http.Files["notice.json"] = Encoding.UTF8.GetBytes("{\"open\":1}");
+            foreach (string path in new[] { "notice.json", "missing.json", "slow/notice.json" })
+            {
+                int n = (int)(double)L.DoString("return #got")[0];
+                op.StartLoadDataFromUrl(http.Url + path, L.GetFunction("cb"));
+                FramesUntil(() => (double)L.DoString("return #got")[0] > n);
+            }
+            for (int i = 0; i < 5; i++) EngineLoop.Frame();
+            Assert.Equal(new object[] { "{\"open\":1}", 0.0, -1.0, 3.0 }, L.DoString("return got[1], got[2], got[3], #got"));
+        }
+        L.Dispose();
+        UnityEngine.Object.Destroy(op.gameObject);
+    }
+
+    [Fact]
+    public void LoadSpriteForUrlPutsTheDownloadedImageIntoTheImage()
+    {
+        byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, 0, 32, 8, 6, 0, 0, 0 };
+        Image image = new GameObject("avatar").AddComponent<Image>();
+        LoadSpriteForUrl loader = image.gameObject.AddComponent<LoadSpriteForUrl>();
+        using (var http = new LocalHttp())
+        {
+            http.Files["head.png"] = png;
+            loader.LoadSprite(http.Url + "missing.png", image);
+            loader.LoadSprite(http.Url + "head.png", image);
+            FramesUntil(() => image.sprite != null && http.Requests.Count == 2);
+            for (int i = 0; i < 3; i++) EngineLoop.Frame();
+        }
+        Assert.Equal(new[] { 64f, 32f }, new[] { image.sprite.rect.width, image.sprite.rect.height });
+        Assert.Equal(64, image.sprite.texture.width);
+        UnityEngine.Object.Destroy(image.gameObject);
+    }
+
+    [Fact]
+    public void WebViewsLoadTheUrlAndReportThePageOnce()
+    {
+        var log = new StringWriter();
+        TextWriter old = Console.Out;
+        GameObject root = new GameObject("web");
+        UniWebView one = new GameObject("webview").AddComponent<UniWebView>(), two = new GameObject("webview2").AddComponent<UniWebView>();
+        one.transform.SetParent(root.transform);
+        two.transform.SetParent(root.transform);
+        WebViewOperation op = root.AddComponent<WebViewOperation>();
+        WebViewOpenTwo opTwo = root.AddComponent<WebViewOpenTwo>();
+        EngineLoop.Frame();
+        int status = 0;
+        two.OnPageFinished += (v, code, url) => status = code;
+        using (var http = new LocalHttp())
+        {
+            http.Files["notice.html"] = Encoding.UTF8.GetBytes("<html></html>");
+            Console.SetOut(log);
+            try
+            {
+                op.OnLoadedByUrl(http.Url + "notice.html");
+                opTwo.OnLoadedByUrl(http.Url + "missing.html");
+                FramesUntil(() => status != 0 && http.Requests.Count == 2);
+                EngineLoop.Frame();
+            }
+            finally { Console.SetOut(old); }
+            Assert.Equal(http.Url + "notice.html", one.Url);
+        }
+        Assert.Equal(404, status);
+        Assert.Single(Regex.Matches(log.ToString(), "statusCode:200"));
+        Assert.Single(Regex.Matches(log.ToString(), "statusCode:404"));
+        UnityEngine.Object.Destroy(root);
+    }
+
+    [Fact]
+    public void LuaTableBehaviourRunsTheMaskedLifecycleFunctionsAndItsTriggerSwallowsEvents()
+    {
+        var L = new LuaState();
+        L.DoString(@"t = {calls = {}}
+            for _, name in ipairs({'Start', 'Update', 'LateUpate', 'OnGUI', 'InitParam', 'OnDestroy'}) do
+                t[name] = function(self) self.calls[#self.calls + 1] = name end
+            end
+            function co(a, b) t.co = a + b end");
+        GameObject go = new GameObject("lua-table");
+        go.SetActive(false);
+        LuaTableBehaviour b = go.AddComponent<LuaTableBehaviour>();
+        b.luaTable = (LuaTable)L.DoString("return t")[0];
+        b.funcMask = LuaTableBehaviour.MaskStart | LuaTableBehaviour.MaskUpdate | LuaTableBehaviour.MaskLateUpate | LuaTableBehaviour.MaskOnDestroy;
+        go.SetActive(true);
+        EngineLoop.Frame();
+        b.StartCoroutine(L.GetFunction("co"), new object[] { 2, 3 });
+        Assert.Equal(new object[] { "Start,InitParam,Update,LateUpate", true, 5.0 }, L.DoString("return table.concat(t.calls, ','), t.inited, t.co"));
+        UnityEngine.Object.Destroy(go);
+        Assert.Equal(new object[] { "OnDestroy", false }, L.DoString("return t.calls[#t.calls], t.inited"));
+
+        GameObject parent = new GameObject("button"), child = new GameObject("label");
+        child.transform.SetParent(parent.transform);
+        int clicks = 0;
+        parent.AddComponent<Button>().onClick.AddListener(() => clicks++);
+        ExecuteEvents.ExecuteHierarchy(child, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+        child.AddComponent<LuaTableBehaviourEventTrigger>().triggers.Add(new EventTrigger.Entry());
+        ExecuteEvents.ExecuteHierarchy(child, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(1, clicks);
+        UnityEngine.Object.Destroy(parent);
+        L.Dispose();
     }
 }
 

@@ -79,14 +79,10 @@ namespace LuaFramework
         /// <returns></returns>
         IEnumerator OnUpdateResource()
         {
-            if (Directory.Exists(currGamePath))
-            {
-                Directory.Delete(currGamePath, true);
-            }
             Directory.CreateDirectory(currGamePath);
             string message = string.Empty;
 
-            string random = DateTime.Now.ToString("yyyymmddhhmmss"); //限制每次下载列表
+            string random = DateTime.Now.ToString("yyyyMMddHHmmss"); //限制每次下载列表
             string listUrl = currDownloadUrl + currGameFileName  + "/files.txt?v=" + random;
             Debug.LogWarning("LoadUpdate---->>>" + listUrl);
 

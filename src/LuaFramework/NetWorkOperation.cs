@@ -43,7 +43,7 @@ namespace LuaFramework
             {
                 m_callback.Call<int>(-1);
             }
-            if (www.error != null || www.isError)
+            else if (www.error != null || www.isError)
             {
                 m_callback.Call<int>(0);
             }

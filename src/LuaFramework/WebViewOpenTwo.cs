@@ -71,7 +71,9 @@ namespace LuaFramework
             if (_webView)
             {
                 _webView.CleanCache();
-                _webView = null;
+                _webView.Load(url);
+                _webView.Show();
+                return;
             }
             m_webview = transform.Find("webview2").gameObject;
             _webView = m_webview.transform.GetComponent<UniWebView>();

@@ -65,7 +65,9 @@ namespace LuaFramework
             if (_webView)
             {
                 _webView.CleanCache();
-                _webView = null;
+                _webView.Load(url);
+                _webView.Show();
+                return;
             }
             
             m_webview = transform.Find("webview").gameObject;
