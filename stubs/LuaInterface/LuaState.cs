@@ -31,7 +31,7 @@ function print(...)
   log(table.concat(t, '\t'))
 end
 local ERR, rawget, rawset, getmetatable, error, tostring = {}, rawget, rawset, getmetatable, error, tostring
-local function chk(a, ...) if a == ERR then error((...), 2) end return a, ... end
+local function chk(...) if ... == ERR then error((select(2, ...)), 2) end return ... end
 local function wrap(f) return function(...) return chk(f(...)) end end
 local function find(c, k)
   while c do
@@ -58,6 +58,7 @@ local function newindex(o, k, v)
   s(o, v)
 end
 local smeta = {
+  __call = function(c, ...) return c.New(...) end,
   __index = function(c, k) local v, g = find(c, k) if g then return g(c) end return v end,
   __newindex = function(c, k, v) local s = setter(c, k) if s then s(c, v) else rawset(c, k, v) end end }
 local ubox = setmetatable({}, { __mode = 'v' })
@@ -78,7 +79,7 @@ return ERR, wrap, index, newindex, smeta, ubox";
         readonly Dictionary<Type, int> classes = new Dictionary<Type, int>();
         readonly HashSet<Type> registered = new HashSet<Type>();
         int nextId = 1, errRef, wrapRef, indexRef, newindexRef, smetaRef, uboxRef;
-        public string LuaPath = Path.Combine(AppContext.BaseDirectory, "Lua");
+        static readonly string LuaPath = Path.Combine(AppContext.BaseDirectory, "Lua");
 
         public LuaState()
         {
