@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using LuaFramework;
 using UnityEngine;
@@ -27,5 +28,21 @@ public class StartTests
         Assert.Equal("127.0.0.1", EngineConfig.Instance.SocketAddress);
         Assert.Equal(EngineConfig.Instance.GameFrameRate, Application.targetFrameRate);
         Assert.Contains("OnResourceInited", log.ToString());
+    }
+
+    [Fact]
+    public void DispatchMessageReachesLuaNetworkOnSocketThroughSocketCommand()
+    {
+        var log = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
+            var data = new SocketData(new ConvertByteBuffer(new byte[] { 0, 0, 0, 1 }), 4);
+            AppFacade.Instance.SendMessageCommand(NotiConst.DISPATCH_MESSAGE, new KeyValuePair<int, SocketData>(101, data));
+        }
+        finally { Console.SetOut(old); }
+        Assert.Contains("Network.OnSocket 101", log.ToString());
     }
 }

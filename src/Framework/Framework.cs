@@ -113,6 +113,7 @@ namespace LuaFramework
         protected AppFacade()
         {
             RegisterCommand(NotiConst.START_UP, typeof(StartUpCommand));
+            RegisterCommand(NotiConst.DISPATCH_MESSAGE, typeof(SocketCommand));
         }
 
         /// <summary>
