@@ -113,6 +113,7 @@ namespace LuaFramework
         protected AppFacade()
         {
             RegisterCommand(NotiConst.START_UP, typeof(StartUpCommand));
+            RegisterCommand(NotiConst.DISPATCH_MESSAGE, typeof(SocketCommand));
         }
 
         /// <summary>
@@ -131,6 +132,10 @@ namespace LuaFramework
     {
         public override void Execute(IMessage message)
         {
+            AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua);
+            AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
+            AppFacade.Instance.AddManager<PanelManager>(ManagerName.Panel);
+            AppFacade.Instance.AddManager<ThreadManager>(ManagerName.Thread);
             AppFacade.Instance.AddManager<GameManager>(ManagerName.Game);
             AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
         }
