@@ -1,0 +1,128 @@
+// Stand-in for NGUI's event side (UICamera, UIEventListener, EventDelegate): UICamera.Notify delivers an event (OnClick, OnPress, ...)
+// to an object as NGUI does, which reaches its UIEventListener delegates and its UIButton / UIToggle; no input is read from devices.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class UICamera : MonoBehaviour
+{
+    public class MouseOrTouch
+    {
+        public Vector2 pos, lastPos, delta, totalDelta;
+        public GameObject current, pressed, dragged;
+        public Camera pressedCam;
+        public float pressTime;
+        public int clickCount;
+    }
+    public static MouseOrTouch currentTouch = new MouseOrTouch();
+    public static Camera currentCamera;
+    public static UICamera current;
+    public static int currentTouchID = -1;
+    public static GameObject hoveredObject, selectedObject;
+    public static readonly List<UICamera> list = new List<UICamera>();
+    public Camera cachedCamera => GetComponent<Camera>();
+    void Awake() { list.Add(this); if (currentCamera == null) currentCamera = cachedCamera; }
+    void OnDestroy() => list.Remove(this);
+
+    // Sends the event to the object as NGUI does: only to an active object whose collider (if it has one) is on, and only while
+    // some UI camera is enabled (or none exists).
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        Collider c = go.GetComponent<Collider>();
+        if (c != null && !c.enabled) return;
+        if (list.Count > 0 && !list.Exists(u => u != null && u.isActiveAndEnabled)) return;
+        GameObject before = currentTouch.current;
+        currentTouch.current = go;
+        try { go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver); }
+        finally { currentTouch.current = before; }
+    }
+}
+
+public partial class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void FloatDelegate(GameObject go, float delta);
+    public delegate void VectorDelegate(GameObject go, Vector2 delta);
+    public delegate void ObjectDelegate(GameObject go, GameObject obj);
+    public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
+    public object parameter;
+    public VoidDelegate onSubmit, onClick, onDoubleClick, onDragStart, onDragEnd, onDragOver, onDragOut;
+    public BoolDelegate onHover, onPress, onSelect, onTooltip;
+    public FloatDelegate onScroll;
+    public VectorDelegate onDrag;
+    public ObjectDelegate onDrop;
+    public KeyCodeDelegate onKey;
+
+    void OnSubmit() => onSubmit?.Invoke(gameObject);
+    void OnClick() => onClick?.Invoke(gameObject);
+    void OnDoubleClick() => onDoubleClick?.Invoke(gameObject);
+    void OnHover(bool isOver) => onHover?.Invoke(gameObject, isOver);
+    void OnPress(bool isPressed) => onPress?.Invoke(gameObject, isPressed);
+    void OnSelect(bool selected) => onSelect?.Invoke(gameObject, selected);
+    void OnScroll(float delta) => onScroll?.Invoke(gameObject, delta);
+    void OnDragStart() => onDragStart?.Invoke(gameObject);
+    void OnDrag(Vector2 delta) => onDrag?.Invoke(gameObject, delta);
+    void OnDragEnd() => onDragEnd?.Invoke(gameObject);
+    void OnDrop(GameObject go) => onDrop?.Invoke(gameObject, go);
+    void OnKey(KeyCode key) => onKey?.Invoke(gameObject, key);
+    void OnTooltip(bool show) => onTooltip?.Invoke(gameObject, show);
+
+    public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
+}
+
+public partial class EventDelegate
+{
+    public delegate void Callback();
+    Callback mCallback;
+    public bool oneShot;
+    public EventDelegate() { }
+    public EventDelegate(Callback call) { mCallback = call; }
+    public bool isValid => mCallback != null;
+    public override bool Equals(object obj) => obj is EventDelegate d ? Equals(d.mCallback, mCallback) : obj is Callback c && Equals(c, mCallback);
+    public override int GetHashCode() => mCallback?.GetHashCode() ?? 0;
+    public void Set(Callback call) => mCallback = call;
+    public bool Execute() { if (mCallback == null) return false; mCallback(); return true; }
+
+    // Runs each delegate of the list in order; one-shot delegates are dropped after they run.
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        for (int i = 0; i < list.Count;)
+        {
+            EventDelegate del = list[i];
+            if (del == null) { list.RemoveAt(i); continue; }
+            del.Execute();
+            if (i >= list.Count) break;
+            if (list[i] != del) continue;
+            if (del.oneShot) list.RemoveAt(i); else ++i;
+        }
+    }
+    public static bool IsValid(List<EventDelegate> list) => list != null && list.Exists(d => d != null && d.isValid);
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return null;
+        list.Clear();
+        return Add(list, callback);
+    }
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback) => Add(list, callback, false);
+    // Adds the callback unless the list already holds it.
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        if (list == null) return null;
+        EventDelegate found = list.Find(d => d != null && d.Equals(callback));
+        if (found != null) return found;
+        var ed = new EventDelegate(callback) { oneShot = oneShot };
+        list.Add(ed);
+        return ed;
+    }
+    public static void Add(List<EventDelegate> list, EventDelegate ev) => Add(list, ev, ev.oneShot);
+    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+    {
+        if (list == null || list.Exists(d => d != null && d.Equals(ev))) return;
+        list.Add(new EventDelegate(ev.mCallback) { oneShot = oneShot });
+    }
+    public static bool Remove(List<EventDelegate> list, Callback callback) => list != null && list.RemoveAll(d => d != null && d.Equals(callback)) > 0;
+    public static bool Remove(List<EventDelegate> list, EventDelegate ev) => list != null && list.RemoveAll(d => d != null && d.Equals(ev)) > 0;
+}
