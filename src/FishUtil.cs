@@ -93,4 +93,31 @@ public static class FishUtil
         string[] parts = str.Split(separator);
         return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
     }
+
+    // 打开充值: 先向服务器要充值列表, 回应到达后面板显示
+    public static void OpenCharge()
+    {
+        Panel_Pay.Instance.Show();
+    }
+
+    // 关闭已打开的充值面板
+    public static void CloseCharge()
+    {
+        Component pay = Singleton<UIMgr>.Instance.FindPanel("Panel_Pay");
+        if (pay != null && pay.gameObject.activeSelf)
+        {
+            ((Panel_Pay)pay).SetVisible(false);
+        }
+    }
+
+    // 领奖面板显示所得的第一项奖励 (道具图标与数量)
+    public static void OpenGetRewardPanel(List<protos.FishNet.FishTaskReward> rewards)
+    {
+        if (rewards == null || rewards.Count == 0)
+        {
+            return;
+        }
+        BombRewardUI.Instance.RefreshDlg(rewards[0].rewardType, rewards[0].rewardNum);
+        BombRewardUI.Instance.ShowDlg();
+    }
 }

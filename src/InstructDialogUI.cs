@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using config;
 /// <summary>
 /// Guide dialog with Fish, Weapon and Prop tabs; each tab lays its entries out four per row,
 /// reusing row objects named Template1, Template2 and so on.

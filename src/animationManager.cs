@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Global;
+using static Global;
 using gameConfig;
 
 public class animationManager : MonoBehaviour {

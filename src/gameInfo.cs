@@ -1165,7 +1165,7 @@ public class userInfo{
 
 			if (mGameInfo.CurrentState == gameConfig.GameState.OnGame) {
 
-				mGameInfo.GameScene.updateUserInfo(mGameInfo.UserGameInfo.DeskIndex,gameConfig.userInfoChangeType.ExperinenceChanged,mCurrentExperience,value);
+				mGameInfo.GameScene.updateUserInfo(mGameInfo.UserGameInfo.DeskIndex,gameConfig.userInfoChangeType.ExperinenceChanged,value);
 			}
 		}
 	}

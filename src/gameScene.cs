@@ -1,4 +1,5 @@
 using UnityEngine;
+using config;
 using System;
 using System.Collections;
 using System.Text;

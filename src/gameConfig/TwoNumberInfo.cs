@@ -20,6 +20,12 @@ namespace gameConfig{
                AutoFire= 2,//自动符
                Lock= 4,//锁定符
                FastFire= 8,//九头蛇
+               invalidProp = -1,//无道具
+               FenemyFreeze = 16,
+               FenemySpeedUp = 32,
+               FenemyTreble = 64,
+               ResetPeriscope = 128,
+               SelfSpeedUp = 256,
              
     }
     public enum AwardType {
@@ -54,6 +60,7 @@ namespace gameConfig{
         middle_15_chuitousha = 15,
         middle_16_jingyu = 16,
         //大型
+        type_yuyingzi = 17,//大鱼起始
         large_17_denglongyu = 17,
         large_18_goldhaigui = 18,
         large_19_goldmoguiyu = 19,
