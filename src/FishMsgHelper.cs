@@ -56,6 +56,7 @@ public class FishMsgHelper
     void ParseMsg(int iMsgID, byte[] data)
     {
         Debug.Log("FishMsg " + (MsgID)iMsgID);
+        Singleton<FishMsgParseMgr>.Instance.ParseFishMsg(iMsgID, data);
     }
 
     public void UpdateReciveHeartTime()
