@@ -569,7 +569,7 @@ public class fishManager : MonoSingleton<fishManager>
             // call dieFromEnd.
             MessageOptions option = mov.GetMessageOption(mov.pathContainer.waypoints.Length - 1, 0);
             option.message[0] = "dieFromEnd";
-            doSpecialHandle(newFish, -1, fishInfo.fishId);
+            doSpecialHandle(newFish, -1, fishInfo.type);
         }
 
     }

@@ -20,6 +20,15 @@ static class FishScene
     public const int Seat = 2;
     public static gameScene Scene => MonoSingleton<gameScene>.Instance;
     public static gameInfo Info => gameInfo.getInstance();
+    public static fishManager Fish => MonoSingleton<fishManager>.Instance;
+    public static bulletManager Bullets => MonoSingleton<bulletManager>.Instance;
+    public static SpawnPool Pool(string name) => PoolManager.Pools[name];
+    public static void Click(string path) => Click(UI, path);
+    public static void Click(Component panel, string path) => UICamera.Notify(panel.transform.Find(path).gameObject, "OnClick", null);
+    // Every fish on the table dies (as setFishDead does for a kill), so a test starts with an empty sea.
+    public static void ClearFish() { foreach (int id in Fish.fishTable.Keys.ToList()) Fish.setFishDead(id); }
+    public static void Spawn(int id, int fishId, int line, int type = -1) =>
+        Msg(MsgID.MSGID_OutFish_Rs, new OutFishRs { id = id, type = type, fishId = fishId, num = 1, ratio = 10, line = line });
     public static Transform UI;
 
     public static void Msg(MsgID id, object body = null) =>
@@ -55,6 +64,7 @@ static class FishScene
     public static void Enter()
     {
         if (UI != null) return;
+        if (AppFacade.Instance.GetManager<MyResourceManager>(ManagerName.MyResource) == null) new GameObject("Main").AddComponent<Main>();
         Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";
         WebSocketServer wire = new WebSocketServer(IPAddress.Loopback, WirePort);
         wire.Log.Output = (d, s) => { };
@@ -137,6 +147,7 @@ static class FishScene
         // The game UI: NGUI root and camera holding the seat panels, props, buttons and the red-packet task.
         GameObject root = new GameObject("UIGame1");
         root.SetActive(false);
+        root.transform.position = new Vector3(0, -5000, 0);
         root.AddComponent<UIRoot>();
         UI = N(root.transform, "Camera", typeof(Camera), typeof(UICamera));
         UI.GetComponent<Camera>().orthographic = true;

@@ -17,7 +17,7 @@ public class GameTests
         Assert.True(fishObject.isReverse);
         Assert.Same(UI.Find("area0").gameObject, Scene.areas[Seat].area);
         Assert.Same(UI.Find("area2").gameObject, Scene.areas[0].area);
-        Assert.Equal("100000", Scene.mArea.coinCount.text);
+        Assert.Equal(Info.UserSelf.CoinCount.ToString(), Scene.mArea.coinCount.text);
         Assert.True(GameObject.Find("Main Camera").transform.up.z < -0.9f);
         Assert.Same(UI.Find("area0/muzzle"), MonoSingleton<bulletManager>.Instance.Muzzles[Seat]);
         Assert.NotNull(UI.Find("area0/muzzle/battery"));
@@ -38,5 +38,127 @@ public class GameTests
         Msg(MsgID.MSGID_QuitDesk_Rs, quit);
         Assert.False(Scene.areas[0].area.activeSelf);
         Assert.True(UI.Find("waitJoin/waitJoin2").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void OutFishSpawnsAFishThatSwimsItsPathAndLeavesAtTheEnd()
+    {
+        Spawn(101, 3, 4);
+        fishObject fish = Fish.fishTable[101];
+        Frames(2);
+        Vector3 start = fish.transform.position;
+        Frames(30);
+        Assert.True(Vector3.Distance(start, fish.transform.position) > 5);
+        Frames(400);
+        Assert.False(Fish.fishTable.ContainsKey(101));
+        Assert.False(fish.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GroupAndChainFishSpawnTogether()
+    {
+        Msg(MsgID.MSGID_OutFish_Rs, new OutFishRs { id = 200, type = (int)Defines.em_Fish_Type.em_Type_Group, fishId = 0, num = 3, ratio = 2, line = 1 });
+        Assert.All(new[] { 200, 201, 202 }, id => Assert.False(Fish.fishTable[id].transform.Find("similar").gameObject.activeSelf));
+        Frames(2);
+        Assert.True(Fish.fishTable[202].Hm.tween.isPaused);
+        Msg(MsgID.MSGID_OutFish_Rs, new OutFishRs { id = 300, type = (int)Defines.em_Fish_Type.em_Type_TSLH, fishId = 5, num = 1, ratio = 12, line = 10 });
+        Assert.All(new[] { 300, 301, 302 }, id => Assert.True(Fish.fishTable[id].transform.Find("chain").gameObject.activeSelf));
+        Assert.Equal(300, Fish.fishTable[302].GroupId);
+    }
+
+    [Fact]
+    public void FiringSpendsCoinsSendsShootFishAndTheBulletBouncesOffTheEdges()
+    {
+        ClearFish();
+        Frames(10);
+        ClearSent();
+        long coins = Info.UserSelf.CoinCount;
+        UICamera.currentTouch.pos = new Vector2(1200, 600);
+        Bullets.pressBackCollider();
+        Bullets.clickBackCollider();
+        Bullets.releaseBackCollider();
+        Assert.Equal(coins - 100, Info.UserSelf.CoinCount);
+        ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
+        Assert.Equal(100, shot.paoVal);
+        Transform bullet = Pool("bulletPool").Last();
+        for (int i = 0; i < 90; i++)
+        {
+            Frames(1);
+            Assert.InRange(bullet.position.x, -90f, 90f);
+            Assert.InRange(bullet.position.z, -60f, 60f);
+        }
+        Msg(MsgID.MSGID_ShootFish_Rs, new ShootFishRs { paodanId = shot.paodan[0].paodanId, gold = coins - 100 });
+        Assert.Equal(coins - 100, Info.UserSelf.CoinCount);
+    }
+
+    [Fact]
+    public void NotEnoughCoinsFiresNothingAndOffersThePurchase()
+    {
+        long coins = Info.UserSelf.CoinCount;
+        Info.UserSelf.CoinCount = 50;
+        Frames(2);
+        int shots = Pool("bulletPool").Count;
+        Bullets.clickBackCollider();
+        Assert.Equal(shots, Pool("bulletPool").Count);
+        Assert.Equal(50, Info.UserSelf.CoinCount);
+        Assert.True(PanelTipExitVip.Instance.gameObject.activeSelf);
+        Click(PanelTipExitVip.Instance, "BtnClose");
+        Info.UserSelf.CoinCount = coins;
+    }
+
+    [Fact]
+    public void ABulletOverAFishHitsItAndSendsHitFish()
+    {
+        ClearFish();
+        Spawn(500, 8, 20);
+        Frames(120);
+        fishObject fish = Fish.fishTable[500];
+        ClearSent();
+        UICamera.currentTouch.pos = new Vector2(640, 600);
+        Bullets.pressBackCollider();
+        Bullets.clickBackCollider();
+        ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
+        Transform bullet = Pool("bulletPool").Last();
+        int nets = Pool("particlePool").Count;
+        bullet.position = new Vector3(fish.transform.position.x, 530, fish.transform.position.z);
+        Frames(1);
+        HitFishRq hit = Sent<HitFishRq>(MsgID.MSGID_HitFish_Rq);
+        Assert.Equal(500, hit.fishId);
+        Assert.Equal(shot.paodan[0].paodanId, hit.paodanId);
+        Assert.False(bullet.gameObject.activeSelf);
+        Assert.Equal(nets + 1, Pool("particlePool").Count);
+    }
+
+    [Fact]
+    public void DeadFishKillsWithCoinsFlyingToTheSeatAndABingo()
+    {
+        ClearFish();
+        Spawn(400, 17, 40);
+        Frames(60);
+        long gold = Info.UserSelf.CoinCount + 6000;
+        DeadFishRs dead = new DeadFishRs { posNo = Seat, gold = gold, gainGold = 6000 };
+        dead.deadFishIds.Add(400);
+        Msg(MsgID.MSGID_DeadFish_Rs, dead);
+        Assert.Equal(gold, Info.UserSelf.CoinCount);
+        Assert.False(Fish.fishTable.ContainsKey(400));
+        Assert.Equal(gameConfig.GameData.coinNum[17] + 1, Pool("animationPool").Count);
+        Assert.Equal("6000", UI.Find("bingo/Label").GetComponent<UILabel>().text);
+        Frames(150);
+        Assert.Equal(0, Pool("animationPool").Count);
+        Assert.Equal(gold.ToString(), Scene.mArea.coinCount.text);
+    }
+
+    [Fact]
+    public void AChainKillTakesTheWholeChainAndLeavesOtherFish()
+    {
+        ClearFish();
+        Spawn(800, 4, 12);
+        Msg(MsgID.MSGID_OutFish_Rs, new OutFishRs { id = 810, type = (int)Defines.em_Fish_Type.em_Type_TSLH, fishId = 6, num = 1, ratio = 16, line = 14 });
+        DeadFishRs dead = new DeadFishRs { posNo = 0, gold = 7000, gainGold = 480 };
+        dead.deadFishIds.AddRange(new[] { 810, 811, 812 });
+        Msg(MsgID.MSGID_DeadFish_Rs, dead);
+        Assert.Equal(new[] { 800 }, Fish.fishTable.Keys.ToArray());
+        Assert.Equal(3 * (gameConfig.GameData.coinNum[6] + 1), Pool("animationPool").Count);
+        Frames(150);
     }
 }

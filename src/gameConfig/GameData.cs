@@ -127,9 +127,14 @@ namespace gameConfig {
 	public struct GroupPathConfig
 	{
 		/// <summary>
-		/// The table starts empty.
+		/// Group sizes 1 to 5: each member's sub-path (0 to 4) and its start step.
 		/// </summary>
 		public static Dictionary<int, PathInfo[]> table = new Dictionary<int, PathInfo[]>() {
+			{1, new[] { new PathInfo(2, 0) }},
+			{2, new[] { new PathInfo(1, 0), new PathInfo(3, 1) }},
+			{3, new[] { new PathInfo(1, 0), new PathInfo(2, 1), new PathInfo(3, 2) }},
+			{4, new[] { new PathInfo(0, 0), new PathInfo(1, 1), new PathInfo(3, 2), new PathInfo(4, 3) }},
+			{5, new[] { new PathInfo(0, 0), new PathInfo(1, 1), new PathInfo(2, 2), new PathInfo(3, 3), new PathInfo(4, 4) }},
 		};
 
 		/// <summary>
