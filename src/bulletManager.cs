@@ -926,7 +926,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
     /// <param name="index">游戏玩家对应的桌位</param>
     void resetFireAnimationToBegin(int index)
     {
-        gunFireParticle[index, 0].SetActive(false);
+        if (gunFireParticle[index, 0] != null) gunFireParticle[index, 0].SetActive(false);
         StartCoroutine(gunFireAnimation(index));
         if (gunAnimators[index] != null)
         {
@@ -1202,6 +1202,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         batteryGO.transform.localPosition = FishUtil.StrToVector3(FishUtil.GetWeaponInfoById(batteryIndex).BatteryPos, ':');
         batteryGO.transform.localScale = FishUtil.StrToVector3(FishUtil.GetWeaponInfoById(batteryIndex).BatteryScale, ':');
 
+        if (deskIndex == mGameInfo.UserGameInfo.DeskIndex) _isSuperWeaponFiring = false;
         // Only the local player's special battery starts the 30 s wait; if no shot happens,
         // WaitForSpecialFire fires it.
         if(FishUtil.IsSpecialBattery(batteryIndex) && deskIndex == mGameInfo.UserGameInfo.DeskIndex)

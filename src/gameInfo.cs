@@ -478,6 +478,7 @@ public class gameInfo {
 		Defines.MinaUserOfDesk userGameInfo = new Defines.MinaUserOfDesk();
         userGameInfo.zuoweihao = (byte)data.pos;
 		userGameInfo.weapontype = (byte)data.weapon;
+		mCurrentBatteryType = userGameInfo.weapontype;
         userGameInfo.weaponforcetypelevel = 1;      //服务器目前恒为1
 
 		clearUserInfo();

@@ -522,8 +522,8 @@ public class gameScene : MonoSingleton<gameScene>
 			hasSendPayProp[i] = false;
 		}
 		
-		_specialBgName.Add(21, "dizuo-chaonengpao");
-		_specialBgName.Add(22, "dizuo-zuantoupao");
+		_specialBgName[21] = "dizuo-chaonengpao";
+		_specialBgName[22] = "dizuo-zuantoupao";
 		
 		//check if some fish info loaded from enterdesk message before render fish
 		int p = gameInfo.getInstance().PlayerInfo.RoleInfos.deskRoles.Count;
@@ -808,7 +808,7 @@ public class gameScene : MonoSingleton<gameScene>
 		int _currentIndex=Array.IndexOf(_paoArr, mGameInfo.UserGameInfo.GunValue);
 		
 		// Cycles backward, wrapping from the first value to the last.
-		int _nextIndex=_currentIndex==0?_paoArr.Length-1:_currentIndex-1;
+		int _nextIndex=_currentIndex<=0?_paoArr.Length-1:_currentIndex-1;
 		
 		int _nextPaoValue=_paoArr[_nextIndex];
 		Global.Instance.SetUserPaoValue(_paoArr[_nextIndex]);
@@ -1039,7 +1039,7 @@ public class gameScene : MonoSingleton<gameScene>
 		// Switching to a special battery turns off every prop: the lock icon is reset, lock search
 		// stops, and each prop bit is cleared. _isUsePropTimeStop makes any running prop timer end
 		// on its next frame.
-		for (int i = 0; i < prop.useProgress.Length; ++i)
+		for (int i = 1; i < prop.useProgress.Length; ++i)
 		{
 			if (i == 2)
 			{

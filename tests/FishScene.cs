@@ -54,17 +54,23 @@ static class FishScene
     {
         for (int i = 0; i < 300; i++)
         {
-            while (Got.TryDequeue(out var f)) if (f.Key == id) return PackCodec.Deserialize<T>(f.Value);
+            while (Got.TryDequeue(out var f)) if (f.Key == id) return id == 0 ? default : PackCodec.Deserialize<T>(f.Value);
             Thread.Sleep(5);
         }
         throw new Xunit.Sdk.XunitException("not sent: " + id);
     }
-    public static void ClearSent() { while (Got.TryDequeue(out _)) { } }
+    // Drops what was sent so far: a marker is sent, and everything up to it has arrived once it has.
+    public static void ClearSent()
+    {
+        Singleton<FishMsgHelper>.Instance.NetWorkMgr.SendMessage(Singleton<FishMsgHelper>.Instance.WriteMsg(0, null));
+        Sent<object>(0);
+    }
 
     public static void Enter()
     {
         if (UI != null) return;
         if (AppFacade.Instance.GetManager<MyResourceManager>(ManagerName.MyResource) == null) new GameObject("Main").AddComponent<Main>();
+        Info.PlayerInfo.RoomID = "2";
         Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";
         WebSocketServer wire = new WebSocketServer(IPAddress.Loopback, WirePort);
         wire.Log.Output = (d, s) => { };

@@ -1,6 +1,7 @@
 using System.Linq;
 using LuaFramework;
 using PathologicalGames;
+using protos.Common;
 using protos.FishNet;
 using UnityEngine;
 using Xunit;
@@ -160,5 +161,106 @@ public class GameTests
         Assert.Equal(new[] { 800 }, Fish.fishTable.Keys.ToArray());
         Assert.Equal(3 * (gameConfig.GameData.coinNum[6] + 1), Pool("animationPool").Count);
         Frames(150);
+    }
+
+    [Fact]
+    public void LockOnFindsAFishShowsTheLockBarAndSyncsWithTheServer()
+    {
+        ClearFish();
+        Spawn(600, 10, 30);
+        Frames(90);
+        ClearSent();
+        Click("prop/attribute2");
+        Frames(2);
+        LockFish lockFish = Sent<LockFish>(MsgID.MSGID_LockFish_Rq);
+        Assert.Equal(600, lockFish.fishId);
+        Assert.Equal(0, lockFish.type);
+        Assert.True(Bullets.LockBars[Seat].gameObject.activeSelf);
+        Assert.True(Fish.fishTable[600].transform.Find("targetFrame").gameObject.activeSelf);
+        Msg(MsgID.MSGID_LockFish_Rs, new LockFish { pos = 1, fishId = 600, type = 0 });
+        Assert.Equal(600, Bullets.LockFishId[1]);
+        Msg(MsgID.MSGID_LockFish_Rs, new LockFish { pos = 1, fishId = 600, type = 1 });
+        Assert.Equal(-1, Bullets.LockFishId[1]);
+        Click("prop/attribute2");
+        Frames(10);
+        Assert.Equal(1, Sent<LockFish>(MsgID.MSGID_LockFish_Rq).type);
+        Assert.Equal(-1, Bullets.LockFishId[Seat]);
+        Assert.False(Bullets.LockBars[Seat].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GunValueStepsThroughTheRoomTableAndWrapsAtItsEnds()
+    {
+        Global.Instance.SetUserPaoValue(10000);
+        Click("area0/addGun");
+        Assert.Equal(100, Info.UserGameInfo.GunValue);
+        Assert.Equal("100", Scene.mArea.gunValue.text);
+        Click("area0/subGun");
+        Assert.Equal(10000, Info.UserGameInfo.GunValue);
+        Click("area0/subGun");
+        Assert.Equal(9000, Info.UserGameInfo.GunValue);
+        Global.Instance.SetUserPaoValue(150);
+        Click("area0/subGun");
+        Assert.Equal(10000, Info.UserGameInfo.GunValue);
+        Click("area0/addGun");
+        Assert.Equal(100, Info.UserGameInfo.GunValue);
+    }
+
+    [Fact]
+    public void WeaponSwitchSendsTheWeaponAndATripleShotCostsThreeTimes()
+    {
+        ClearFish();
+        ClearSent();
+        Click("area0/Sprite_Weapon");
+        Assert.Equal(4, Sent<PBInt32>(MsgID.MSGID_SwitchWeapon_Rq).value);
+        Assert.Equal(4, Scene.WeaponType[Seat]);
+        Frames(30);
+        long coins = Info.UserSelf.CoinCount;
+        Bullets.clickBackCollider();
+        Assert.Equal(coins - 300, Info.UserSelf.CoinCount);
+        Assert.Equal(3, Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq).paodan.Count);
+        Click("area0/Sprite_Weapon");
+        Assert.Equal(0, Sent<PBInt32>(MsgID.MSGID_SwitchWeapon_Rq).value);
+        Msg(MsgID.iMSGID_SomeEnterDesk_Rs, Role(1, 20005));
+        Msg(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = 1, weapon = 4 });
+        Assert.Equal(4, Scene.WeaponType[1]);
+        Assert.NotNull(Bullets.Muzzles[1].Find("battery/gunFire2"));
+    }
+
+    [Fact]
+    public void ReJoiningTheDeskTakesTheServersWeaponAndCoins()
+    {
+        DeskRoles roles = new DeskRoles { myDeskRole = Role(Seat, 10001, 50000), roomId = 2, roomType = 2 };
+        roles.myDeskRole.weapon = 4;
+        for (int i = 1; i <= 3; i++) roles.redTask.Add(new RedTask { id = i, name = "RedTask" + i, number = i * 1000 });
+        Msg(MsgID.MSGID_EnterDesk_Rs, roles);
+        Assert.Equal(4, Info.CurrentBatteryType);
+        Assert.Equal(50000, Info.UserSelf.CoinCount);
+        Frames(1);
+        Assert.Equal("50000", Scene.mArea.coinCount.text);
+        roles.myDeskRole = Role(Seat, 10001);
+        Msg(MsgID.MSGID_EnterDesk_Rs, roles);
+        Assert.Equal(0, Info.CurrentBatteryType);
+    }
+
+    [Fact]
+    public void SpecialBatteryFiresByItselfAfterThirtySecondsThenNormalFireReturns()
+    {
+        ClearFish();
+        ClearSent();
+        long coins = Info.UserSelf.CoinCount;
+        Scene.ChangeSpecialBattery(21);
+        Assert.Equal(21, Sent<PBInt32>(MsgID.MSGID_SwitchWeapon_Rq).value);
+        Assert.False(Scene.areas[Seat].area.activeSelf);
+        Frames(30 * 30 + 5);
+        ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
+        Assert.Equal(0, shot.paoVal);
+        Assert.Equal(21, shot.paodan[0].paoType);
+        Assert.Equal(coins, Info.UserSelf.CoinCount);
+        Scene.DischangeSpecialBattery();
+        Assert.True(Scene.areas[Seat].area.activeSelf);
+        Frames(10);
+        Bullets.clickBackCollider();
+        Assert.Equal(coins - 100, Info.UserSelf.CoinCount);
     }
 }
