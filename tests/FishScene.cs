@@ -69,7 +69,8 @@ static class FishScene
     public static void Enter()
     {
         if (UI != null) return;
-        if (AppFacade.Instance.GetManager<MyResourceManager>(ManagerName.MyResource) == null) new GameObject("Main").AddComponent<Main>();
+        AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
+        if (AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua) == null) AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
         Info.PlayerInfo.RoomID = "2";
         Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";
         WebSocketServer wire = new WebSocketServer(IPAddress.Loopback, WirePort);
