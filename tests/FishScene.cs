@@ -25,15 +25,16 @@ static class FishScene
     public static SpawnPool Pool(string name) => PoolManager.Pools[name];
     public static void Click(string path) => Click(UI, path);
     public static void Click(Component panel, string path) => UICamera.Notify(panel.transform.Find(path).gameObject, "OnClick", null);
-    // Every fish on the table dies (as setFishDead does for a kill), so a test starts with an empty sea.
-    public static void ClearFish() { foreach (int id in Fish.fishTable.Keys.ToList()) Fish.setFishDead(id); }
+    // Every fish on the table dies (as setFishDead does for a kill) and flying bullets go back to the pool, so a test starts with an empty sea.
+    public static void ClearFish() { foreach (int id in Fish.fishTable.Keys.ToList()) Fish.setFishDead(id); Pool("bulletPool").DespawnAll(); }
     public static void Spawn(int id, int fishId, int line, int type = -1) =>
         Msg(MsgID.MSGID_OutFish_Rs, new OutFishRs { id = id, type = type, fishId = fishId, num = 1, ratio = 10, line = line });
     public static Transform UI;
 
     public static void Msg(MsgID id, object body = null) =>
         Singleton<FishMsgParseMgr>.Instance.ParseFishMsg((int)id, body == null ? new byte[0] : PackCodec.Serialize(body));
-    public static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.Frame(); }
+    // Runs frames, pausing a moment now and then so the socket's answers (heartbeats) keep up with game time.
+    public static void Frames(int n) { for (int i = 0; i < n; i++) { EngineLoop.Frame(); if (i % 50 == 49) Thread.Sleep(10); } }
 
     public static DeskRole Role(int pos, long id, long gold = 100000) => new DeskRole { roleId = id, pos = pos, gold = gold, rate = 1000, nick = "P" + id };
 
@@ -47,7 +48,15 @@ static class FishScene
         }
     }
     static readonly ConcurrentQueue<KeyValuePair<MsgID, byte[]>> Got = new ConcurrentQueue<KeyValuePair<MsgID, byte[]>>();
-    public const int WirePort = 18661, PayPort = 18662;
+    public static readonly int WirePort = FreePort(), PayPort = FreePort();
+    static int FreePort()
+    {
+        var l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
 
     // Waits for the next message of that id the game sent, skipping others.
     public static T Sent<T>(MsgID id)

@@ -263,4 +263,108 @@ public class GameTests
         Bullets.clickBackCollider();
         Assert.Equal(coins - 100, Info.UserSelf.CoinCount);
     }
+
+    [Fact]
+    public void AutoFirePropFiresUntilTurnedOffAndATimedPropRunsOut()
+    {
+        ClearFish();
+        Frames(5);
+        long coins = Info.UserSelf.CoinCount;
+        UISprite auto = UI.Find("prop/attribute1").GetComponent<UISprite>();
+        Click("prop/attribute1");
+        Assert.Equal("icon-zidong2", auto.spriteName);
+        Frames(31);
+        Assert.True(Info.UserSelf.CoinCount <= coins - 400);
+        Click("prop/attribute1");
+        Assert.Equal("icon-zidong", auto.spriteName);
+        long after = Info.UserSelf.CoinCount;
+        Frames(31);
+        Assert.Equal(after, Info.UserSelf.CoinCount);
+        Scene.useProp(3);
+        Assert.True(UI.Find("prop/progress3").gameObject.activeSelf);
+        Assert.NotEqual(0, Info.CurrentProp & 8);
+        Frames(30 * 30 + 5);
+        Assert.False(UI.Find("prop/progress3").gameObject.activeSelf);
+        Assert.Equal(0, Info.CurrentProp & 8);
+    }
+
+    [Fact]
+    public void ATorpedoIsUsedOnConfirmOrByHoldingAndTheServersAnswerUpdatesTheStock()
+    {
+        BombInfo bombs = MonoSingleton<BombInfo>.Instance;
+        bombs.AddBombItem(10, 2);
+        Transform item = bombs.transform.Find("GoContent/Grid/item0");
+        Assert.Equal("2", item.Find("TxtCount").GetComponent<UILabel>().text);
+        Click("prop/NodeBomb");
+        Assert.True(bombs.transform.Find("GoContent").gameObject.activeSelf);
+        ClearSent();
+        UICamera.Notify(item.gameObject, "OnPress", true);
+        UICamera.Notify(item.gameObject, "OnPress", false);
+        Assert.Equal("是否使用青铜鱼雷？", TipDialogUI.Instance.transform.Find("Label").GetComponent<UILabel>().text);
+        Click(TipDialogUI.Instance, "ok");
+        FishUseProp use = Sent<FishUseProp>(MsgID.MSGID_Jipaiqi_Rq);
+        Assert.Equal(10, use.id);
+        Assert.Equal(1, use.count);
+        UICamera.Notify(item.gameObject, "OnPress", true);
+        Frames(31);
+        UICamera.Notify(item.gameObject, "OnPress", false);
+        Assert.Equal(10, Sent<FishUseProp>(MsgID.MSGID_Jipaiqi_Rq).id);
+        FishUsePropResult result = new FishUsePropResult { result = 1, gold = 90000, propId = 10, residueNum = 1 };
+        result.taskReward.Add(new FishTaskReward { rewardType = 41, rewardNum = 3000 });
+        Msg(MsgID.MSGID_JipaiqiRs, result);
+        Assert.Equal("1", item.Find("TxtCount").GetComponent<UILabel>().text);
+        Assert.Equal(90000, Info.UserSelf.CoinCount);
+        Assert.True(BombRewardUI.Instance.gameObject.activeSelf);
+        Assert.Equal("3000", BombRewardUI.Instance.transform.Find("Label_RewardCount").GetComponent<UILabel>().text);
+        Frames(100);
+        Assert.False(BombRewardUI.Instance.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void RedPacketPointsFillTheStagesAndAFinishedStageIsClaimed()
+    {
+        Info.UserSelf.redTaskPoint = 0;
+        Info.currentRedTaskIndex = -1;
+        Msg(MsgID.MSGID_ShootFish_Rs, new ShootFishRs { paodanId = 9999, gold = Info.UserSelf.CoinCount, point = 1500 });
+        Assert.Equal(1f, UI.Find("TaskRedPackge/FillProgress0").GetComponent<UISprite>().fillAmount);
+        Assert.Equal(0.5f, UI.Find("TaskRedPackge/FillProgress1").GetComponent<UISprite>().fillAmount);
+        Assert.Contains("恭喜您获得", PanelFloatTip.Instance.transform.Find("GoTip/TxtMsg").GetComponent<UILabel>().text);
+        Assert.Equal(0, Info.currentRedTaskIndex);
+        Click("TaskRedPackge/BtnGet");
+        Assert.Equal("普通红包", PanelGetRedReward.Instance.transform.Find("GoGet/bg2/TxtName").GetComponent<UILabel>().text);
+        ClearSent();
+        Click(PanelGetRedReward.Instance, "GoGet/BtnGet");
+        Assert.Equal("1", Sent<StrList>(MsgID.MSGID_FishReward_Rq).strs[0]);
+        Assert.False(PanelGetRedReward.Instance.gameObject.activeSelf);
+        FishRewardResult reward = new FishRewardResult { result = 1, gold = Info.UserSelf.CoinCount + 500 };
+        reward.taskReward.Add(new FishTaskReward { rewardType = 42, rewardNum = 500 });
+        Msg(MsgID.MSGID_FishRewardRs, reward);
+        Assert.Equal(0, Info.UserSelf.redTaskPoint);
+        Assert.Equal(-1, Info.currentRedTaskIndex);
+        Assert.Equal(0f, UI.Find("TaskRedPackge/FillProgress0").GetComponent<UISprite>().fillAmount);
+    }
+
+    [Fact]
+    public void ATideClearsTheSeaSpawnsItsOwnFishAndEnds()
+    {
+        ClearFish();
+        Spawn(900, 5, 16);
+        GameObject title = GameObject.Find("tideFishManager").transform.Find("modelTitle").gameObject;
+        Msg(MsgID.MSGID_FishNotice_Rs, new FishNoticeRs { id = 0 });
+        Assert.True(title.activeSelf);
+        Msg(MsgID.MSGID_FishNotice_Rs, new FishNoticeRs { id = 1, tideId = 0, newFishStartId = 5000 });
+        Frames(2 * 30 + 2);
+        Assert.True(Fish.fishTable[900].Hm.tween.timeScale > 1);
+        Frames(5 * 30 + 30);
+        Assert.Equal(gameConfig.GameModel.Tide, Info.CurrentModel);
+        Assert.False(title.activeSelf);
+        Assert.True(Fish.fishTable.ContainsKey(5000));
+        Spawn(901, 5, 16);
+        Assert.False(Fish.fishTable.ContainsKey(901));
+        Msg(MsgID.MSGID_FishNotice_Rs, new FishNoticeRs { id = 2 });
+        Assert.Equal(gameConfig.GameModel.Normal, Info.CurrentModel);
+        int count = Fish.fishTable.Count;
+        Frames(10 * 30);
+        Assert.True(Fish.fishTable.Count < count);
+    }
 }
