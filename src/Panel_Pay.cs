@@ -603,7 +603,7 @@ public class Panel_Pay : UIBase
 
         if (strState == "geturl")
         {
-            LuaFramework.PlatformUtil.openWebViewWithUrl(strhtml);
+            LuaFramework.PlatformUtil.openWebViewWithUrl(strUrl);
         }
         else if (strState == "posturl")
         {

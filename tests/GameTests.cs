@@ -118,6 +118,7 @@ public class GameTests
         UICamera.currentTouch.pos = new Vector2(640, 600);
         Bullets.pressBackCollider();
         Bullets.clickBackCollider();
+        Bullets.releaseBackCollider();
         ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
         Transform bullet = Pool("bulletPool").Last();
         int nets = Pool("particlePool").Count;
