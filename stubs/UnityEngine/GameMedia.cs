@@ -43,8 +43,8 @@ namespace UnityEngine
         void Init() { if (ready) return; ready = true; bools.Clear(); bools[state] = true; Enter(state, StringToHash("Base Layer." + state), 0f); pending = null; }
         void OnDisable() => ready = false;
         void Enter(string name, int hash, float norm) { cur = name; curHash = hash; startNorm = norm; enteredAt = Time.time; extra = 0; }
-        // A requested state is entered on a later frame (or by Update), as the engine moves between states after the scripts' Update.
-        void Settle() { Init(); if (pending != null && (Time.frameCount > pendingFrame || !EngineLoop.InFrame)) { string p = pending; pending = null; if (p != cur) Enter(p, StringToHash("Base Layer." + p), 0f); } }
+        // A requested state is entered on the next frame (or by Update), as the engine moves between states after the scripts' Update.
+        void Settle(bool now = false) { Init(); if (pending != null && (now || Time.frameCount > pendingFrame)) { string p = pending; pending = null; if (p != cur) Enter(p, StringToHash("Base Layer." + p), 0f); } }
         void Request(string name) { pending = name; pendingFrame = Time.frameCount; }
 
         public bool GetBool(string name) { Init(); return bools.TryGetValue(name, out bool v) && v; }
@@ -66,7 +66,7 @@ namespace UnityEngine
             if (float.IsNegativeInfinity(normalizedTime) && hash == curHash) return;
             Enter(name, hash, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
         }
-        public void Update(float deltaTime) { Settle(); pending = null; extra += deltaTime; }
+        public void Update(float deltaTime) { Settle(true); extra += deltaTime; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             Settle();
