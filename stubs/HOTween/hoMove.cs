@@ -47,6 +47,7 @@ public partial class MessageOptions
     public List<float> num = new List<float>();
     public List<Vector2> vect2 = new List<Vector2>();
     public List<Vector3> vect3 = new List<Vector3>();
+    internal MessageOptions Copy() => new MessageOptions { message = new List<string>(message), type = new List<ValueType>(type), obj = new List<UnityEngine.Object>(obj), text = new List<string>(text), num = new List<float>(num), vect2 = new List<Vector2>(vect2), vect3 = new List<Vector3>(vect3) };
     internal void AddMessage() { message.Add(""); type.Add(ValueType.None); obj.Add(null); text.Add(null); num.Add(0); vect2.Add(Vector2.zero); vect3.Add(Vector3.zero); }
     internal object Value(int i) => type[i] switch
     {
@@ -72,11 +73,20 @@ public partial class hoMove : MonoBehaviour
     public Tweener tween;
     float originSpeed, distance, total, waitLeft;
     int nextPoint, dir = 1;
-    readonly List<Vector3> curve = new List<Vector3>();
-    readonly List<float> lengths = new List<float>();
+    List<Vector3> curve = new List<Vector3>();
+    List<float> lengths = new List<float>();
     float[] pointAt;
 
     void Start() { if (onStart) StartMove(); }
+    // A copy gets its own messages, stops and path state, as the engine's copy of serialized fields gives.
+    internal override Component CloneFor(GameObject g)
+    {
+        hoMove c = (hoMove)base.CloneFor(g);
+        c._messages = _messages.Select(m => m.Copy()).ToList();
+        c.StopAtPoint = (float[])StopAtPoint?.Clone();
+        c.curve = new List<Vector3>(); c.lengths = new List<float>(); c.tween = null;
+        return c;
+    }
 
     public void StartMove()
     {

@@ -69,6 +69,14 @@ public partial class UIEventListener : MonoBehaviour
     void OnKey(KeyCode key) => onKey?.Invoke(gameObject, key);
     void OnTooltip(bool show) => onTooltip?.Invoke(gameObject, show);
 
+    // Delegates are not copied with the object, as the engine does not serialize them.
+    internal override Component CloneFor(GameObject g)
+    {
+        UIEventListener c = (UIEventListener)base.CloneFor(g);
+        c.onSubmit = c.onClick = c.onDoubleClick = c.onDragStart = c.onDragEnd = c.onDragOver = c.onDragOut = null;
+        c.onHover = c.onPress = c.onSelect = c.onTooltip = null; c.onScroll = null; c.onDrag = null; c.onDrop = null; c.onKey = null;
+        return c;
+    }
     public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
 }
 

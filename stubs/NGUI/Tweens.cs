@@ -57,6 +57,7 @@ public abstract partial class UITweener : MonoBehaviour
         }
         else Sample(mFactor, false);
     }
+    internal override Component CloneFor(GameObject g) { UITweener c = (UITweener)base.CloneFor(g); c.onFinished = new List<EventDelegate>(onFinished); return c; }
     public void SetOnFinished(EventDelegate.Callback del) => EventDelegate.Set(onFinished, del);
     public void AddOnFinished(EventDelegate.Callback del) => EventDelegate.Add(onFinished, del);
     public void RemoveOnFinished(EventDelegate del) => onFinished.Remove(del);

@@ -144,6 +144,7 @@ public partial class UIButton : MonoBehaviour
             if (sp != null) sp.spriteName = value ? (mNormal ?? sp.spriteName) : (disabledSprite ?? mNormal ?? sp.spriteName);
         }
     }
+    internal override Component CloneFor(GameObject g) { UIButton c = (UIButton)base.CloneFor(g); c.onClick = new List<EventDelegate>(onClick); return c; }
     void OnClick()
     {
         if (current != null || !isEnabled) return;
@@ -162,6 +163,7 @@ public partial class UIToggle : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
     bool mIsActive, mSet;
     void OnEnable() { if (!list.Contains(this)) list.Add(this); }
+    internal override Component CloneFor(GameObject g) { UIToggle c = (UIToggle)base.CloneFor(g); c.onChange = new List<EventDelegate>(onChange); return c; }
     void OnDisable() => list.Remove(this);
     public bool value
     {
@@ -214,6 +216,7 @@ public partial class UIInput : MonoBehaviour
             try { EventDelegate.Execute(onChange); } finally { current = null; }
         }
     }
+    internal override Component CloneFor(GameObject g) { UIInput c = (UIInput)base.CloneFor(g); c.onChange = new List<EventDelegate>(onChange); c.onSubmit = new List<EventDelegate>(onSubmit); return c; }
     public void Submit() { current = this; try { EventDelegate.Execute(onSubmit); } finally { current = null; } }
     string Validate(string s)
     {
@@ -243,6 +246,7 @@ public partial class UIProgressBar : MonoBehaviour
     public int numberOfSteps;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     float mValue = 1f;
+    internal override Component CloneFor(GameObject g) { UIProgressBar c = (UIProgressBar)base.CloneFor(g); c.onChange = new List<EventDelegate>(onChange); return c; }
     // The value (0..1, snapped to the steps if any) fills the foreground sprite; a change runs onChange.
     public float value
     {

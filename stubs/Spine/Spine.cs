@@ -87,6 +87,7 @@ namespace Spine.Unity
                 if (string.IsNullOrEmpty(value)) AnimationState.ClearTrack(0); else AnimationState.SetAnimation(0, value, loop);
             }
         }
+        internal override Component CloneFor(GameObject g) { SkeletonAnimation c = (SkeletonAnimation)base.CloneFor(g); c.state = null; c.skeleton = new Skeleton(); return c; }
         void Start() { if (!string.IsNullOrEmpty(_animationName) && AnimationState.GetCurrent(0) == null) AnimationState.SetAnimation(0, _animationName, loop); }
         void Update()
         {

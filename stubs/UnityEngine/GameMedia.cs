@@ -28,7 +28,7 @@ namespace UnityEngine
         public string state = "idle";
         public float length = 1f;
         public float speed = 1f;
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        Dictionary<string, bool> bools = new Dictionary<string, bool>();
         string cur, pending;
         int curHash, pendingFrame;
         float enteredAt, startNorm, extra;
@@ -42,6 +42,7 @@ namespace UnityEngine
         }
         void Init() { if (ready) return; ready = true; bools.Clear(); bools[state] = true; Enter(state, StringToHash("Base Layer." + state), 0f); pending = null; }
         void OnDisable() => ready = false;
+        internal override Component CloneFor(GameObject g) { Animator c = (Animator)base.CloneFor(g); c.bools = new Dictionary<string, bool>(); c.ready = false; return c; }
         void Enter(string name, int hash, float norm) { cur = name; curHash = hash; startNorm = norm; enteredAt = Time.time; extra = 0; }
         // A requested state is entered on the next frame (or by Update), as the engine moves between states after the scripts' Update.
         void Settle(bool now = false) { Init(); if (pending != null && (now || Time.frameCount > pendingFrame)) { string p = pending; pending = null; if (p != cur) Enter(p, StringToHash("Base Layer." + p), 0f); } }
