@@ -145,7 +145,10 @@ public partial class hoMove : MonoBehaviour
         if (!orientToPath) return;
         Vector3 ahead = At(Mathf.Clamp(distance + facing * 0.5f, 0, total)) - pos;
         if (ahead.sqrMagnitude < 1e-8f) ahead = pos - before;
-        if (ahead.sqrMagnitude > 1e-8f) transform.LookAt(transform.position + (local && transform.parent != null ? transform.parent.TransformDirection(ahead) : ahead));
+        if (ahead.sqrMagnitude <= 1e-8f) return;
+        // Faces the way ahead with the world's up kept up (yaw, then pitch).
+        Vector3 d = local && transform.parent != null ? transform.parent.TransformDirection(ahead) : ahead;
+        transform.rotation = Quaternion.Euler(-Mathf.Atan2(d.y, Mathf.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0f);
     }
 
     void Update()
