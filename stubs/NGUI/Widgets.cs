@@ -1,5 +1,5 @@
-// Stand-in for NGUI's widgets and containers (UIRect, UIWidget, UILabel, UISprite, UITexture, UIAtlas, UIPanel, UIRoot, UIButton, UIToggle, UIInput,
-// UIProgressBar, UIGrid, UIScrollView, UIStretch, NGUIDebug): plain components holding their state, with no drawing.
+// Stand-in for NGUI's widgets and containers (UIRect, UIWidget, UILabel, UISprite, UITexture, UIAtlas, UIPanel, UIRoot, UIButton,
+// UIToggle, UIInput, UIProgressBar, UIGrid, UIScrollView, UIStretch, NGUIDebug): plain components holding their state, with no drawing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
