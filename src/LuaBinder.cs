@@ -15,6 +15,17 @@ public static class LuaBinder
         Class(L, typeof(View), typeof(Base));
         GetObjectWrap.Register(L);
         IphoneXDeviceWrap.Register(L);
+        BombFishWrap.Register(L);
+        FishMovePathWrap.Register(L);
+        LeanAudioWrap.Register(L);
+        Class(L, typeof(LeanAudioOptions), typeof(object));
+        Class(L, typeof(LeanAudioStream), typeof(object));
+        L.BeginModule("DG");
+        L.BeginModule("Tweening");
+        Enum(L, typeof(DG.Tweening.PathType));
+        Enum(L, typeof(DG.Tweening.PathMode));
+        L.EndModule();
+        L.EndModule();
         L.BeginModule("LuaFramework");
         Class(L, typeof(Singleton<EngineConfig>), typeof(object));
         Enum(L, typeof(eInitStat));

@@ -220,6 +220,49 @@ public class HelpersTests
         UnityEngine.Object.Destroy(parent);
         L.Dispose();
     }
+
+    [Fact]
+    public void DdzCardsAreSelectedByClickAndByDrag()
+    {
+        GameObject seat = new GameObject("point_3");
+        AudioSource sound = new GameObject("audio1").AddComponent<AudioSource>();
+        sound.transform.SetParent(seat.transform);
+        sound.clip = AudioClip.Create("click", 4410, 1, 44100, false);
+        var cards = new List<DDZ_Card>();
+        foreach (string name in new[] { "card_0_3", "card_1_5" })
+        {
+            GameObject go = new GameObject(name), mask = new GameObject("mask");
+            go.transform.SetParent(seat.transform);
+            mask.transform.SetParent(go.transform);
+            mask.SetActive(false);
+            DDZ_Card card = go.AddComponent<DDZ_Card>();
+            card.poker = go.transform;
+            card.mask = mask.transform;
+            cards.Add(card);
+        }
+        EngineLoop.Frame();
+        ExecuteEvents.Execute(cards[0].gameObject, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(20f, cards[0].transform.localPosition.y);
+        Assert.True(sound.isPlaying);
+        EngineLoop.Frame();
+        ExecuteEvents.Execute(cards[0].gameObject, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(0f, cards[0].transform.localPosition.y);
+
+        Input.SetMouseButton(0, true);                           // drag across both cards
+        foreach (DDZ_Card card in cards)
+        {
+            ExecuteEvents.Execute(card.gameObject, new PointerEventData(), ExecuteEvents.pointerEnterHandler);
+            EngineLoop.Frame();
+            ExecuteEvents.Execute(card.gameObject, new PointerEventData(), ExecuteEvents.pointerExitHandler);
+        }
+        Assert.Equal("5_3_", DDZ_Manager.Instance.GetPokerList());
+        Assert.True(cards[1].mask.gameObject.activeSelf);
+        Input.SetMouseButton(0, false);
+        EngineLoop.Frame();
+        Assert.Equal(new[] { 20f, 20f }, new[] { cards[0].transform.localPosition.y, cards[1].transform.localPosition.y });
+        Assert.Null(DDZ_Manager.Instance.GetPokerList());
+        UnityEngine.Object.Destroy(seat);
+    }
 }
 
 // A local HTTP server on 127.0.0.1 for the download tests: Files by path, 404 otherwise; "slow/..." never answers in time.
@@ -254,8 +297,13 @@ sealed class LocalHttp : IDisposable
                 if (path.StartsWith("slow/")) Thread.Sleep(5000);
                 byte[] body;
                 lock (Files) Files.TryGetValue(path, out body);
-                ctx.Response.StatusCode = body == null ? 404 : 200;
-                try { ctx.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0); ctx.Response.Close(); } catch { }
+                try
+                {
+                    ctx.Response.StatusCode = body == null ? 404 : 200;
+                    ctx.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
+                    ctx.Response.Close();
+                }
+                catch { }   // the server was closed while a slow answer waited
             });
         }
     }

@@ -154,4 +154,60 @@ public class WrapsTests
         }
         Directory.Delete(dir, true);
     }
+
+    [Fact]
+    public void LuaMovesAFishAlongAPathAndFindsFishByBombAndRay()
+    {
+        GameObject fish = new GameObject("fish"), still = new GameObject("still");
+        GameObject near = new GameObject("fish_7"), far = new GameObject("fish_8");
+        near.transform.position = new Vector3(1, 0, 0);
+        far.transform.position = new Vector3(0, 0, 6);
+        near.AddComponent<BoxCollider>();
+        far.AddComponent<BoxCollider>();
+        Camera cam = new GameObject("cam").AddComponent<Camera>();
+        cam.transform.position = new Vector3(0, 0, -10);
+        Input.mousePosition = cam.WorldToScreenPoint(far.transform.position);
+        LuaState L = Bound(@"
+            function f(fish, still, cam)
+                local mover = FishMovePath.New()
+                mover.pathType = DG.Tweening.PathType.Linear
+                mover:DoMovePath(fish, {{x = 10, y = 0, z = 0}, {x = 10, y = 10, z = 0}}, 2)
+                mover:DoMovePathNoVector(still, {{x = 0, y = 5, z = 0}}, 1)
+                return BombFish.New():SearchNearUnits({x = 0, y = 0, z = 0}, 3), mover:RayFindGameObject(cam), mover.name
+            end");
+        Assert.Equal(new object[] { "fish_7", "fish_8", "fish_8" }, L.GetFunction("f").Call(new object[] { fish, still, cam }));
+        for (int i = 0; i < 15; i++) EngineLoop.Frame();
+        Assert.InRange(fish.transform.position.x, 4.9f, 5.1f);
+        Assert.InRange(fish.transform.forward.x, 0.99f, 1.01f);
+        Assert.Equal(Quaternion.identity, still.transform.rotation);
+        for (int i = 0; i < 50; i++) EngineLoop.Frame();
+        Assert.Equal(new Vector3(10, 10, 0), fish.transform.position);
+        Assert.Equal(new Vector3(0, 5, 0), still.transform.position);
+        L.Dispose();
+        foreach (GameObject g in new[] { fish, still, near, far, cam.gameObject }) Object.Destroy(g);
+    }
+
+    [Fact]
+    public void LuaMakesASoundWithLeanAudioAndPlaysIt()
+    {
+        AnimationCurve volume = new AnimationCurve(new Keyframe(0, 1), new Keyframe(0.095f, 1));
+        AnimationCurve period = new AnimationCurve(new Keyframe(0, 0.01f), new Keyframe(0.1f, 0.01f));
+        LuaState L = Bound(@"
+            function f(volume, period)
+                local clip = LeanAudio.createAudio(volume, period, LeanAudio.options())
+                return clip, LeanAudio.play(clip), LeanAudio.generatedWaveDistancesCount
+            end");
+        object[] r = L.GetFunction("f").Call(new object[] { volume, period });
+        L.Dispose();
+        AudioClip clip = (AudioClip)r[0];
+        AudioSource source = (AudioSource)r[1];
+        float[] samples = new float[clip.samples];
+        clip.GetData(samples, 0);
+        Assert.Equal(10.0, r[2]);
+        Assert.InRange(samples.Length, 4409, 4410);
+        Assert.InRange(samples[110], 0.99f, 1f);                 // a quarter of the first 0.01 s wave
+        Assert.True(source.isPlaying);
+        for (int i = 0; i < 5; i++) EngineLoop.Frame();
+        Assert.True(source == null);                             // its temporary object is gone when the clip ends
+    }
 }

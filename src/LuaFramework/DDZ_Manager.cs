@@ -41,8 +41,8 @@ namespace LuaFramework
             data = null;
             for (int i = 0; i < upList.Count; i++)
             {
-                // The parent name needs at least three '_'-separated parts; the third is the card.
-                string[] _str = upList[i].transform.parent.name.Split('_');
+                // The card's name needs at least three '_'-separated parts; the third is the card.
+                string[] _str = upList[i].name.Split('_');
 
                 string card = _str[2];
 
