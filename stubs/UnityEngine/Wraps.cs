@@ -1,5 +1,6 @@
 // Stand-in additions to the Unity engine used by the Lua wraps' classes: Physics.OverlapSphere (colliders whose bounds come
-// within the radius) and an AudioClip's sample data (SetData/GetData, kept in memory).
+// within the radius), an AudioClip's sample data (SetData/GetData, kept in memory), and the delegate types DelegateFactory names
+// (Application callbacks, Canvas.WillRenderCanvases).
 using System;
 using System.Collections.Generic;
 
@@ -36,5 +37,22 @@ namespace UnityEngine
             Array.Copy(data, offsetSamples, values, 0, Math.Min(values.Length, data.Length - offsetSamples));
             return true;
         }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static partial class Application
+    {
+        public delegate void LowMemoryCallback();
+        public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+    }
+
+    public sealed class Canvas : Behaviour
+    {
+        public delegate void WillRenderCanvases();
     }
 }
