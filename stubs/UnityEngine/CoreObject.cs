@@ -141,6 +141,15 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            if (c is Transform nt)
+            {
+                // A Transform kind (RectTransform) takes the place of the object's Transform.
+                nt.CopyLocal(transform);
+                foreach (Transform ch in transform.children.ToList()) ch.SetParentRaw(nt);
+                Transform p = transform.parent; transform.SetParentRaw(null); nt.SetParentRaw(p);
+                components[0] = transform = nt;
+                return nt;
+            }
             components.Add(c);
             if (inScene && activeInHierarchy && c is Behaviour b) { b.EnsureAwake(); if (b.enabled && !b.destroyed) b.Call("OnEnable"); }
             return c;
@@ -223,6 +232,13 @@ namespace UnityEngine
         GameObject CloneNode(Transform parent, Dictionary<object, object> map)
         {
             GameObject g = new GameObject(name, true) { active = active, tag = tag, layer = layer };
+            if (transform.GetType() != typeof(Transform))
+            {
+                g.AddComponent(transform.GetType());
+                for (Type t = transform.GetType(); t != typeof(Transform); t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(g.transform, f.GetValue(transform));
+            }
             map[this] = g; map[transform] = g.transform;
             g.transform.CopyLocal(transform);
             if (parent != null) g.transform.SetParentRaw(parent);
@@ -262,11 +278,23 @@ namespace UnityEngine
         public bool CompareTag(string t) => gameObject.tag == t;
         public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(method, value, o);
         public void BroadcastMessage(string method, object value = null) => gameObject.BroadcastMessage(method, value);
+        // As the engine copies serialized state only: a serialized collection is copied, any other collection or delegate
+        // starts as a fresh instance has it.
         internal virtual Component CloneFor(GameObject g)
         {
             Component c = (Component)MemberwiseClone();
             c.gameObject = g;
             if (c is Behaviour b) b.ResetRuntimeState();
+            Component fresh = null;
+            for (Type t = GetType(); t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object v = f.GetValue(this);
+                    if (f.IsInitOnly || v == null || v is string || v is Object || !(v is IEnumerable || v is Delegate)) continue;
+                    bool serialized = !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !(v is Delegate);
+                    if (serialized) f.SetValue(c, v is Array a ? a.Clone() : Activator.CreateInstance(v.GetType(), v));
+                    else f.SetValue(c, f.GetValue(fresh ??= (Component)Activator.CreateInstance(GetType(), true)));
+                }
             return c;
         }
     }
@@ -441,7 +469,8 @@ namespace UnityEngine
         static Quaternion FromTo(Vector3 a, Vector3 b)
         {
             Vector3 axis = Vector3.Cross(a, b);
-            return axis.sqrMagnitude < 1e-10f ? (Vector3.Dot(a, b) > 0 ? Quaternion.identity : Quaternion.AngleAxis(180, Vector3.forward)) : Quaternion.AngleAxis(Vector3.Angle(a, b), axis);
+            Vector3 side = Mathf.Abs(a.x) < 0.9f ? Vector3.Cross(a, Vector3.right) : Vector3.Cross(a, Vector3.up);
+            return axis.sqrMagnitude < 1e-10f ? (Vector3.Dot(a, b) > 0 ? Quaternion.identity : Quaternion.AngleAxis(180, side)) : Quaternion.AngleAxis(Vector3.Angle(a, b), axis);
         }
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
