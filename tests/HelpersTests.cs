@@ -254,8 +254,7 @@ sealed class LocalHttp : IDisposable
                 if (path.StartsWith("slow/")) Thread.Sleep(5000);
                 byte[] body;
                 lock (Files) Files.TryGetValue(path, out body);
-                ctx.Response.StatusCode = body == null ? 404 : 200;
-                try { ctx.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0); ctx.Response.Close(); } catch { }
+                try { ctx.Response.StatusCode = body == null ? 404 : 200; ctx.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0); ctx.Response.Close(); } catch { }
             });
         }
     }
