@@ -297,13 +297,7 @@ sealed class LocalHttp : IDisposable
                 if (path.StartsWith("slow/")) Thread.Sleep(5000);
                 byte[] body;
                 lock (Files) Files.TryGetValue(path, out body);
-                try
-                {
-                    ctx.Response.StatusCode = body == null ? 404 : 200;
-                    ctx.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
-                    ctx.Response.Close();
-                }
-                catch { }   // the server was closed while a slow answer waited
+                try { ctx.Response.StatusCode = body == null ? 404 : 200; ctx.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0); ctx.Response.Close(); } catch { }
             });
         }
     }
