@@ -13,6 +13,7 @@ namespace LuaFramework
         {
             lua = new LuaState();
             LuaBinder.Bind(lua);
+            DelegateFactory.Init();
             lua.Start();
             lua.DoFile("Main.lua");
             CallFunction("Main");
