@@ -15,6 +15,7 @@ public static class LuaBinder
         Class(L, typeof(View), typeof(Base));
         GetObjectWrap.Register(L);
         IphoneXDeviceWrap.Register(L);
+        WebSocketProxyWrap.Register(L);
         L.BeginModule("LuaFramework");
         Class(L, typeof(Singleton<EngineConfig>), typeof(object));
         Enum(L, typeof(eInitStat));

@@ -39,7 +39,7 @@ public class WebSocketProxy
         _webSocket = new WebSocket(url, protocols);
         _webSocket.OnOpen += new EventHandler(OnOpen);
         _webSocket.OnMessage += new EventHandler<MessageEventArgs>(OnMessage);
-        _webSocket.OnError += new EventHandler<ErrorEventArgs>(OnError);
+        _webSocket.OnError += new EventHandler<WebSocketSharp.ErrorEventArgs>(OnError);
         _webSocket.OnClose += new EventHandler<CloseEventArgs>(OnClose);
 
         _memoryStream = new MemoryStream();
@@ -47,7 +47,7 @@ public class WebSocketProxy
 
     public void startConnect()
     {
-        _webSocket.ConnectAsync();
+        System.Threading.Tasks.Task.Run(() => _webSocket.Connect());
     }
 
     byte[] _buff = new byte[512]; //消息解析缓冲区 websocket会自动进行分包发送 但是这里可以不用考虑这一点 我们以及同二进制头解决粘包问题
@@ -99,7 +99,7 @@ public class WebSocketProxy
     }
 
     //出现错误
-    public void OnError(System.Object sender, ErrorEventArgs e)
+    public void OnError(System.Object sender, WebSocketSharp.ErrorEventArgs e)
     {
         Debug.Log("WebSocketProxy OnError");
 
@@ -160,12 +160,12 @@ public class WebSocketProxy
 
     public void SendBuff(byte[] buff)
     {
-        webSocket.SendAsync(buff, null);
+        webSocket.Send(buff);
     }
 
     public void SendString(string buff)
     {
-        webSocket.SendAsync(buff, null);
+        webSocket.Send(buff);
     }
 
     public void Close()

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Threading;
 using GameServer;
 using LuaFramework;
+using LuaInterface;
+using WebSocketSharp.Server;
 using protos.Common;
 using protos.FishNet;
 using UnityEngine;
@@ -83,5 +85,42 @@ public class ProtocolTests : IDisposable
 
         net.Connect("127.0.0.1", Port);
         FramesUntil(() => Got(MsgID.iMSG_Socket_ConnectFail));
+    }
+
+    // Sends two frames so that the first packet holds one and a half frames and the second the rest.
+    class SplitSender : WebSocketBehavior
+    {
+        protected override void OnOpen()
+        {
+            byte[] a = GameServerStandIn.Frame(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = 1, weapon = 2 });
+            byte[] b = GameServerStandIn.Frame(MsgID.MSGID_HeartRs);
+            Send(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(a, System.Linq.Enumerable.Take(b, 3))));
+            Send(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(b, 3)));
+        }
+    }
+
+    [Fact]
+    public void WebSocketProxyJoinsSplitFramesAndSplitsJoinedOnes()
+    {
+        HttpServer raw = new HttpServer(System.Net.IPAddress.Loopback, Port + 1);
+        raw.AddWebSocketService<SplitSender>("/");
+        raw.Start();
+        AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
+        LuaState L = new LuaState();
+        LuaBinder.Bind(L);
+        L.DoString(@"t = { got = {} }
+            function t.OnData(self, d) table.insert(self.got, d) end
+            t.ws = WebSocketProxy.New(t, 'ws://127.0.0.1:" + (Port + 1) + @"/')
+            t.ws:startConnect()");
+        FramesUntil(() => (double)L.DoString("return #t.got")[0] == 2);
+        object[] r = L.DoString("return t.got[1], t.got[2]");
+        L.DoString("t.ws:Close()");
+        L.Dispose();
+        raw.Stop();
+
+        SocketData first = (SocketData)r[0], second = (SocketData)r[1];
+        Assert.Equal(new object[] { 8, 4 }, new object[] { first.length, second.length });
+        Assert.Equal(2, PackCodec.Deserialize<SwitchWeaponRs>(first.byteBuffer.buffer[4..]).weapon);
+        Assert.Equal((int)MsgID.MSGID_HeartRs, (second.byteBuffer.buffer[2] << 8) | second.byteBuffer.buffer[3]);
     }
 }
