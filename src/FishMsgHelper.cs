@@ -90,6 +90,7 @@ public class FishMsgHelper
     // 连接断开或出错: 释放套接字
     public void OnCloseHandle()
     {
+        ISCONNECT = false;
         NetWorkMgr.Close();
     }
 
