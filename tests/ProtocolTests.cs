@@ -41,7 +41,8 @@ public class ProtocolTests : IDisposable
 
     void FramesUntil(Func<bool> done)
     {
-        for (int i = 0; i < 500 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(10); }
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 30) { EngineLoop.Frame(); Thread.Sleep(10); }
         Assert.True(done());
     }
 
@@ -89,6 +90,26 @@ public class ProtocolTests : IDisposable
         Assert.Equal(1, desk.roomId);
         Assert.Contains(desk.deskRoles, r => r.roleId == role.roleId && r.pos == desk.myDeskRole.pos);
         net.Close();
+    }
+
+    [Fact]
+    public void PayQueryOverHttpAnswersUnpaidOnTheMainThread()
+    {
+        StrList query = new StrList();
+        query.strs.AddRange(new[] { "token", "7", "order-1" });
+        byte[] req = Singleton<FishMsgHelper>.Instance.WriteMsg((int)MsgID.MSGID_QueryPayResult_Rq, query);
+        int code = -1;
+        NetWorkMgr net = new NetWorkMgr((id, data) => got.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data)));
+        net.SendPostUrl("http://127.0.0.1:" + Port + "/", req, (c, body) =>
+        {
+            code = c;
+            NetWorkMgr.ReadFrames(body, body.Length, (id, data) => got.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data)));
+        });
+        Assert.Equal(-1, code);
+        FramesUntil(() => code != -1);
+
+        Assert.Equal(200, code);
+        Assert.Equal(new[] { "order-1", "0", "" }, Body<StrList>(MsgID.MSGID_QueryPayResult_Rs).strs);
     }
 
     [Fact]

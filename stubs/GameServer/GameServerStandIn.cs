@@ -68,7 +68,9 @@ namespace GameServer
                     output.Write(reply, 0, reply.Length);
                 }
                 e.Response.StatusCode = 200;
-                e.Response.Close(output.ToArray(), false);
+                e.Response.ContentLength64 = output.Length;
+                output.WriteTo(e.Response.OutputStream);
+                e.Response.Close();
             };
             server.Start();
             fishTimer = new Timer(_ => OutFish(), null, fishIntervalMs, fishIntervalMs);
