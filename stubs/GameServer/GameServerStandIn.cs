@@ -250,7 +250,7 @@ namespace GameServer
                     foreach (int old in desk.fishes.Where(f => (DateTime.Now - f.Value.born).TotalSeconds > 90).Select(f => f.Key).ToList())
                         desk.fishes.Remove(old);
                     int kind = Rand.Next(Ratios.Length);
-                    OutFishRs fish = new OutFishRs { id = desk.nextFishId, type = 0, fishId = kind, num = 1, ratio = Ratios[kind], line = 4 + Rand.Next(56) };
+                    OutFishRs fish = new OutFishRs { id = desk.nextFishId, type = -1, fishId = kind, num = 1, ratio = Ratios[kind], line = 4 + Rand.Next(56) };
                     desk.nextFishId = desk.nextFishId % 9999 + 1;
                     desk.fishes[fish.id] = new Fish { ratio = fish.ratio, born = DateTime.Now };
                     ToDesk(desk, Frame(MsgID.MSGID_OutFish_Rs, fish));
