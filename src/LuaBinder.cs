@@ -15,6 +15,7 @@ public static class LuaBinder
         Class(L, typeof(View), typeof(Base));
         GetObjectWrap.Register(L);
         IphoneXDeviceWrap.Register(L);
+        WebSocketProxyWrap.Register(L);
         BombFishWrap.Register(L);
         FishMovePathWrap.Register(L);
         LeanAudioWrap.Register(L);
