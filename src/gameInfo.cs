@@ -478,6 +478,7 @@ public class gameInfo {
 		Defines.MinaUserOfDesk userGameInfo = new Defines.MinaUserOfDesk();
         userGameInfo.zuoweihao = (byte)data.pos;
 		userGameInfo.weapontype = (byte)data.weapon;
+		mCurrentBatteryType = userGameInfo.weapontype;
         userGameInfo.weaponforcetypelevel = 1;      //服务器目前恒为1
 
 		clearUserInfo();
@@ -1165,7 +1166,7 @@ public class userInfo{
 
 			if (mGameInfo.CurrentState == gameConfig.GameState.OnGame) {
 
-				mGameInfo.GameScene.updateUserInfo(mGameInfo.UserGameInfo.DeskIndex,gameConfig.userInfoChangeType.ExperinenceChanged,mCurrentExperience,value);
+				mGameInfo.GameScene.updateUserInfo(mGameInfo.UserGameInfo.DeskIndex,gameConfig.userInfoChangeType.ExperinenceChanged,value);
 			}
 		}
 	}
