@@ -137,6 +137,7 @@ namespace LuaFramework
             AppFacade.Instance.AddManager<PanelManager>(ManagerName.Panel);
             AppFacade.Instance.AddManager<ThreadManager>(ManagerName.Thread);
             AppFacade.Instance.AddManager<GameManager>(ManagerName.Game);
+            AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
         }
     }
 
