@@ -3,6 +3,17 @@
 /// </summary>
 public static class FishEnter
 {
+	// 大厅交来玩家信息: 记下并连接游戏服务器 (EngineConfig 的地址), 连上后 SendMsgToSvr 登录
+	public static void EnterGame(string token, string gameId, string roomId)
+	{
+		Defines.NewPlayerInfo info = gameInfo.getInstance().PlayerInfo;
+		info.GameToken = token;
+		info.GameID = gameId;
+		info.RoomID = roomId;
+		info.HttpUrl = "http://" + EngineConfig.Instance.SocketAddress + ":" + EngineConfig.Instance.SocketPort + "/";
+		Singleton<FishMsgHelper>.Instance.Connect();
+	}
+
 	// 连上游戏服务器后用大厅给的令牌和游戏ID登录
 	public static void SendMsgToSvr()
 	{
@@ -22,13 +33,12 @@ public static class FishEnter
 		Util.CallMethod("FishEnter", "RestartMainUi");
 	}
 
-	// 离开鱼游戏: 断开游戏连接, 回到大厅
+	// 离开鱼游戏: 退出游戏服务器, 它的回应 (ExitGame_Rs) 断开连接并回到大厅
 	public static void CloseCurrentGame()
 	{
-		FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
-		helper.ISCONNECT = false;
-		helper.FISHSOCKETBEGIN = false;
-		helper.NetWorkMgr.Close();
-		RestartMainUiMsg();
+		if (Singleton<FishMsgHelper>.Instance.ISCONNECT)
+			Singleton<FishMsgSendMgr>.Instance.SendExitGame();
+		else
+			RestartMainUiMsg();
 	}
 }

@@ -55,7 +55,7 @@ public class FishMsgHelper
 
     void ParseMsg(int iMsgID, byte[] data)
     {
-        Debug.Log("FishMsg " + (MsgID)iMsgID);
+        Singleton<FishMsgParseMgr>.Instance.ParseFishMsg(iMsgID, data);
     }
 
     public void UpdateReciveHeartTime()
@@ -82,7 +82,7 @@ public class FishMsgHelper
         }
         if (Time.time - m_fSendHeartTime >= HEART_INTERVAL)
         {
-            NetWorkMgr.SendMessage(WriteMsg((int)MsgID.MSGID_Heart_Rq, null));
+            Singleton<FishMsgSendMgr>.Instance.SendGetHeartTime();
             UpdateSendHeartTime();
         }
     }
@@ -90,13 +90,14 @@ public class FishMsgHelper
     // 连接断开或出错: 释放套接字
     public void OnCloseHandle()
     {
+        ISCONNECT = false;
         NetWorkMgr.Close();
     }
 
     public void OnConnectServerFailed()
     {
         ISCONNECT = false;
-        Debug.Log("FishMsgHelper connect failed");
+        Singleton<NetStateHandle>.Instance.handleNet(2);
     }
 }
 

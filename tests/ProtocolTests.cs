@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using LuaFramework;
@@ -12,10 +15,25 @@ using Xunit;
 
 public class ProtocolTests : IDisposable
 {
-    const int Port = 18650;
+    readonly int Port = FreePort();
     readonly List<KeyValuePair<MsgID, byte[]>> got = new List<KeyValuePair<MsgID, byte[]>>();
 
-    public ProtocolTests() { GameServerStandIn.Start(Port, 200); }
+    public ProtocolTests()
+    {
+        GameServerStandIn.Start(Port, 200);
+        EngineConfig.Instance.Init();
+        object config = typeof(EngineConfig).GetField("mData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EngineConfig.Instance);
+        config.GetType().GetField("SocketPort").SetValue(config, Port);
+    }
+
+    static int FreePort()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
     public void Dispose() { GameServerStandIn.Stop(); }
 
     bool Got(MsgID id) => got.Exists(m => m.Key == id);
@@ -66,12 +84,28 @@ public class ProtocolTests : IDisposable
         FramesUntil(() => Got(MsgID.MSGID_OutFish_Rs));
 
         RoleInfo role = Body<RoleInfo>(MsgID.MSGID_Login_Rs);
-        Assert.Equal(100000, Body<ItemNoticeRs>(MsgID.MSGID_ItemNotice_Rs).items[0].v2);
         DeskRoles desk = Body<DeskRoles>(MsgID.MSGID_EnterDesk_Rs);
         Assert.Equal(role.roleId, desk.myDeskRole.roleId);
         Assert.Equal(1, desk.roomId);
         Assert.Contains(desk.deskRoles, r => r.roleId == role.roleId && r.pos == desk.myDeskRole.pos);
         net.Close();
+    }
+
+    [Fact]
+    public void EnterGameLogsInAndEntersADeskThroughParseFishMsg()
+    {
+        Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
+        Defines.NewPlayerInfo info = gameInfo.getInstance().PlayerInfo;
+        FishEnter.EnterGame("token-b", "7", "1");
+        FramesUntil(() => info.RoleInfos != null);
+
+        Assert.True(Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        Assert.NotEqual(0, info.RoleID);
+        Assert.Equal(info.RoleID, info.RoleInfos.myDeskRole.roleId);
+        Assert.Equal(100000, gameInfo.getInstance().UserSelf.CoinCount);
+        Assert.Equal(1, gameInfo.getInstance().UserGameInfo.roomId);
+        FishEnter.CloseCurrentGame();
+        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
     }
 
     [Fact]
@@ -87,10 +121,10 @@ public class ProtocolTests : IDisposable
         FramesUntil(() => Got(MsgID.iMSG_Socket_ConnectFail));
     }
 
-    // Sends two frames so that the first packet holds one and a half frames and the second the rest.
+    // Answers any message with two frames: the first packet holds one and a half frames, the second the rest.
     class SplitSender : WebSocketBehavior
     {
-        protected override void OnOpen()
+        protected override void OnMessage(WebSocketSharp.MessageEventArgs e)
         {
             byte[] a = GameServerStandIn.Frame(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = 1, weapon = 2 });
             byte[] b = GameServerStandIn.Frame(MsgID.MSGID_HeartRs);
@@ -102,19 +136,23 @@ public class ProtocolTests : IDisposable
     [Fact]
     public void WebSocketProxyJoinsSplitFramesAndSplitsJoinedOnes()
     {
-        HttpServer raw = new HttpServer(System.Net.IPAddress.Loopback, Port + 1);
+        int rawPort = FreePort();
+        HttpServer raw = new HttpServer(IPAddress.Loopback, rawPort);
         raw.AddWebSocketService<SplitSender>("/");
         raw.Start();
         AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
         LuaState L = new LuaState();
         LuaBinder.Bind(L);
         L.DoString(@"t = { got = {} }
+            function t.OnOpen(self) self.ws:SendString('go') end
             function t.OnData(self, d) table.insert(self.got, d) end
-            t.ws = WebSocketProxy.New(t, 'ws://127.0.0.1:" + (Port + 1) + @"/')
+            function t.OnClose(self) self.closed = true end
+            t.ws = WebSocketProxy.New(t, 'ws://127.0.0.1:" + rawPort + @"/')
             t.ws:startConnect()");
         FramesUntil(() => (double)L.DoString("return #t.got")[0] == 2);
         object[] r = L.DoString("return t.got[1], t.got[2]");
         L.DoString("t.ws:Close()");
+        FramesUntil(() => true.Equals(L.DoString("return t.closed")[0]));
         L.Dispose();
         raw.Stop();
 

@@ -144,9 +144,6 @@ namespace GameServer
                     if (!Roles.TryGetValue(token, out roleId)) Roles[token] = roleId = 10001 + Roles.Count;
                     player = new Player { conn = this, roleId = roleId, nick = "Player" + roleId, gold = StartGold };
                     Push(Frame(MsgID.MSGID_Login_Rs, new RoleInfo { roleId = roleId, nick = player.nick, portrait = 1 }));
-                    ItemNoticeRs items = new ItemNoticeRs();
-                    items.items.Add(new IntLong { v1 = 1, v2 = player.gold });
-                    Push(Frame(MsgID.MSGID_ItemNotice_Rs, items));
                     return;
                 }
                 if (player == null) return;
