@@ -41,7 +41,7 @@ public class ProtocolTests : IDisposable
 
     void FramesUntil(Func<bool> done)
     {
-        for (int i = 0; i < 500 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(10); }
+        for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(10); }
         Assert.True(done());
     }
 
@@ -106,6 +106,32 @@ public class ProtocolTests : IDisposable
         Assert.Equal(1, gameInfo.getInstance().UserGameInfo.roomId);
         FishEnter.CloseCurrentGame();
         FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
+    }
+
+    // Takes every message and answers none.
+    class Silent : WebSocketBehavior
+    {
+        public static int hearts;
+        protected override void OnMessage(WebSocketSharp.MessageEventArgs e)
+        {
+            foreach (var f in GameServerStandIn.ReadFrames(e.RawData))
+                if (f.Key == MsgID.MSGID_Heart_Rq) Interlocked.Increment(ref hearts);
+        }
+    }
+
+    [Fact]
+    public void HeartbeatsGoOutAndAMissedReplyCloses()
+    {
+        GameServerStandIn.Stop();
+        HttpServer raw = new HttpServer(IPAddress.Loopback, Port);
+        raw.AddWebSocketService<Silent>("/");
+        raw.Start();
+        FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
+        helper.Connect();
+        FramesUntil(() => helper.ISCONNECT);
+        FramesUntil(() => !helper.ISCONNECT);
+        raw.Stop();
+        Assert.InRange(Silent.hearts, 2, 3);
     }
 
     [Fact]
