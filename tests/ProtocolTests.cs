@@ -113,6 +113,49 @@ public class ProtocolTests : IDisposable
     }
 
     [Fact]
+    public void EnterGameLogsInAndEntersADeskThroughParseFishMsg()
+    {
+        Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
+        Defines.NewPlayerInfo info = gameInfo.getInstance().PlayerInfo;
+        FishEnter.EnterGame("token-b", "7", "1");
+        FramesUntil(() => info.RoleInfos != null);
+
+        Assert.True(Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        Assert.NotEqual(0, info.RoleID);
+        Assert.Equal(info.RoleID, info.RoleInfos.myDeskRole.roleId);
+        Assert.Equal(100000, gameInfo.getInstance().UserSelf.CoinCount);
+        Assert.Equal(1, gameInfo.getInstance().UserGameInfo.roomId);
+        FishEnter.CloseCurrentGame();
+        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
+    }
+
+    // Takes every message and answers none.
+    class Silent : WebSocketBehavior
+    {
+        public static int hearts;
+        protected override void OnMessage(WebSocketSharp.MessageEventArgs e)
+        {
+            foreach (var f in GameServerStandIn.ReadFrames(e.RawData))
+                if (f.Key == MsgID.MSGID_Heart_Rq) Interlocked.Increment(ref hearts);
+        }
+    }
+
+    [Fact]
+    public void HeartbeatsGoOutAndAMissedReplyCloses()
+    {
+        GameServerStandIn.Stop();
+        HttpServer raw = new HttpServer(IPAddress.Loopback, Port);
+        raw.AddWebSocketService<Silent>("/");
+        raw.Start();
+        FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
+        helper.Connect();
+        FramesUntil(() => helper.ISCONNECT);
+        FramesUntil(() => !helper.ISCONNECT);
+        raw.Stop();
+        Assert.InRange(Silent.hearts, 2, 3);
+    }
+
+    [Fact]
     public void ServerGoingAwayReachesSocketClose()
     {
         NetWorkMgr net = new NetWorkMgr((id, data) => got.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data)));
