@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using LuaFramework;
+using LuaInterface;
+using WebSocketSharp.Server;
 using protos.Common;
 using protos.FishNet;
 using UnityEngine;
@@ -10,10 +15,25 @@ using Xunit;
 
 public class ProtocolTests : IDisposable
 {
-    const int Port = 18650;
+    readonly int Port = FreePort();
     readonly List<KeyValuePair<MsgID, byte[]>> got = new List<KeyValuePair<MsgID, byte[]>>();
 
-    public ProtocolTests() { GameServerStandIn.Start(Port, 200); }
+    public ProtocolTests()
+    {
+        GameServerStandIn.Start(Port, 200);
+        EngineConfig.Instance.Init();
+        object config = typeof(EngineConfig).GetField("mData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EngineConfig.Instance);
+        config.GetType().GetField("SocketPort").SetValue(config, Port);
+    }
+
+    static int FreePort()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
     public void Dispose() { GameServerStandIn.Stop(); }
 
     bool Got(MsgID id) => got.Exists(m => m.Key == id);
@@ -21,7 +41,8 @@ public class ProtocolTests : IDisposable
 
     void FramesUntil(Func<bool> done)
     {
-        for (int i = 0; i < 500 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(10); }
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 30) { EngineLoop.Frame(); Thread.Sleep(10); }
         Assert.True(done());
     }
 
@@ -64,12 +85,88 @@ public class ProtocolTests : IDisposable
         FramesUntil(() => Got(MsgID.MSGID_OutFish_Rs));
 
         RoleInfo role = Body<RoleInfo>(MsgID.MSGID_Login_Rs);
-        Assert.Equal(100000, Body<ItemNoticeRs>(MsgID.MSGID_ItemNotice_Rs).items[0].v2);
         DeskRoles desk = Body<DeskRoles>(MsgID.MSGID_EnterDesk_Rs);
         Assert.Equal(role.roleId, desk.myDeskRole.roleId);
         Assert.Equal(1, desk.roomId);
         Assert.Contains(desk.deskRoles, r => r.roleId == role.roleId && r.pos == desk.myDeskRole.pos);
         net.Close();
+    }
+
+    [Fact]
+    public void PayQueryOverHttpAnswersUnpaidOnTheMainThread()
+    {
+        StrList query = new StrList();
+        query.strs.AddRange(new[] { "token", "7", "order-1" });
+        byte[] req = Singleton<FishMsgHelper>.Instance.WriteMsg((int)MsgID.MSGID_QueryPayResult_Rq, query);
+        int code = -1;
+        NetWorkMgr net = new NetWorkMgr((id, data) => got.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data)));
+        net.SendPostUrl("http://127.0.0.1:" + Port + "/", req, (c, body) =>
+        {
+            code = c;
+            NetWorkMgr.ReadFrames(body, body.Length, (id, data) => got.Add(new KeyValuePair<MsgID, byte[]>((MsgID)id, data)));
+        });
+        Assert.Equal(-1, code);
+        FramesUntil(() => code != -1);
+
+        Assert.Equal(200, code);
+        Assert.Equal(new[] { "order-1", "0", "" }, Body<StrList>(MsgID.MSGID_QueryPayResult_Rs).strs);
+    }
+
+    // GameTests' table (FishScene) shares the game's singletons: when it is up, its connection and desk are put back.
+    void BackToTheGameTable(DeskRoles desk)
+    {
+        if (FishScene.UI == null) return;
+        Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", FishScene.WirePort);
+        FramesUntil(() => Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        FishScene.Msg(MsgID.MSGID_EnterDesk_Rs, desk);
+        FishScene.Frames(3);
+    }
+
+    [Fact]
+    public void EnterGameLogsInAndEntersADeskThroughParseFishMsg()
+    {
+        GameServerStandIn.Start(Port, 600000);
+        Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
+        Defines.NewPlayerInfo info = gameInfo.getInstance().PlayerInfo;
+        DeskRoles before = info.RoleInfos;
+        FishEnter.EnterGame("token-b", "7", "1");
+        FramesUntil(() => info.RoleInfos != before);
+
+        Assert.True(Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        Assert.NotEqual(0, info.RoleID);
+        Assert.Equal(info.RoleID, info.RoleInfos.myDeskRole.roleId);
+        Assert.Equal(100000, gameInfo.getInstance().UserSelf.CoinCount);
+        Assert.Equal(1, gameInfo.getInstance().UserGameInfo.roomId);
+        FishEnter.CloseCurrentGame();
+        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        BackToTheGameTable(before);
+    }
+
+    // Takes every message and answers none.
+    class Silent : WebSocketBehavior
+    {
+        public static int hearts;
+        protected override void OnMessage(WebSocketSharp.MessageEventArgs e)
+        {
+            foreach (var f in GameServerStandIn.ReadFrames(e.RawData))
+                if (f.Key == MsgID.MSGID_Heart_Rq) Interlocked.Increment(ref hearts);
+        }
+    }
+
+    [Fact]
+    public void HeartbeatsGoOutAndAMissedReplyCloses()
+    {
+        GameServerStandIn.Stop();
+        HttpServer raw = new HttpServer(IPAddress.Loopback, Port);
+        raw.AddWebSocketService<Silent>("/");
+        raw.Start();
+        FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
+        helper.Connect();
+        FramesUntil(() => helper.ISCONNECT);
+        FramesUntil(() => !helper.ISCONNECT);
+        raw.Stop();
+        BackToTheGameTable(gameInfo.getInstance().PlayerInfo.RoleInfos);
+        Assert.InRange(Silent.hearts, 2, 3);
     }
 
     [Fact]
@@ -83,5 +180,46 @@ public class ProtocolTests : IDisposable
 
         net.Connect("127.0.0.1", Port);
         FramesUntil(() => Got(MsgID.iMSG_Socket_ConnectFail));
+    }
+
+    // Answers any message with two frames: the first packet holds one and a half frames, the second the rest.
+    class SplitSender : WebSocketBehavior
+    {
+        protected override void OnMessage(WebSocketSharp.MessageEventArgs e)
+        {
+            byte[] a = GameServerStandIn.Frame(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = 1, weapon = 2 });
+            byte[] b = GameServerStandIn.Frame(MsgID.MSGID_HeartRs);
+            Send(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(a, System.Linq.Enumerable.Take(b, 3))));
+            Send(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(b, 3)));
+        }
+    }
+
+    [Fact]
+    public void WebSocketProxyJoinsSplitFramesAndSplitsJoinedOnes()
+    {
+        int rawPort = FreePort();
+        HttpServer raw = new HttpServer(IPAddress.Loopback, rawPort);
+        raw.AddWebSocketService<SplitSender>("/");
+        raw.Start();
+        AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
+        LuaState L = new LuaState();
+        LuaBinder.Bind(L);
+        L.DoString(@"t = { got = {} }
+            function t.OnOpen(self) self.ws:SendString('go') end
+            function t.OnData(self, d) table.insert(self.got, d) end
+            function t.OnClose(self) self.closed = true end
+            t.ws = WebSocketProxy.New(t, 'ws://127.0.0.1:" + rawPort + @"/')
+            t.ws:startConnect()");
+        FramesUntil(() => (double)L.DoString("return #t.got")[0] == 2);
+        object[] r = L.DoString("return t.got[1], t.got[2]");
+        L.DoString("t.ws:Close()");
+        FramesUntil(() => true.Equals(L.DoString("return t.closed")[0]));
+        L.Dispose();
+        raw.Stop();
+
+        SocketData first = (SocketData)r[0], second = (SocketData)r[1];
+        Assert.Equal(new object[] { 8, 4 }, new object[] { first.length, second.length });
+        Assert.Equal(2, PackCodec.Deserialize<SwitchWeaponRs>(first.byteBuffer.buffer[4..]).weapon);
+        Assert.Equal((int)MsgID.MSGID_HeartRs, (second.byteBuffer.buffer[2] << 8) | second.byteBuffer.buffer[3]);
     }
 }

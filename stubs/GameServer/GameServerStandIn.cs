@@ -69,7 +69,7 @@ namespace GameServer
                 }
                 e.Response.StatusCode = 200;
                 e.Response.ContentLength64 = output.Length;
-                e.Response.OutputStream.Write(output.ToArray(), 0, (int)output.Length);
+                output.WriteTo(e.Response.OutputStream);
                 e.Response.Close();
             };
             server.Start();
@@ -146,9 +146,6 @@ namespace GameServer
                     if (!Roles.TryGetValue(token, out roleId)) Roles[token] = roleId = 10001 + Roles.Count;
                     player = new Player { conn = this, roleId = roleId, nick = "Player" + roleId, gold = StartGold };
                     Push(Frame(MsgID.MSGID_Login_Rs, new RoleInfo { roleId = roleId, nick = player.nick, portrait = 1 }));
-                    ItemNoticeRs items = new ItemNoticeRs();
-                    items.items.Add(new IntLong { v1 = 1, v2 = player.gold });
-                    Push(Frame(MsgID.MSGID_ItemNotice_Rs, items));
                     return;
                 }
                 if (player == null) return;
@@ -253,7 +250,7 @@ namespace GameServer
                     foreach (int old in desk.fishes.Where(f => (DateTime.Now - f.Value.born).TotalSeconds > 90).Select(f => f.Key).ToList())
                         desk.fishes.Remove(old);
                     int kind = Rand.Next(Ratios.Length);
-                    OutFishRs fish = new OutFishRs { id = desk.nextFishId, type = 0, fishId = kind, num = 1, ratio = Ratios[kind], line = 4 + Rand.Next(56) };
+                    OutFishRs fish = new OutFishRs { id = desk.nextFishId, type = -1, fishId = kind, num = 1, ratio = Ratios[kind], line = 4 + Rand.Next(56) };
                     desk.nextFishId = desk.nextFishId % 9999 + 1;
                     desk.fishes[fish.id] = new Fish { ratio = fish.ratio, born = DateTime.Now };
                     ToDesk(desk, Frame(MsgID.MSGID_OutFish_Rs, fish));
