@@ -179,7 +179,9 @@ public class PanelTests
     [Fact]
     public void PayListsTheOffersAndAnAmountOpensThePaymentPageThenPollsUntilPaid()
     {
-        GameServerStandIn.Start(PayPort);
+        // The pay requests go to the address FishMsgSendMgr took when it was made; the stand-in answers there.
+        string url = (string)typeof(FishMsgSendMgr).GetField("m_strHttpUrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Singleton<FishMsgSendMgr>.Instance);
+        GameServerStandIn.Start(new Uri(url).Port);
             Click("Sprite_Help/Sprite_Pay");
             Panel_Pay pay = Panel_Pay.Instance;
             for (int i = 0; i < 200 && !pay.gameObject.activeSelf; i++) { Frames(1); System.Threading.Thread.Sleep(5); }
