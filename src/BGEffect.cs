@@ -45,9 +45,7 @@ public class BGEffect : MonoBehaviour
 		material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial2Name(gameInfo.getInstance().CurrentSceneIndex + 1, 2);
 		if (string.IsNullOrEmpty(material1Name))
 		{
-			// The fallback for layers 2 and 3 uses GetMaterial1Name with the layer number, not
-			// GetMaterial2Name or GetMaterial3Name.
-			material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial1Name(1, 2);
+			material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial2Name(1, 2);
 		}
 		gameObject.transform.GetComponent<UITexture>().material = m_dicMat[material1Name];
 		gameObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[material1Name].mainTexture;
@@ -56,7 +54,7 @@ public class BGEffect : MonoBehaviour
 		material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial3Name(gameInfo.getInstance().CurrentSceneIndex + 1, 3);
 		if (string.IsNullOrEmpty(material1Name))
 		{
-			material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial1Name(1, 3);
+			material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial3Name(1, 3);
 		}
 		gameObject.transform.GetComponent<UITexture>().material = m_dicMat[material1Name];
 		gameObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[material1Name].mainTexture;

@@ -6,8 +6,7 @@ using UnityEngine;
 public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     /// <summary>
-    /// Returns null for every caller once any instance of T has been destroyed, since OnDestroy
-    /// sets the shared quitting flag.
+    /// Once the instance is destroyed (its scene unloaded), the next lookup finds or makes another.
     /// </summary>
     public static T Instance
     {
@@ -59,7 +58,6 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 
     public void OnDestroy()
     {
-        applicationIsQuitting = true;
     }
     private static object _lock = new object();
     private static T _instance;

@@ -378,7 +378,7 @@ public class gameInfo {
 	
 	private void caculateTime(){
 		TimeSpan lastTime = new TimeSpan(System.DateTime.Now.Ticks);
-		while(true)
+		while(mTimeThread == Thread.CurrentThread)
 		{
 			TimeSpan now = new TimeSpan(System.DateTime.Now.Ticks);
 			
@@ -416,7 +416,7 @@ public class gameInfo {
 
 		if (mTimeThread != null)
 		{
-			mTimeThread.Abort ();
+			mTimeThread = null;
 		}
 	}
 	private void clearUserGameInfo()
@@ -668,7 +668,6 @@ public class gameInfo {
             {
                 if (mTimeThread != null)
                 {
-                    mTimeThread.Abort();
                     mTimeThread = null;
                 }
 

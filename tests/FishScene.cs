@@ -75,26 +75,34 @@ static class FishScene
         Sent<object>(0);
     }
 
+    static bool started;
+    // Enters the desk (building the scene as FishGame's load would); again after the table was left.
     public static void Enter()
     {
         if (UI != null) return;
-        AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
-        if (AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua) == null) AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
+        if (!started)
+        {
+            started = true;
+            // The socket, its far end and the HTTP stand-in block pool threads; enough of them keeps answers from queuing up.
+            ThreadPool.SetMinThreads(16, 16);
+            AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
+            if (AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua) == null) AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
+            Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";
+            WebSocketServer wire = new WebSocketServer(IPAddress.Loopback, WirePort);
+            wire.Log.Output = (d, s) => { };
+            wire.AddWebSocketService<Wire>("/");
+            wire.Start();
+            Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
+            Singleton<AtlasMaster>.Instance.Init();
+            PlayerPrefs.SetInt("auto_fish_redtask_tip", 1);
+            GameObject sound = new GameObject("soundManager", typeof(AudioSource));
+            UnityEngine.Object.DontDestroyOnLoad(sound);
+            sound.AddComponent<soundManager>();
+            SceneManager.sceneLoaded += (s, m) => { if (s.name == "FishGame") Build(); };
+        }
         Info.PlayerInfo.RoomID = "2";
-        Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";
-        WebSocketServer wire = new WebSocketServer(IPAddress.Loopback, WirePort);
-        wire.Log.Output = (d, s) => { };
-        wire.AddWebSocketService<Wire>("/");
-        wire.Start();
-        Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", WirePort);
+        if (!Singleton<FishMsgHelper>.Instance.ISCONNECT) Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", WirePort);
         for (int i = 0; i < 300 && !Singleton<FishMsgHelper>.Instance.ISCONNECT; i++) { Frames(1); Thread.Sleep(5); }
-        Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
-        Singleton<AtlasMaster>.Instance.Init();
-        PlayerPrefs.SetInt("auto_fish_redtask_tip", 1);
-        GameObject sound = new GameObject("soundManager", typeof(AudioSource));
-        UnityEngine.Object.DontDestroyOnLoad(sound);
-        sound.AddComponent<soundManager>();
-        SceneManager.sceneLoaded += (s, m) => { if (s.name == "FishGame") Build(); };
         DeskRoles roles = new DeskRoles { myDeskRole = Role(Seat, 10001), roomId = 2, roomType = 2, point = 0 };
         roles.deskRoles.Add(Role(Seat, 10001));
         for (int i = 1; i <= 3; i++) roles.redTask.Add(new RedTask { id = i, name = "RedTask" + i, number = i * 1000 });

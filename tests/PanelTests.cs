@@ -223,4 +223,22 @@ public class PanelTests
         Assert.Equal("http://127.0.0.1/pay?id=2", GameObject.Find("webview").GetComponent<UniWebView>().Url);
         Panel_Pay.Instance.CancelInvoke("onPayQuery");
     }
+
+    [Fact]
+    public void ExitingLeavesTheDeskAndTheTableCanBeEnteredAgain()
+    {
+        ClearSent();
+        Info.UserSelf.monthCardExpiredTime = 0;
+        Click("Sprite_backBt");
+        Click(PanelTipExit.Instance, "GoVip/BtnExit");
+        Assert.Equal(Seat.ToString(), Sent<StrList>(MsgID.iMSGID_QuitDesk_Rq).strs[0]);
+        Sent<StrList>(MsgID.MSGID_ExitGame_Rq);
+        Assert.Equal(gameConfig.GameState.none, Info.CurrentState);
+        Assert.Null(GameObject.Find("fishPath"));
+        Assert.Null(Info.GameScene);
+        Enter();
+        Assert.Same(UI.GetComponent<gameScene>(), Scene);
+        Spawn(950, 3, 4);
+        Assert.True(Fish.fishTable.ContainsKey(950));
+    }
 }
