@@ -90,6 +90,30 @@ public class GameTests
         }
         Msg(MsgID.MSGID_ShootFish_Rs, new ShootFishRs { paodanId = shot.paodan[0].paodanId, gold = coins - 100 });
         Assert.Equal(coins - 100, Info.UserSelf.CoinCount);
+        Bullets.pressBackCollider();
+        UICamera.currentTouch.pos = new Vector2(200, 600);
+        Bullets.dragBackCollider(null, Vector2.zero);
+        Assert.True(Bullets.Muzzles[Seat].localEulerAngles.z > 0 && Bullets.Muzzles[Seat].localEulerAngles.z < 90);
+        Frames(31);
+        Bullets.releaseBackCollider();
+        Assert.True(Info.UserSelf.CoinCount <= coins - 400);
+        long held = Info.UserSelf.CoinCount;
+        Frames(15);
+        Assert.Equal(held, Info.UserSelf.CoinCount);
+    }
+
+    [Fact]
+    public void AnotherPlayersShotTurnsTheirCannonAndFliesTheirBullet()
+    {
+        Msg(MsgID.iMSGID_SomeEnterDesk_Rs, Role(0, 20006, 5000));
+        int bullets = Pool("bulletPool").Count;
+        SynShootFishRs syn = new SynShootFishRs { posNo = 0, gold = 4900, paoVal = 200 };
+        syn.paodan.Add(new PBPaoDan { fPosition = "-452500", paodanId = 1 });
+        Msg(MsgID.MSGID_SynShootFish_Rs, syn);
+        Assert.Equal("4900", Scene.areas[0].coinCount.text);
+        Assert.Equal("200", Scene.areas[0].gunValue.text);
+        Assert.Equal(360f - 45.25f, Bullets.Muzzles[0].localEulerAngles.z, 1);
+        Assert.Equal(bullets + 1, Pool("bulletPool").Count);
     }
 
     [Fact]
@@ -145,6 +169,7 @@ public class GameTests
         Assert.False(Fish.fishTable.ContainsKey(400));
         Assert.Equal(gameConfig.GameData.coinNum[17] + 1, Pool("animationPool").Count);
         Assert.Equal("6000", UI.Find("bingo/Label").GetComponent<UILabel>().text);
+        Assert.True(CameraShake.getInstance().ShakeCamera);
         Frames(150);
         Assert.Equal(0, Pool("animationPool").Count);
         Assert.Equal(gold.ToString(), Scene.mArea.coinCount.text);
