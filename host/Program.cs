@@ -1,7 +1,8 @@
 // The host example: it plays the engine's part and no more. It creates a GameObject with LuaFramework.Main and runs frames
-// until Application.Quit, Ctrl+C, or the number of frames given with --frames.
+// until Application.Quit, Ctrl+C, or the number of frames given with --frames. --server also starts the game-server stand-in.
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ class Program
         int frames = -1;
         for (int i = 0; i < args.Length - 1; i++)
             if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
+        if (args.Contains("--server")) GameServer.GameServerStandIn.Start();
         bool stop = false;
         Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
 
@@ -21,5 +23,6 @@ class Program
         go.AddComponent<LuaFramework.Main>();
         EngineLoop.Run(() => stop || (frames >= 0 && Time.frameCount >= frames));
         Console.WriteLine("stopped after " + Time.frameCount + " frames");
+        GameServer.GameServerStandIn.Stop();
     }
 }

@@ -13,6 +13,7 @@ public static class LuaBinder
         Class(L, typeof(Base), typeof(UnityEngine.MonoBehaviour));
         Class(L, typeof(Manager), typeof(Base));
         Class(L, typeof(View), typeof(Base));
+        FishEnterWrap.Register(L);
         GetObjectWrap.Register(L);
         IphoneXDeviceWrap.Register(L);
         WebSocketProxyWrap.Register(L);

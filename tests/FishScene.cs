@@ -33,8 +33,16 @@ static class FishScene
 
     public static void Msg(MsgID id, object body = null) =>
         Singleton<FishMsgParseMgr>.Instance.ParseFishMsg((int)id, body == null ? new byte[0] : PackCodec.Serialize(body));
-    // Runs frames, pausing a moment now and then so the socket's answers (heartbeats) keep up with game time.
-    public static void Frames(int n) { for (int i = 0; i < n; i++) { EngineLoop.Frame(); if (i % 50 == 49) Thread.Sleep(10); } }
+    // Runs frames, pausing a moment now and then so the socket's answers keep up with game time; game time runs far ahead of
+    // the wire's, so the heartbeat's reply clock is kept fresh meanwhile.
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            EngineLoop.Frame();
+            if (i % 50 == 49) { Thread.Sleep(10); Singleton<FishMsgHelper>.Instance.UpdateReciveHeartTime(); }
+        }
+    }
 
     public static DeskRole Role(int pos, long id, long gold = 100000) => new DeskRole { roleId = id, pos = pos, gold = gold, rate = 1000, nick = "P" + id };
 
@@ -75,10 +83,20 @@ static class FishScene
         Sent<object>(0);
     }
 
+    // Tests that start Lua's Main (which enters the game on its own) or connect elsewhere put the table's connection and desk back.
+    public static void Rewire(DeskRoles desk = null)
+    {
+        if (UI == null) return;
+        Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", WirePort);
+        for (int i = 0; i < 300 && !Singleton<FishMsgHelper>.Instance.ISCONNECT; i++) { Frames(1); Thread.Sleep(5); }
+        if (desk != null) { Msg(MsgID.MSGID_EnterDesk_Rs, desk); Frames(3); }
+    }
+
     public static void Enter()
     {
         if (UI != null) return;
         AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
+        EngineConfig.Instance.Init();
         if (AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua) == null) AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
         Info.PlayerInfo.RoomID = "2";
         Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";

@@ -69,7 +69,7 @@ public class LuaTests
             L.Dispose();
             for (int i = 0; i < 2; i++) EngineLoop.Frame();
         }
-        finally { Console.SetOut(old); }
+        finally { Console.SetOut(old); FishScene.Rewire(); }
         Assert.Contains("Billing.Pay fishMonth: unpaid", log.ToString());
         Assert.Equal(2, Regex.Matches(log.ToString(), "Lua Main: FishGame").Count);
     }

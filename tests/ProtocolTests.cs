@@ -112,16 +112,6 @@ public class ProtocolTests : IDisposable
         Assert.Equal(new[] { "order-1", "0", "" }, Body<StrList>(MsgID.MSGID_QueryPayResult_Rs).strs);
     }
 
-    // GameTests' table (FishScene) shares the game's singletons: when it is up, its connection and desk are put back.
-    void BackToTheGameTable(DeskRoles desk)
-    {
-        if (FishScene.UI == null) return;
-        Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", FishScene.WirePort);
-        FramesUntil(() => Singleton<FishMsgHelper>.Instance.ISCONNECT);
-        FishScene.Msg(MsgID.MSGID_EnterDesk_Rs, desk);
-        FishScene.Frames(3);
-    }
-
     [Fact]
     public void EnterGameLogsInAndEntersADeskThroughParseFishMsg()
     {
@@ -139,7 +129,7 @@ public class ProtocolTests : IDisposable
         Assert.Equal(1, gameInfo.getInstance().UserGameInfo.roomId);
         FishEnter.CloseCurrentGame();
         FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
-        BackToTheGameTable(before);
+        FishScene.Rewire(before);
     }
 
     // Takes every message and answers none.
@@ -165,7 +155,7 @@ public class ProtocolTests : IDisposable
         FramesUntil(() => helper.ISCONNECT);
         FramesUntil(() => !helper.ISCONNECT);
         raw.Stop();
-        BackToTheGameTable(gameInfo.getInstance().PlayerInfo.RoleInfos);
+        FishScene.Rewire(gameInfo.getInstance().PlayerInfo.RoleInfos);
         Assert.InRange(Silent.hearts, 2, 3);
     }
 

@@ -20,7 +20,7 @@ public class StartTests
             new GameObject("Main").AddComponent<Main>();
             for (int i = 0; i < 3; i++) EngineLoop.Frame();
         }
-        finally { Console.SetOut(old); }
+        finally { Console.SetOut(old); FishScene.Rewire(); }
 
         GameObject gm = GameObject.Find("GameManager");
         Assert.NotNull(gm);
@@ -38,11 +38,12 @@ public class StartTests
         Console.SetOut(log);
         try
         {
+            EngineConfig.Instance.Init();
             AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
             var data = new SocketData(new ConvertByteBuffer(new byte[] { 0, 0, 0, 1 }), 4);
             AppFacade.Instance.SendMessageCommand(NotiConst.DISPATCH_MESSAGE, new KeyValuePair<int, SocketData>(101, data));
         }
-        finally { Console.SetOut(old); }
+        finally { Console.SetOut(old); FishScene.Rewire(); }
         Assert.Contains("Network.OnSocket 101", log.ToString());
     }
 }
