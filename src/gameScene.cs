@@ -1175,13 +1175,13 @@ public class gameScene : MonoSingleton<gameScene>
 			{
 				mGameInfo.CurrentProp |= 2; 
 				hasSendPayProp[1] = true;
-				Singleton<AtlasMaster>.Instance.AssignSprite(prop.attributeSps[1], _suodingStrs[1], false);
+				Singleton<AtlasMaster>.Instance.AssignSprite(prop.attributeSps[1], "icon-zidong2", false);
 				MonoSingleton<bulletManager>.Instance.useAutoFireProp();
 			}
 		}
 		else if(hasSendPayProp[1])
 		{
-			Singleton<AtlasMaster>.Instance.AssignSprite(prop.attributeSps[1], _suodingStrs[0], false);
+			Singleton<AtlasMaster>.Instance.AssignSprite(prop.attributeSps[1], "icon-zidong", false);
 			hasSendPayProp[1] = false;
 			mGameInfo.CurrentProp &= ~(1<<1);
 			MonoSingleton<bulletManager>.Instance.useAutoFireProp();

@@ -117,16 +117,22 @@ public class GameTests
     }
 
     [Fact]
-    public void NotEnoughCoinsFiresNothingAndOffersThePurchase()
+    public void RunningOutOfCoinsStopsAutoFireAndOffersThePurchase()
     {
+        ClearFish();
         long coins = Info.UserSelf.CoinCount;
-        Info.UserSelf.CoinCount = 50;
+        Info.UserSelf.CoinCount = 250;
         Frames(2);
         int shots = Pool("bulletPool").Count;
-        Bullets.clickBackCollider();
-        Assert.Equal(shots, Pool("bulletPool").Count);
+        Click("prop/attribute1");
+        Frames(31);
         Assert.Equal(50, Info.UserSelf.CoinCount);
+        Assert.Equal(shots + 2, Pool("bulletPool").Count);
+        Assert.Equal(0, Info.CurrentProp & 2);
+        Assert.Equal("icon-zidong", UI.Find("prop/attribute1").GetComponent<UISprite>().spriteName);
         Assert.True(PanelTipExitVip.Instance.gameObject.activeSelf);
+        Bullets.clickBackCollider();
+        Assert.Equal(shots + 2, Pool("bulletPool").Count);
         Click(PanelTipExitVip.Instance, "BtnClose");
         Info.UserSelf.CoinCount = coins;
     }
