@@ -145,12 +145,13 @@ namespace GameServer
                     long roleId;
                     if (!Roles.TryGetValue(token, out roleId)) Roles[token] = roleId = 10001 + Roles.Count;
                     player = new Player { conn = this, roleId = roleId, nick = "Player" + roleId, gold = StartGold };
+                    Console.WriteLine("game server: " + player.nick + " logged in");
                     Push(Frame(MsgID.MSGID_Login_Rs, new RoleInfo { roleId = roleId, nick = player.nick, portrait = 1 }));
                     return;
                 }
                 if (player == null) return;
                 if (id == MsgID.MSGID_ExitGame_Rq) { Leave(); Push(Frame(MsgID.MSGID_ExitGame_Rs)); return; }
-                if (id == MsgID.MSGID_EnterDesk_Rq) { EnterDesk(Read<StrList>(body)); return; }
+                if (id == MsgID.MSGID_EnterDesk_Rq) { EnterDesk(Read<StrList>(body)); Console.WriteLine("game server: " + player.nick + " entered a desk at seat " + player.pos); return; }
                 Desk desk = player.desk;
                 if (desk == null) return;
                 switch (id)
