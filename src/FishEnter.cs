@@ -11,6 +11,14 @@ public static class FishEnter
 		info.GameID = gameId;
 		info.RoomID = roomId;
 		info.HttpUrl = "http://" + EngineConfig.Instance.SocketAddress + ":" + EngineConfig.Instance.SocketPort + "/";
+		// 鱼游戏的图集与声音管理器 (离开到加载场景时 SceneMgr 按名字销毁 "soundManager")
+		Singleton<AtlasMaster>.Instance.Init();
+		if (UnityEngine.GameObject.Find("soundManager") == null)
+		{
+			UnityEngine.GameObject sound = new UnityEngine.GameObject("soundManager", typeof(UnityEngine.AudioSource));
+			UnityEngine.Object.DontDestroyOnLoad(sound);
+			sound.AddComponent<soundManager>();
+		}
 		Singleton<FishMsgHelper>.Instance.Connect();
 	}
 

@@ -201,4 +201,14 @@ public class SoundSaveTests
         Assert.Equal("确定要退出游戏吗？", label.GetComponent<UILabel>().text);
         Object.Destroy(root);
     }
+
+    [Fact]
+    public void TextSpacesBecomeNonBreakingWheneverTheTextChanges()
+    {
+        GameObject go = new GameObject("name", typeof(Text));
+        go.AddComponent<NonBreakingSpaceTextComponent>();
+        go.GetComponent<Text>().text = "a b c";
+        Assert.Equal("a\u00A0b\u00A0c", go.GetComponent<Text>().text);
+        Object.Destroy(go);
+    }
 }

@@ -5,11 +5,18 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour { }
+    public class Graphic : UIBehaviour
+    {
+        UnityAction dirtyVertices;
+        public void RegisterDirtyVerticesCallback(UnityAction action) => dirtyVertices += action;
+        public void UnregisterDirtyVerticesCallback(UnityAction action) => dirtyVertices -= action;
+        public virtual void SetVerticesDirty() => dirtyVertices?.Invoke();
+    }
     public class MaskableGraphic : Graphic { }
     public class Text : MaskableGraphic
     {
-        public virtual string text { get; set; } = "";
+        string m_Text = "";
+        public virtual string text { get => m_Text; set { if (m_Text == (value ?? "")) return; m_Text = value ?? ""; SetVerticesDirty(); } }
     }
     public class Image : MaskableGraphic
     {
