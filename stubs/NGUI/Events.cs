@@ -8,17 +8,11 @@ public partial class UICamera : MonoBehaviour
 {
     public class MouseOrTouch
     {
-        public Vector2 pos, lastPos, delta, totalDelta;
-        public GameObject current, pressed, dragged;
-        public Camera pressedCam;
-        public float pressTime;
-        public int clickCount;
+        public Vector2 pos;
+        public GameObject current;
     }
     public static MouseOrTouch currentTouch = new MouseOrTouch();
     public static Camera currentCamera;
-    public static UICamera current;
-    public static int currentTouchID = -1;
-    public static GameObject hoveredObject, selectedObject;
     public static readonly List<UICamera> list = new List<UICamera>();
     public Camera cachedCamera => GetComponent<Camera>();
     void Awake() { list.Add(this); if (currentCamera == null) currentCamera = cachedCamera; }
@@ -47,7 +41,6 @@ public partial class UIEventListener : MonoBehaviour
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
     public delegate void ObjectDelegate(GameObject go, GameObject obj);
     public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
-    public object parameter;
     public VoidDelegate onSubmit, onClick, onDoubleClick, onDragStart, onDragEnd, onDragOver, onDragOut;
     public BoolDelegate onHover, onPress, onSelect, onTooltip;
     public FloatDelegate onScroll;
@@ -87,10 +80,8 @@ public partial class EventDelegate
     public bool oneShot;
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
-    public bool isValid => mCallback != null;
     public override bool Equals(object obj) => obj is EventDelegate d ? Equals(d.mCallback, mCallback) : obj is Callback c && Equals(c, mCallback);
     public override int GetHashCode() => mCallback?.GetHashCode() ?? 0;
-    public void Set(Callback call) => mCallback = call;
     public bool Execute() { if (mCallback == null) return false; mCallback(); return true; }
 
     // Runs each delegate of the list in order; one-shot delegates are dropped after they run.
@@ -107,13 +98,6 @@ public partial class EventDelegate
             if (del.oneShot) list.RemoveAt(i); else ++i;
         }
     }
-    public static bool IsValid(List<EventDelegate> list) => list != null && list.Exists(d => d != null && d.isValid);
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        list.Clear();
-        return Add(list, callback);
-    }
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) => Add(list, callback, false);
     // Adds the callback unless the list already holds it.
     public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
@@ -125,12 +109,4 @@ public partial class EventDelegate
         list.Add(ed);
         return ed;
     }
-    public static void Add(List<EventDelegate> list, EventDelegate ev) => Add(list, ev, ev.oneShot);
-    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-    {
-        if (list == null || list.Exists(d => d != null && d.Equals(ev))) return;
-        list.Add(new EventDelegate(ev.mCallback) { oneShot = oneShot });
-    }
-    public static bool Remove(List<EventDelegate> list, Callback callback) => list != null && list.RemoveAll(d => d != null && d.Equals(callback)) > 0;
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev) => list != null && list.RemoveAll(d => d != null && d.Equals(ev)) > 0;
 }

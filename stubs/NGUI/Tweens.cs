@@ -11,10 +11,8 @@ public abstract partial class UITweener : MonoBehaviour
     public static UITweener current;
     public Method method = Method.Linear;
     public Style style = Style.Once;
-    public bool ignoreTimeScale = true;
     public float delay;
     public float duration = 1f;
-    public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     bool mStarted;
     float mStartTime, mDuration, mAmountPerDelta = 1000f, mFactor;
@@ -28,7 +26,6 @@ public abstract partial class UITweener : MonoBehaviour
         }
     }
     public float tweenFactor { get => mFactor; set => mFactor = Mathf.Clamp01(value); }
-    public int direction => amountPerDelta < 0f ? -1 : 1;
 
     protected virtual void Start() => Update();
     protected void Update()
@@ -58,9 +55,7 @@ public abstract partial class UITweener : MonoBehaviour
         else Sample(mFactor, false);
     }
     internal override Component CloneFor(GameObject g) { UITweener c = (UITweener)base.CloneFor(g); c.onFinished = new List<EventDelegate>(onFinished); return c; }
-    public void SetOnFinished(EventDelegate.Callback del) => EventDelegate.Set(onFinished, del);
     public void AddOnFinished(EventDelegate.Callback del) => EventDelegate.Add(onFinished, del);
-    public void RemoveOnFinished(EventDelegate del) => onFinished.Remove(del);
     void OnDisable() => mStarted = false;
 
     // Applies the tween at the given factor (0..1) through its easing method.
@@ -85,7 +80,6 @@ public abstract partial class UITweener : MonoBehaviour
         val -= 0.9545454f; return 7.5625f * val * val + 0.984375f;
     }
     public void PlayForward() => Play(true);
-    public void PlayReverse() => Play(false);
     public void Play(bool forward)
     {
         mAmountPerDelta = Mathf.Abs(amountPerDelta);
@@ -99,10 +93,7 @@ public abstract partial class UITweener : MonoBehaviour
         mFactor = amountPerDelta < 0f ? 1f : 0f;
         Sample(mFactor, false);
     }
-    public void Toggle() { if (mFactor > 0f) mAmountPerDelta = -amountPerDelta; else mAmountPerDelta = Mathf.Abs(amountPerDelta); enabled = true; }
     protected abstract void OnUpdate(float factor, bool isFinished);
-    public virtual void SetStartToCurrentValue() { }
-    public virtual void SetEndToCurrentValue() { }
 }
 
 public partial class TweenPosition : UITweener
@@ -115,8 +106,6 @@ public partial class TweenPosition : UITweener
         set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
     }
     protected override void OnUpdate(float factor, bool isFinished) => value = from * (1f - factor) + to * factor;
-    public override void SetStartToCurrentValue() => from = value;
-    public override void SetEndToCurrentValue() => to = value;
 }
 
 public partial class TweenScale : UITweener
@@ -124,8 +113,6 @@ public partial class TweenScale : UITweener
     public Vector3 from = Vector3.one, to = Vector3.one;
     public Vector3 value { get => transform.localScale; set => transform.localScale = value; }
     protected override void OnUpdate(float factor, bool isFinished) => value = from * (1f - factor) + to * factor;
-    public override void SetStartToCurrentValue() => from = value;
-    public override void SetEndToCurrentValue() => to = value;
 }
 
 public partial class TweenAlpha : UITweener
@@ -139,6 +126,4 @@ public partial class TweenAlpha : UITweener
         set { mAlpha = value; UIRect r = GetComponent<UIRect>(); if (r != null) r.alpha = value; }
     }
     protected override void OnUpdate(float factor, bool isFinished) => value = Mathf.Lerp(from, to, factor);
-    public override void SetStartToCurrentValue() => from = value;
-    public override void SetEndToCurrentValue() => to = value;
 }

@@ -8,18 +8,13 @@ using UnityEngine;
 public abstract partial class UIRect : MonoBehaviour
 {
     public abstract float alpha { get; set; }
-    // The alpha this rect shows with, multiplied down through the parent rects.
-    public float finalAlpha { get { UIRect p = transform.parent == null ? null : transform.parent.GetComponentInParent<UIRect>(); return alpha * (p == null ? 1f : p.finalAlpha); } }
 }
 
 public partial class UIWidget : UIRect
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
     public Color color = Color.white;
-    public Pivot pivot = Pivot.Center;
     public int width { get; set; } = 100;
     public int height { get; set; } = 100;
-    public int depth { get; set; }
     public override float alpha { get => color.a; set => color.a = value; }
     public virtual Material material { get; set; }
     public virtual void MakePixelPerfect()
@@ -31,17 +26,15 @@ public partial class UIWidget : UIRect
 
 public partial class UILabel : UIWidget
 {
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
     public string text { get; set; } = "";
     public int fontSize { get; set; } = 16;
-    public Overflow overflowMethod = Overflow.ShrinkContent;
 }
 
 [Serializable]
 public partial class UISpriteData
 {
     public string name = "Sprite";
-    public int x, y, width, height, borderLeft, borderRight, borderTop, borderBottom, paddingLeft, paddingRight, paddingTop, paddingBottom;
+    public int x, y, width, height, paddingLeft, paddingRight, paddingTop, paddingBottom;
 }
 
 public partial class UIAtlas : MonoBehaviour
@@ -54,15 +47,12 @@ public partial class UIAtlas : MonoBehaviour
 public partial class UISprite : UIWidget
 {
     public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-    public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
     public Type type = Type.Simple;
-    public FillDirection fillDirection = FillDirection.Radial360;
     float fill = 1f;
     public UIAtlas atlas { get; set; }
     public string spriteName { get; set; } = "";
     public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     public bool invert { get; set; }
-    public bool isValid => GetAtlasSprite() != null;
     public override Material material { get => atlas?.spriteMaterial; set { } }
     public UISpriteData GetAtlasSprite() => atlas?.GetSprite(spriteName);
     // Sizes the sprite to its atlas rectangle plus padding.
@@ -96,7 +86,6 @@ public partial class UIPanel : UIRect
 {
     float mAlpha = 1f;
     public int depth { get; set; }
-    public int sortingOrder { get; set; }
     public override float alpha { get => mAlpha; set => mAlpha = Mathf.Clamp01(value); }
 }
 
@@ -104,11 +93,9 @@ public partial class UIRoot : MonoBehaviour
 {
     public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
     public Scaling scalingStyle = Scaling.Constrained;
-    public int manualWidth = 1280;
     public int manualHeight = 720;
     public int minimumHeight = 320, maximumHeight = 1536;
     public int activeHeight => scalingStyle == Scaling.Flexible ? Mathf.Clamp(Screen.height, minimumHeight, maximumHeight) : manualHeight;
-    public float pixelSizeAdjustment => (float)activeHeight / Screen.height;
     // The root scales its tree so that activeHeight virtual pixels span two world units, the height an orthographic size-1 UI camera sees.
     void Awake() => UpdateScale();
     void Update() => UpdateScale();
@@ -124,7 +111,7 @@ public partial class UIButton : MonoBehaviour
     public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
     string mNormal;
-    public string hoverSprite, pressedSprite, disabledSprite;
+    public string disabledSprite;
     UISprite Sprite => GetComponent<UISprite>();
     public string normalSprite
     {
@@ -171,7 +158,6 @@ public partial class UIToggle : MonoBehaviour
         set => Set(value, true);
     }
     void OnClick() { if (enabled && (!value || group == 0 || optionCanBeNone)) value = !value; }
-    public static UIToggle GetActiveToggle(int group) => list.FirstOrDefault(t => t != null && t.group == group && t.value);
     // A toggle turned on switches off the others of its group; each change runs onChange with current set to the toggle.
     public void Set(bool state, bool notify = true)
     {
@@ -217,7 +203,6 @@ public partial class UIInput : MonoBehaviour
         }
     }
     internal override Component CloneFor(GameObject g) { UIInput c = (UIInput)base.CloneFor(g); c.onChange = new List<EventDelegate>(onChange); c.onSubmit = new List<EventDelegate>(onSubmit); return c; }
-    public void Submit() { current = this; try { EventDelegate.Execute(onSubmit); } finally { current = null; } }
     string Validate(string s)
     {
         var sb = new System.Text.StringBuilder();
@@ -241,26 +226,8 @@ public partial class UIInput : MonoBehaviour
 
 public partial class UIProgressBar : MonoBehaviour
 {
-    public static UIProgressBar current;
-    public UIWidget foregroundWidget;
-    public int numberOfSteps;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    float mValue = 1f;
     internal override Component CloneFor(GameObject g) { UIProgressBar c = (UIProgressBar)base.CloneFor(g); c.onChange = new List<EventDelegate>(onChange); return c; }
-    // The value (0..1, snapped to the steps if any) fills the foreground sprite; a change runs onChange.
-    public float value
-    {
-        get => numberOfSteps > 1 ? Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1) : mValue;
-        set
-        {
-            float before = this.value;
-            mValue = Mathf.Clamp01(value);
-            if (Mathf.Approximately(before, this.value)) return;
-            if ((foregroundWidget ?? GetComponentInChildren<UIWidget>()) is UISprite s) s.fillAmount = this.value;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = null; }
-        }
-    }
 }
 
 public partial class UIGrid : MonoBehaviour
@@ -302,13 +269,10 @@ public partial class UIGrid : MonoBehaviour
 
 public partial class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-    public Movement movement = Movement.Horizontal;
     Vector3 start; bool started;
     void Awake() { start = transform.localPosition; started = true; }
     // Scrolls back to where the content began.
     public void ResetPosition() { if (started) transform.localPosition = start; }
-    public void MoveRelative(Vector3 relative) { if (!started) Awake(); transform.localPosition += relative; }
 }
 
 public partial class UIStretch : MonoBehaviour
