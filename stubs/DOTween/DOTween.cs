@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): PathType/PathMode, TweenCallback, DOGetter/DOSetter, and Transform.DOPath with SetEase,
-// SetLookAt, OnComplete and DOKill. Tweens advance by Time.deltaTime in each engine frame (a hook in EngineLoop).
+// SetLookAt and DOKill. Tweens advance by Time.deltaTime in each engine frame (a hook in EngineLoop).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,7 +22,6 @@ namespace DG.Tweening
         internal object target;
         internal float duration, elapsed;
         internal Ease ease = Ease.OutQuad;
-        internal TweenCallback onComplete;
         internal bool killed;
         internal abstract void Apply(float t);
         internal void Step(float dt)
@@ -30,7 +29,7 @@ namespace DG.Tweening
             elapsed += dt;
             float p = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
             Apply(ease == Ease.Linear ? p : -p * (p - 2));
-            if (p >= 1) { killed = true; onComplete?.Invoke(); }
+            if (p >= 1) killed = true;
         }
     }
     public class Tweener : Tween
@@ -131,7 +130,6 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static PathTweener SetLookAt(this PathTweener t, float lookAhead) { t.lookAhead = Mathf.Clamp(lookAhead, 0.0001f, 0.9999f); return t; }
     }
 }

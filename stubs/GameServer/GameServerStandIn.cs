@@ -49,7 +49,6 @@ namespace GameServer
         static HttpServer server;
         static Timer fishTimer;
 
-        public static int Port => server == null ? 0 : server.Port;
 
         public static void Start(int port = DefaultPort, int fishIntervalMs = 1500)
         {

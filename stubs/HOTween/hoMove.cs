@@ -10,7 +10,6 @@ using UnityEngine;
 
 namespace Holoville.HOTween
 {
-    public enum EaseType { Linear, EaseInSine, EaseOutSine, EaseInOutSine }
 
     public partial class Tweener
     {
@@ -227,8 +226,6 @@ public partial class hoMove : MonoBehaviour
         speed = value;
         if (tween != null) tween.timeScale = scale;
     }
-    public void Pause() { if (tween != null) { waitLeft = 0; tween.Pause(); } }
-    public void Resume() { if (tween != null) tween.Play(); }
     public void Stop()
     {
         StopAllCoroutines();

@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         readonly List<Keyframe> k = new List<Keyframe>();
         public AnimationCurve(params Keyframe[] keys) { foreach (Keyframe key in keys) AddKey(key); }
-        public Keyframe[] keys { get => k.ToArray(); set { k.Clear(); foreach (Keyframe key in value) AddKey(key); } }
         public int length => k.Count;
         public Keyframe this[int index] => k[index];
         public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));

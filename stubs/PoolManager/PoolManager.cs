@@ -25,24 +25,12 @@ namespace PathologicalGames
                 throw new KeyNotFoundException("A Pool with the name '" + key + "' not found. Pools: " + string.Join(", ", pools.Keys));
             }
         }
-        public int Count => pools.Count;
-        public bool ContainsKey(string poolName) => pools.ContainsKey(poolName);
-        public bool TryGetValue(string poolName, out SpawnPool pool) => pools.TryGetValue(poolName, out pool);
-        public SpawnPool Create(string poolName) => Create(poolName, new GameObject(poolName + "Pool"));
-        public SpawnPool Create(string poolName, GameObject owner)
-        {
-            if (pools.ContainsKey(poolName)) { Debug.LogError("A pool with the name '" + poolName + "' already exists"); return null; }
-            SpawnPool pool = owner.GetComponent<SpawnPool>() ?? owner.AddComponent<SpawnPool>();
-            if (pool.poolName != poolName) { Remove(pool); pool.poolName = poolName; Add(pool); }
-            return pool;
-        }
         internal void Add(SpawnPool pool)
         {
             if (pools.ContainsKey(pool.poolName)) { Debug.LogError("A pool with the name '" + pool.poolName + "' already exists"); return; }
             pools.Add(pool.poolName, pool);
         }
         public bool Remove(SpawnPool pool) => pool.poolName != null && pools.TryGetValue(pool.poolName, out SpawnPool p) && ReferenceEquals(p, pool) && pools.Remove(pool.poolName);
-        public void DestroyAll() { foreach (SpawnPool p in pools.Values.ToList()) if (p != null) UnityEngine.Object.Destroy(p.gameObject); pools.Clear(); }
         public IEnumerator<KeyValuePair<string, SpawnPool>> GetEnumerator() => pools.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -55,8 +43,6 @@ namespace PathologicalGames
         internal readonly List<Transform> spawned = new List<Transform>(), despawned = new List<Transform>();
         public PrefabPool() { }
         public PrefabPool(Transform prefab) { this.prefab = prefab; prefabGO = prefab.gameObject; }
-        public List<Transform> _spawned => spawned;
-        public List<Transform> _despawned => despawned;
         public int totalCount => spawned.Count + despawned.Count;
         internal Transform SpawnInstance(Vector3 pos, Quaternion rot)
         {
@@ -98,7 +84,6 @@ namespace PathologicalGames
 
         public PrefabPool GetPrefabPool(string prefabName) => _prefabPools.FirstOrDefault(p => p.prefabGO != null && p.prefabGO.name == prefabName);
         public PrefabPool GetPrefabPool(Transform prefab) => _prefabPools.FirstOrDefault(p => p.prefabGO == prefab.gameObject);
-        public PrefabPool GetPrefabPool(GameObject prefab) => _prefabPools.FirstOrDefault(p => p.prefabGO == prefab);
         public void CreatePrefabPool(PrefabPool prefabPool)
         {
             if (GetPrefabPool(prefabPool.prefab) != null) { Debug.LogWarning("Prefab '" + prefabPool.prefab.name + "' is already in SpawnPool '" + poolName + "'"); return; }
@@ -108,9 +93,6 @@ namespace PathologicalGames
         }
 
         public Transform Spawn(Transform prefab) => Spawn(prefab, Vector3.zero, Quaternion.identity, null);
-        public Transform Spawn(Transform prefab, Transform parent) => Spawn(prefab, Vector3.zero, Quaternion.identity, parent);
-        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot) => Spawn(prefab, pos, rot, null);
-        public Transform Spawn(GameObject prefab) => Spawn(prefab.transform);
         public Transform Spawn(string prefabName)
         {
             if (!prefabs.TryGetValue(prefabName, out Transform prefab)) throw new KeyNotFoundException("A Prefab with the name '" + prefabName + "' not found in SpawnPool '" + poolName + "'");
@@ -145,10 +127,7 @@ namespace PathologicalGames
             instance.gameObject.SetActive(false);
             if (!dontReparent && instance.parent != group) instance.SetParent(group, true);
         }
-        public void Despawn(Transform instance, float seconds) => StartCoroutine(DespawnLater(instance, seconds));
-        IEnumerator DespawnLater(Transform instance, float seconds) { yield return new WaitForSeconds(seconds); Despawn(instance); }
         public void DespawnAll() { foreach (PrefabPool p in _prefabPools) foreach (Transform t in p.spawned.ToList()) Despawn(t); }
-        public bool IsSpawned(Transform instance) => _prefabPools.Any(p => p.spawned.Contains(instance));
         public int Count => _prefabPools.Sum(p => p.spawned.Count);
         public IEnumerator<Transform> GetEnumerator() => _prefabPools.SelectMany(p => p.spawned).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -7,8 +7,8 @@ using UnityEngine;
 
 namespace Spine
 {
-    public partial class Skeleton { public float x, y; public float time; }
-    public partial class Event { public string Name { get; set; } public int Int; public float Float; public string String; }
+    public partial class Skeleton { }
+    public partial class Event { }
 
     public partial class TrackEntry
     {
@@ -45,7 +45,6 @@ namespace Spine
             tracks.Remove(trackIndex);
             old.RaiseEnd(); End?.Invoke(old);
         }
-        public void ClearTracks() { foreach (int i in new List<int>(tracks.Keys)) ClearTrack(i); }
         public void Update(float delta) { foreach (TrackEntry e in tracks.Values) e.TrackTime += delta * TimeScale * e.TimeScale; }
     }
 }
@@ -61,8 +60,6 @@ namespace Spine.Unity
         public delegate void InstructionDelegate(SkeletonRendererInstruction instruction);
         public delegate void SkeletonRendererDelegate(SkeletonRenderer skeletonRenderer);
         public SkeletonDataAsset skeletonDataAsset;
-        public string initialSkinName = "default";
-        public bool initialFlipX, initialFlipY;
         public Skeleton skeleton { get; protected set; } = new Skeleton();
         public SkeletonDataAsset SkeletonDataAsset => skeletonDataAsset;
         public Skeleton Skeleton => skeleton;
@@ -99,6 +96,5 @@ namespace Spine.Unity
     public partial class SkeletonUtility : MonoBehaviour
     {
         public delegate void SkeletonUtilityDelegate();
-        public event SkeletonUtilityDelegate OnReset;
     }
 }

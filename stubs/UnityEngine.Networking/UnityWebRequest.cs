@@ -77,7 +77,6 @@ namespace UnityEngine.Networking
             catch (Exception e) { isNetworkError = true; error = "Cannot connect to destination host: " + (e.InnerException ?? e).Message; }
         }
 
-        public void Abort() { aborted = true; cts.Cancel(); }
         public void Dispose() => cts.Dispose();
     }
 }
@@ -88,7 +87,6 @@ namespace UnityEngine
     {
         readonly Networking.UnityWebRequest request;
         public WWW(string url) { request = Networking.UnityWebRequest.Get(url); request.SendWebRequest(); }
-        public string url => request.url;
         public bool isDone => request.isDone;
         public override bool keepWaiting => !isDone;
         public string error => !isDone ? null : request.isHttpError ? request.responseCode + " " + request.error.Split(' ', 3).Last() : request.error;

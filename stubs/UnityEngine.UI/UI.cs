@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     {
         UnityAction dirtyVertices;
         public void RegisterDirtyVerticesCallback(UnityAction action) => dirtyVertices += action;
-        public void UnregisterDirtyVerticesCallback(UnityAction action) => dirtyVertices -= action;
         public virtual void SetVerticesDirty() => dirtyVertices?.Invoke();
     }
     public class MaskableGraphic : Graphic { }

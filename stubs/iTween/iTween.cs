@@ -14,7 +14,6 @@ public partial class iTween : MonoBehaviour
         easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack,
         easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, punch
     }
-    public enum LoopType { none, loop, pingPong }
 
     public string type, method;
     public bool isRunning;
@@ -53,8 +52,6 @@ public partial class iTween : MonoBehaviour
         Launch(target, args, "value", "float");
     }
     public static void Stop(GameObject target) { foreach (iTween t in target.GetComponents<iTween>()) t.Dispose(); }
-    public static void Stop() { foreach (iTween t in FindObjectsOfType<iTween>()) t.Dispose(); }
-    public static int Count(GameObject target) => target.GetComponents<iTween>().Length;
 
     static Hashtable CleanArgs(Hashtable args)
     {

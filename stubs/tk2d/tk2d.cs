@@ -19,11 +19,9 @@ public partial class tk2dSpriteCollectionData : MonoBehaviour
 public partial class tk2dBaseSprite : MonoBehaviour
 {
     public tk2dSpriteCollectionData Collection;
-    public Color color = Color.white;
     public Vector3 scale { get; set; } = Vector3.one;
     public string spriteName { get; private set; } = "";
     public int spriteId { get; private set; }
-    public tk2dSpriteDefinition CurrentSprite => Collection != null && Collection.IsValidSpriteId(spriteId) ? Collection.spriteDefinitions[spriteId] : new tk2dSpriteDefinition { name = spriteName };
     // Shows the named sprite; with a collection the name must be in it.
     public bool SetSprite(string name)
     {
@@ -69,7 +67,6 @@ public partial class tk2dSpriteAnimator : MonoBehaviour
     public bool Paused { get; set; }
     public int CurrentFrame { get; private set; }
     float clipTime;
-    public bool IsPlaying(string name) => Playing && CurrentClip != null && CurrentClip.name == name;
     // Plays the library's clip of that name from its first frame; an unknown clip leaves the animator as it was.
     public void Play(string name)
     {
@@ -101,5 +98,4 @@ public partial class tk2dTextMesh : MonoBehaviour
 {
     public string text { get; set; } = "";
     public Color color { get; set; } = Color.white;
-    public Vector3 scale { get; set; } = Vector3.one;
 }
