@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's input (Input, KeyCode, Touch, TouchPhase): no device is read; tests set the mouse position, keys,
+// Stand-in for the Unity engine's input (Input, KeyCode, Touch): no device is read; tests set the mouse position, keys,
 // mouse buttons and touches, and a key or button set down counts as pressed "this frame" in the frame it is seen.
 using System.Collections.Generic;
 
@@ -12,16 +12,8 @@ namespace UnityEngine
         UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, End = 279, F1 = 282,
         Menu = 319, Mouse0 = 323, Mouse1, Mouse2
     }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public partial struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
-    }
+    public partial struct Touch { }
 
     public static partial class Input
     {
@@ -29,19 +21,12 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches { get; set; } = new Touch[0];
         public static int touchCount => touches.Length;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static Touch GetTouch(int index) => touches[index];
         static int SeenFrame => EngineLoop.InFrame ? Time.frameCount : Time.frameCount + 1;
         // Sets a key (or mouse button, as KeyCode.Mouse0 + n) down or up.
         public static void SetKey(KeyCode key, bool down) { if (GetKey(key) != down) keys[(int)key] = (down, SeenFrame); }
         public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
         public static bool GetKey(KeyCode key) => keys.TryGetValue((int)key, out var k) && k.down;
         public static bool GetKeyDown(KeyCode key) => keys.TryGetValue((int)key, out var k) && k.down && k.frame == Time.frameCount;
-        public static bool GetKeyUp(KeyCode key) => keys.TryGetValue((int)key, out var k) && !k.down && k.frame == Time.frameCount;
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-        public static bool anyKey { get { foreach (var k in keys.Values) if (k.down) return true; return false; } }
-        public static float GetAxis(string axisName) => 0f;
     }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
         public bool loop { get; internal set; }
-        public int tagHash => Animator.StringToHash(tagName ?? "");
-        public bool IsName(string name) => Animator.StringToHash(name) == fullPathHash || Animator.StringToHash(name) == shortNameHash;
         public bool IsTag(string tag) => tagName == tag;
     }
 
@@ -57,8 +55,6 @@ namespace UnityEngine
             if (value) Request(name);
             else if ((pending ?? cur) == name) Request(bools.Where(b => b.Value && b.Key != name).Select(b => b.Key).LastOrDefault() ?? state);
         }
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
-            Play(StringToHash(stateName.Contains('.') ? stateName : "Base Layer." + stateName), layer, normalizedTime, stateName.Split('.').Last());
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) => Play(stateNameHash, layer, normalizedTime, null);
         void Play(int hash, int layer, float normalizedTime, string name)
         {
@@ -117,7 +113,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         float playStart = float.NaN, pausedAt = float.NaN, oneShotEnd = float.NegativeInfinity;
         AudioClip playing;
@@ -125,22 +120,11 @@ namespace UnityEngine
         // Playing while active and enabled, and the clip (looping, or within its length) or a one-shot is still sounding.
         public bool isPlaying => isActiveAndEnabled && float.IsNaN(pausedAt) &&
             ((!float.IsNaN(playStart) && playing != null && (loop || Time.time < playStart + Span(playing))) || Time.time < oneShotEnd);
-        public float time
-        {
-            get => float.IsNaN(playStart) || playing == null ? 0f : ((float.IsNaN(pausedAt) ? Time.time : pausedAt) - playStart) * pitch % Math.Max(playing.length, 1e-4f);
-            set { if (!float.IsNaN(playStart)) playStart = Time.time - value / pitch; }
-        }
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() => Stop();
         public void Play() { playing = clip; playStart = Time.time; pausedAt = float.NaN; }
-        public void Play(ulong delay) => Play();
-        public void PlayDelayed(float delay) { Play(); playStart += delay; }
-        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
         public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) oneShotEnd = Math.Max(oneShotEnd, Time.time + Span(c)); }
         public void Stop() { playStart = float.NaN; pausedAt = float.NaN; oneShotEnd = float.NegativeInfinity; playing = null; }
-        public void Pause() { if (float.IsNaN(pausedAt)) pausedAt = Time.time; }
-        public void UnPause() { if (!float.IsNaN(pausedAt)) { playStart += Time.time - pausedAt; oneShotEnd += Time.time - pausedAt; pausedAt = float.NaN; } }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume = 1f) { }
     }
 
     public partial class ParticleSystem : Component
@@ -151,14 +135,9 @@ namespace UnityEngine
         float started = float.NaN, pausedAt = float.NaN;
         public bool isPlaying => !float.IsNaN(started) && float.IsNaN(pausedAt) && gameObject.activeInHierarchy && (loop || Time.time < started + duration);
         public bool isPaused => !float.IsNaN(pausedAt);
-        public bool isStopped => !isPlaying && !isPaused;
-        public float time => float.IsNaN(started) ? 0f : Time.time - started;
         IEnumerable<ParticleSystem> Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { if (p.isPaused) { p.started += Time.time - p.pausedAt; p.pausedAt = float.NaN; } else if (!p.isPlaying) p.started = Time.time; } }
-        public void Stop(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { p.started = float.NaN; p.pausedAt = float.NaN; } }
-        public void Pause(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) if (p.isPlaying) p.pausedAt = Time.time; }
         public void Clear(bool withChildren = true) { }
-        public void Simulate(float t, bool withChildren = true, bool restart = true) { foreach (ParticleSystem p in Systems(withChildren)) { p.started = Time.time - t; p.pausedAt = Time.time; } }
     }
 
     public partial class Shader : Object
@@ -184,12 +163,8 @@ namespace UnityEngine
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public Texture GetTexture(string prop) => textures.TryGetValue(prop, out Texture t) ? t : null;
         public void SetTexture(string prop, Texture t) => textures[prop] = t;
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Color GetColor(string prop) => colors.TryGetValue(prop, out Color c) ? c : Color.white;
         public void SetColor(string prop, Color c) => colors[prop] = c;
-        public float GetFloat(string prop) => floats.TryGetValue(prop, out float f) ? f : 0f;
-        public void SetFloat(string prop, float f) => floats[prop] = f;
-        public bool HasProperty(string prop) => colors.ContainsKey(prop) || floats.ContainsKey(prop) || prop == "_Color" || prop == "_MainTex";
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
         public Vector2 GetTextureOffset(string prop) => offsets.TryGetValue(prop, out Vector2 v) ? v : Vector2.zero;
         public void SetTextureOffset(string prop, Vector2 v) => offsets[prop] = v;
@@ -202,9 +177,6 @@ namespace UnityEngine
         Material[] shared;
         bool instanced;
         public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         // A renderer without materials from its view gets one default material.
         public Material[] sharedMaterials { get => shared ??= new[] { new Material(Shader.Find("Standard")) { name = "Default-Material" } }; set { shared = value; instanced = false; } }
         public Material sharedMaterial { get => sharedMaterials.FirstOrDefault(); set => sharedMaterials = new[] { value }; }
@@ -226,9 +198,6 @@ namespace UnityEngine
     public partial class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     // Images in Resources load as blank textures of the size their header gives, or as sprites over the whole texture.

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's cameras and physics queries (Camera, Ray, RaycastHit, Physics, Collider, BoxCollider, SphereCollider,
-// Bounds, LayerMask, RectTransform): cameras project between world and screen (perspective or orthographic, over Screen's size), and rays are cast
+// Stand-in for the Unity engine's cameras and physics queries (Camera, Ray, RaycastHit, Physics, Collider, BoxCollider,
+// Bounds, RectTransform): cameras project between world and screen (perspective or orthographic, over Screen's size), and rays are cast
 // against the world bounds of the enabled colliders of active objects.
 using System;
 using System.Collections.Generic;
@@ -13,15 +13,9 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public float depth;
+        public float nearClipPlane = 0.3f;
         public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
         public Rect rect = new Rect(0, 0, 1, 1);
-        public static Camera current;
-        // The first enabled camera tagged MainCamera.
-        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
-        public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).ToArray();
         public int pixelWidth => Mathf.RoundToInt(Screen.width * rect.width);
         public int pixelHeight => Mathf.RoundToInt(Screen.height * rect.height);
         public Rect pixelRect => new Rect(Screen.width * rect.x, Screen.height * rect.y, pixelWidth, pixelHeight);
@@ -50,7 +44,6 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
         public Vector3 ScreenToViewportPoint(Vector3 s) { Rect r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
         // A ray from the near plane through the screen point.
         public Ray ScreenPointToRay(Vector3 s)
         {
@@ -77,17 +70,14 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-        public Transform transform => collider?.transform;
     }
 
     public partial struct Bounds
     {
         public Vector3 center, extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
         public void SetMinMax(Vector3 a, Vector3 b) { extents = (b - a) * 0.5f; center = a + extents; }
         public void Encapsulate(Vector3 p)
         {
@@ -118,7 +108,6 @@ namespace UnityEngine
     public partial class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
@@ -147,26 +136,11 @@ namespace UnityEngine
         }
     }
 
-    public partial class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-                return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
-            }
-        }
-    }
 
     public static partial class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 1 << 2;
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
             RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
         // Every enabled collider of an active object on a layer in the mask that the ray meets within maxDistance, nearest first.
@@ -183,30 +157,13 @@ namespace UnityEngine
             hit = all.FirstOrDefault();
             return all.Length > 0;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            RaycastAll(origin, direction, maxDistance, layerMask).Length > 0;
     }
 
-    public partial struct LayerMask
-    {
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public int value { get; set; }
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int NameToLayer(string name) => Array.IndexOf(names, name) is int i && i >= 0 && name != "" ? i : -1;
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
-        public static int GetMask(params string[] layerNames) => layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
-    }
 
     // A transform with a rectangle; objects here are made with a plain Transform, so a cast to it finds none.
     public partial class RectTransform : Transform
     {
         public delegate void ReapplyDrivenProperties(RectTransform driven);
         public Vector2 sizeDelta { get; set; }
-        public Vector2 anchoredPosition { get; set; }
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's scene management (SceneManager, Scene, LoadSceneMode, Application.LoadLevelAsync): there are no scene
-// files; a load registers the scene and completes on the next frame, root objects made while it completes (and objects moved to it)
+// files; a load registers the scene and completes on the next frame, root objects made while it completes
 // belong to it, a Single load first destroys every root object not kept by DontDestroyOnLoad, and an unload destroys the scene's objects.
 using System;
 using System.Collections.Generic;
@@ -14,14 +14,7 @@ namespace UnityEngine.SceneManagement
     {
         internal int id;
         internal SceneManager.Record Rec { get { int h = id; return SceneManager.scenes.FirstOrDefault(r => r.handle == h); } }
-        public int handle => id;
         public string name => Rec?.name;
-        public string path => Rec == null ? null : "Assets/Scenes/" + Rec.name + ".unity";
-        public int buildIndex => Rec == null ? -1 : SceneManager.scenes.IndexOf(Rec);
-        public bool isLoaded => Rec?.loaded ?? false;
-        public int rootCount => GetRootGameObjects().Length;
-        public bool IsValid() => Rec != null;
-        public GameObject[] GetRootGameObjects() => Rec?.roots.Where(g => g != null && g.transform.parent == null).ToArray() ?? new GameObject[0];
         public static bool operator ==(Scene a, Scene b) => a.id == b.id;
         public static bool operator !=(Scene a, Scene b) => a.id != b.id;
         public override bool Equals(object o) => o is Scene s && s.id == id;
@@ -37,16 +30,6 @@ namespace UnityEngine.SceneManagement
         static Record Active => active ??= NewRecord("Main", true);
         static Record NewRecord(string name, bool loaded) { var r = new Record { name = name, handle = ++nextHandle, loaded = loaded }; scenes.Add(r); return r; }
 
-        public static int sceneCount { get { _ = Active; return scenes.Count(r => r.loaded); } }
-        public static Scene GetActiveScene() => new Scene { id = Active.handle };
-        public static bool SetActiveScene(Scene s) { Record r = s.Rec; if (r == null || !r.loaded) return false; active = r; return true; }
-        public static Scene GetSceneByName(string name) => new Scene { id = (name == Active.name ? Active : scenes.LastOrDefault(r => r.name == name && r.loaded))?.handle ?? 0 };
-        public static Scene GetSceneAt(int index) => new Scene { id = scenes.Where(r => r.loaded).ElementAt(index).handle };
-        public static void MoveGameObjectToScene(GameObject go, Scene scene)
-        {
-            foreach (Record r in scenes) r.roots.Remove(go);
-            scene.Rec?.roots.Add(go.transform.root.gameObject);
-        }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         // The scene loads on the next frame: a Single load first clears the other scenes' objects and becomes the active scene.
@@ -58,7 +41,6 @@ namespace UnityEngine.SceneManagement
             EngineLoop.frameHooks.Add(hook);
             return op;
         }
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Load(sceneName, mode);
         static void Load(string sceneName, LoadSceneMode mode)
         {
             Record old = Active;
@@ -79,12 +61,6 @@ namespace UnityEngine.SceneManagement
 
         [Obsolete("Use SceneManager.UnloadSceneAsync.")]
         public static bool UnloadScene(string sceneName) => Unload(sceneName);
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            var op = new AsyncOperation();
-            if (Unload(sceneName)) op.Complete(); else return null;
-            return op;
-        }
         static bool Unload(string sceneName)
         {
             _ = Active;
@@ -105,6 +81,5 @@ namespace UnityEngine
     {
         [Obsolete("Use SceneManager.LoadSceneAsync")]
         public static AsyncOperation LoadLevelAsync(string levelName) => SceneManager.LoadSceneAsync(levelName, LoadSceneMode.Single);
-        public static string loadedLevelName => SceneManager.GetActiveScene().name;
     }
 }
