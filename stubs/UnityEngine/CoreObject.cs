@@ -16,7 +16,6 @@ namespace UnityEngine
         readonly int id = ++nextId;
         public virtual string name { get => _name; set => _name = value; }
         public int GetInstanceID() => id;
-        public HideFlags hideFlags { get; set; }
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static bool operator ==(Object a, Object b) => Alive(a) ? ReferenceEquals(a, b) : !Alive(b);
@@ -81,7 +80,6 @@ namespace UnityEngine
         }
     }
 
-    [Flags] public enum HideFlags { None = 0, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public partial class GameObject : Object
@@ -108,7 +106,6 @@ namespace UnityEngine
                 public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
         public void SetActive(bool value)
         {
             if (active == value) return;
@@ -164,15 +161,11 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c));
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             SelfAndDescendants().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
-        public Component GetComponentInChildren(Type type) => SelfAndDescendants().Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
         public T GetComponentInParent<T>() { for (Transform t = transform; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; } return default; }
 
-        public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, object value, SendMessageOptions options)
         {
             bool found = false;
@@ -198,8 +191,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindWithTag(string tag) => live.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => live.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 
         internal void DestroyNow()
         {
@@ -269,15 +260,11 @@ namespace UnityEngine
         public override string name { get => gameObject != null ? gameObject.name : base.name; set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public bool CompareTag(string t) => gameObject.tag == t;
         public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(method, value, o);
-        public void BroadcastMessage(string method, object value = null) => gameObject.BroadcastMessage(method, value);
         // As the engine copies serialized state only: a serialized collection is copied, any other collection or delegate
         // starts as a fresh instance has it.
         internal virtual Component CloneFor(GameObject g)
@@ -360,7 +347,6 @@ namespace UnityEngine
             typeof(MonoBehaviour).GetField(nameof(invokes), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c, new List<(string, float, float)>());
             return c;
         }
-        public bool useGUILayout { get; set; }
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -381,17 +367,14 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in routines.Where(c => c.Root == routine).ToList()) c.Stop(); }
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopCoroutine(string methodName) { foreach (Coroutine c in routines.Where(c => c.MethodName == methodName).ToList()) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in routines.ToList()) c.Stop(); }
 
         public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.time + time, -1));
         public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add((methodName, Time.time + time, repeatRate));
-        public void CancelInvoke() => invokes.Clear();
         public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
         public bool IsInvoking(string methodName) => invokes.Any(i => i.method == methodName);
-        public bool IsInvoking() => invokes.Count > 0;
 
         internal void RunInvokes()
         {
@@ -407,8 +390,6 @@ namespace UnityEngine
 
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
     }
 
     public partial class Transform : Component, IEnumerable
@@ -423,11 +404,8 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
         public void SetSiblingIndex(int i) { if (_parent == null) return; _parent.children.Remove(this); _parent.children.Insert(Mathf.Clamp(i, 0, _parent.children.Count), this); }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -463,7 +441,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
         public Vector3 forward => rotation * Vector3.forward;
         static Quaternion FromTo(Vector3 a, Vector3 b)
@@ -480,23 +457,12 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(Vector3 t, Space space) => position += space == Space.World ? t : TransformDirection(t);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-        public void Rotate(Vector3 euler, Space space)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
         public void LookAt(Vector3 target)
         {
             Vector3 d = (target - position).normalized;
             if (d.sqrMagnitude > 0) rotation = FromTo(Vector3.forward, d);
         }
-        public void LookAt(Transform target) => LookAt(target.position);
 
         public Transform Find(string path)
         {
@@ -508,8 +474,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
-        public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
     }
 
     public enum Space { World, Self }

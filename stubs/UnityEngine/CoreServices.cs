@@ -15,26 +15,16 @@ namespace UnityEngine
         public static bool logEnabled = true;
         static void Write(string kind, object m) { if (logEnabled) Console.WriteLine(kind + m); }
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
         public static void LogWarning(object message) => Write("Warning: ", message);
-        public static void LogWarning(object message, Object context) => Write("Warning: ", message);
-        public static void LogWarningFormat(string format, params object[] args) => Write("Warning: ", string.Format(format, args));
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => Write("Error: ", message);
-        public static void LogErrorFormat(string format, params object[] args) => Write("Error: ", string.Format(format, args));
         public static void LogException(Exception e) => Write("Exception: ", e);
-        public static void Assert(bool condition, object message = null) { if (!condition) Write("Assertion failed: ", message); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float d = 0) { }
     }
 
     public partial class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public string text => System.Text.Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-        public byte[] bytes => data;
         public override string ToString() => text;
     }
 
@@ -77,8 +67,6 @@ namespace UnityEngine
             foreach (Func<string, string, Type, Object> l in mediaLoader.GetInvocationList()) { Object o = l(file, ext, type); if (o != null) return o; }
             return null;
         }
-        public static void UnloadUnusedAssets() { }
-        public static void UnloadAsset(Object o) { }
 
         // A view (*.prefab) is JSON: {"name", "active", "components": ["Type" | {"type": "Type", member: value}], "children": [...]}.
         internal static GameObject LoadPrefab(string file)
@@ -119,13 +107,9 @@ namespace UnityEngine
     {
         internal static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, AllowTrailingCommas = true, ReadCommentHandling = JsonCommentHandling.Skip, NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString };
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options);
-        public static object FromJson(string json, Type type) => JsonSerializer.Deserialize(json, type, Options);
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), Options);
-        public static string ToJson(object obj, bool pretty) => ToJson(obj);
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static partial class Application
     {
@@ -133,14 +117,7 @@ namespace UnityEngine
         static string persistent;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
-        public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = 30;
-        public static string version => "1.0";
-        public static string identifier => "game";
-        public static string productName => "Game";
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static string temporaryCachePath => Path.GetTempPath();
@@ -159,7 +136,6 @@ namespace UnityEngine
             set { persistent = value; Directory.CreateDirectory(value); }
         }
         public static void Quit() { quitting = true; Debug.Log("Application.Quit"); }
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static class PlayerPrefs
@@ -175,18 +151,10 @@ namespace UnityEngine
                 return values;
             }
         }
-        internal static void Reload() => values = null;
         static void Set(string key, string v) { Values[key] = v; Save(); }
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetInt(string key, int v) => Set(key, v.ToString());
-        public static void SetFloat(string key, float v) => Set(key, v.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        public static void SetString(string key, string v) => Set(key, v);
         public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out string v) && int.TryParse(v, out int r) ? r : def;
-        public static float GetFloat(string key, float def = 0) => Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float r) ? r : def;
-        public static string GetString(string key, string def = "") => Values.TryGetValue(key, out string v) ? v : def;
     }
 
     public static class Screen
@@ -194,36 +162,19 @@ namespace UnityEngine
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
         public static int sleepTimeout { get; set; }
-        public static float dpi => 96;
         public static bool fullScreen { get; set; }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier => Environment.MachineName;
-        public static string deviceModel => "PC";
-        public static string operatingSystem => Environment.OSVersion.ToString();
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float h = 8) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute(int a = 3, int b = 3) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type t, Type u) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } public AddComponentMenu(string menu, int order) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-}
-
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }
