@@ -34,7 +34,7 @@ public partial class UILabel : UIWidget
 public partial class UISpriteData
 {
     public string name = "Sprite";
-    public int x, y, width, height, paddingLeft, paddingRight, paddingTop, paddingBottom;
+    public int width, height, paddingLeft, paddingRight, paddingTop, paddingBottom;
 }
 
 public partial class UIAtlas : MonoBehaviour

@@ -347,7 +347,6 @@ namespace UnityEngine
             typeof(MonoBehaviour).GetField(nameof(invokes), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c, new List<(string, float, float)>());
             return c;
         }
-        public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

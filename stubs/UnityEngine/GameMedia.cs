@@ -137,7 +137,6 @@ namespace UnityEngine
         public bool isPaused => !float.IsNaN(pausedAt);
         IEnumerable<ParticleSystem> Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { if (p.isPaused) { p.started += Time.time - p.pausedAt; p.pausedAt = float.NaN; } else if (!p.isPlaying) p.started = Time.time; } }
-        public void Clear(bool withChildren = true) { }
     }
 
     public partial class Shader : Object
@@ -176,7 +175,6 @@ namespace UnityEngine
     {
         Material[] shared;
         bool instanced;
-        public bool enabled { get; set; } = true;
         // A renderer without materials from its view gets one default material.
         public Material[] sharedMaterials { get => shared ??= new[] { new Material(Shader.Find("Standard")) { name = "Default-Material" } }; set { shared = value; instanced = false; } }
         public Material sharedMaterial { get => sharedMaterials.FirstOrDefault(); set => sharedMaterials = new[] { value }; }

@@ -13,7 +13,6 @@ public partial class tk2dSpriteCollectionData : MonoBehaviour
 {
     public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
     public int GetSpriteIdByName(string name) => Array.FindIndex(spriteDefinitions, d => d != null && d.name == name);
-    public bool IsValidSpriteId(int id) => id >= 0 && id < spriteDefinitions.Length;
 }
 
 public partial class tk2dBaseSprite : MonoBehaviour
@@ -33,11 +32,6 @@ public partial class tk2dBaseSprite : MonoBehaviour
         }
         spriteName = name;
         return true;
-    }
-    public void SetSprite(int id)
-    {
-        if (Collection == null || !Collection.IsValidSpriteId(id)) { Debug.LogError("SetSprite - invalid sprite id " + id); return; }
-        spriteId = id; spriteName = Collection.spriteDefinitions[id].name;
     }
 }
 
