@@ -28,7 +28,6 @@ namespace UnityEngine.Networking
         readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>();
         Dictionary<string, string> responseHeaders;
         readonly CancellationTokenSource cts = new CancellationTokenSource();
-        bool aborted;
         public string url { get; set; }
         public string method { get; set; } = "GET";
         public int timeout { get; set; }
@@ -73,7 +72,7 @@ namespace UnityEngine.Networking
                     if (responseCode >= 400) error = "HTTP/1.1 " + responseCode + " " + resp.ReasonPhrase;
                 }
             }
-            catch (OperationCanceledException) { isNetworkError = true; error = aborted ? "Request aborted" : "Request timeout"; }
+            catch (OperationCanceledException) { isNetworkError = true; error = "Request timeout"; }
             catch (Exception e) { isNetworkError = true; error = "Cannot connect to destination host: " + (e.InnerException ?? e).Message; }
         }
 

@@ -114,17 +114,17 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        float playStart = float.NaN, pausedAt = float.NaN, oneShotEnd = float.NegativeInfinity;
+        float playStart = float.NaN, oneShotEnd = float.NegativeInfinity;
         AudioClip playing;
         float Span(AudioClip c) => c == null ? 0f : c.length / Math.Max(Math.Abs(pitch), 1e-4f);
         // Playing while active and enabled, and the clip (looping, or within its length) or a one-shot is still sounding.
-        public bool isPlaying => isActiveAndEnabled && float.IsNaN(pausedAt) &&
+        public bool isPlaying => isActiveAndEnabled &&
             ((!float.IsNaN(playStart) && playing != null && (loop || Time.time < playStart + Span(playing))) || Time.time < oneShotEnd);
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() => Stop();
-        public void Play() { playing = clip; playStart = Time.time; pausedAt = float.NaN; }
+        public void Play() { playing = clip; playStart = Time.time; }
         public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) oneShotEnd = Math.Max(oneShotEnd, Time.time + Span(c)); }
-        public void Stop() { playStart = float.NaN; pausedAt = float.NaN; oneShotEnd = float.NegativeInfinity; playing = null; }
+        public void Stop() { playStart = float.NaN; oneShotEnd = float.NegativeInfinity; playing = null; }
     }
 
     public partial class ParticleSystem : Component
@@ -132,11 +132,10 @@ namespace UnityEngine
         // How long a burst runs (seconds) and whether it loops.
         public float duration { get; set; } = 1f;
         public bool loop { get; set; }
-        float started = float.NaN, pausedAt = float.NaN;
-        public bool isPlaying => !float.IsNaN(started) && float.IsNaN(pausedAt) && gameObject.activeInHierarchy && (loop || Time.time < started + duration);
-        public bool isPaused => !float.IsNaN(pausedAt);
+        float started = float.NaN;
+        public bool isPlaying => !float.IsNaN(started) && gameObject.activeInHierarchy && (loop || Time.time < started + duration);
         IEnumerable<ParticleSystem> Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
-        public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { if (p.isPaused) { p.started += Time.time - p.pausedAt; p.pausedAt = float.NaN; } else if (!p.isPlaying) p.started = Time.time; } }
+        public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) if (!p.isPlaying) p.started = Time.time; }
     }
 
     public partial class Shader : Object
