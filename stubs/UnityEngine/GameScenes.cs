@@ -15,8 +15,6 @@ namespace UnityEngine.SceneManagement
         internal int id;
         internal SceneManager.Record Rec { get { int h = id; return SceneManager.scenes.FirstOrDefault(r => r.handle == h); } }
         public string name => Rec?.name;
-        public static bool operator ==(Scene a, Scene b) => a.id == b.id;
-        public static bool operator !=(Scene a, Scene b) => a.id != b.id;
         public override bool Equals(object o) => o is Scene s && s.id == id;
         public override int GetHashCode() => id;
     }
