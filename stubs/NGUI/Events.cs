@@ -78,7 +78,6 @@ public partial class EventDelegate
     public delegate void Callback();
     Callback mCallback;
     public bool oneShot;
-    public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
     public override bool Equals(object obj) => obj is EventDelegate d ? Equals(d.mCallback, mCallback) : obj is Callback c && Equals(c, mCallback);
     public override int GetHashCode() => mCallback?.GetHashCode() ?? 0;

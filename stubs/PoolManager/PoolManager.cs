@@ -41,7 +41,6 @@ namespace PathologicalGames
         public GameObject prefabGO;
         public SpawnPool spawnPool;
         internal readonly List<Transform> spawned = new List<Transform>(), despawned = new List<Transform>();
-        public PrefabPool() { }
         public PrefabPool(Transform prefab) { this.prefab = prefab; prefabGO = prefab.gameObject; }
         public int totalCount => spawned.Count + despawned.Count;
         internal Transform SpawnInstance(Vector3 pos, Quaternion rot)
