@@ -230,42 +230,7 @@ public partial class UIProgressBar : MonoBehaviour
     internal override Component CloneFor(GameObject g) { UIProgressBar c = (UIProgressBar)base.CloneFor(g); c.onChange = new List<EventDelegate>(onChange); return c; }
 }
 
-public partial class UIGrid : MonoBehaviour
-{
-    public enum Arrangement { Horizontal, Vertical, CellSnap }
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public Sorting sorting = Sorting.None;
-    public int maxPerLine;
-    public float cellWidth = 200f, cellHeight = 200f;
-    public bool hideInactive = true;
-    public bool repositionNow;
-    public Comparison<Transform> onCustomSort;
-    public Action onReposition;
-    void Start() => Reposition();
-    void Update() { if (repositionNow) { repositionNow = false; Reposition(); } }
-    public List<Transform> GetChildList()
-    {
-        List<Transform> l = transform.Cast<Transform>().Where(t => !hideInactive || t.gameObject.activeSelf).ToList();
-        if (sorting == Sorting.Alphabetic) l.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-        else if (sorting == Sorting.Horizontal) l.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-        else if (sorting == Sorting.Vertical) l.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-        else if (sorting == Sorting.Custom && onCustomSort != null) l.Sort(onCustomSort);
-        return l;
-    }
-    // Lays the children out in rows (or columns) of maxPerLine cells, left to right and top to bottom from the grid's origin.
-    public void Reposition()
-    {
-        int x = 0, y = 0;
-        foreach (Transform t in GetChildList())
-        {
-            float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
-        }
-        onReposition?.Invoke();
-    }
-}
+public partial class UIGrid : MonoBehaviour { }
 
 public partial class UIScrollView : MonoBehaviour
 {
