@@ -37,39 +37,12 @@ public partial class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public delegate void FloatDelegate(GameObject go, float delta);
-    public delegate void VectorDelegate(GameObject go, Vector2 delta);
-    public delegate void ObjectDelegate(GameObject go, GameObject obj);
-    public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
-    public VoidDelegate onSubmit, onClick, onDoubleClick, onDragStart, onDragEnd, onDragOver, onDragOut;
-    public BoolDelegate onHover, onPress, onSelect, onTooltip;
-    public FloatDelegate onScroll;
-    public VectorDelegate onDrag;
-    public ObjectDelegate onDrop;
-    public KeyCodeDelegate onKey;
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
 
-    void OnSubmit() => onSubmit?.Invoke(gameObject);
     void OnClick() => onClick?.Invoke(gameObject);
-    void OnDoubleClick() => onDoubleClick?.Invoke(gameObject);
-    void OnHover(bool isOver) => onHover?.Invoke(gameObject, isOver);
     void OnPress(bool isPressed) => onPress?.Invoke(gameObject, isPressed);
-    void OnSelect(bool selected) => onSelect?.Invoke(gameObject, selected);
-    void OnScroll(float delta) => onScroll?.Invoke(gameObject, delta);
-    void OnDragStart() => onDragStart?.Invoke(gameObject);
-    void OnDrag(Vector2 delta) => onDrag?.Invoke(gameObject, delta);
-    void OnDragEnd() => onDragEnd?.Invoke(gameObject);
-    void OnDrop(GameObject go) => onDrop?.Invoke(gameObject, go);
-    void OnKey(KeyCode key) => onKey?.Invoke(gameObject, key);
-    void OnTooltip(bool show) => onTooltip?.Invoke(gameObject, show);
 
-    // Delegates are not copied with the object, as the engine does not serialize them.
-    internal override Component CloneFor(GameObject g)
-    {
-        UIEventListener c = (UIEventListener)base.CloneFor(g);
-        c.onSubmit = c.onClick = c.onDoubleClick = c.onDragStart = c.onDragEnd = c.onDragOver = c.onDragOut = null;
-        c.onHover = c.onPress = c.onSelect = c.onTooltip = null; c.onScroll = null; c.onDrag = null; c.onDrop = null; c.onKey = null;
-        return c;
-    }
     public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
 }
 
