@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -84,8 +85,8 @@ namespace LuaFramework
             string method = stat == eInitStat.Extract ? "UpdateProgess" : stat == eInitStat.Update ? "DownloadProgess" : stat == eInitStat.Error ? "ShowError" : null;
             if (method == null) return;
             object value = stat == eInitStat.Error ? (object)(int)progress : progress;
-            foreach (MonoBehaviour mb in FindObjectsOfType<MonoBehaviour>())
-                mb.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+            foreach (GameObject go in FindObjectsOfType<MonoBehaviour>().Select(mb => mb.gameObject).Distinct())
+                go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>
