@@ -12,11 +12,6 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            if (applicationIsQuitting)
-            {
-                return null;
-            }
-
             lock (_lock)
             {
                 if (_instance == null)
@@ -56,11 +51,6 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
             _instance = this as T;
     }
 
-    public void OnDestroy()
-    {
-    }
     private static object _lock = new object();
     private static T _instance;
-
-    private static bool applicationIsQuitting = false;
 }
