@@ -83,6 +83,17 @@ static class FishScene
         Sent<object>(0);
     }
 
+    // What act writes to the console; a test whose act starts Lua's Main (which enters the game by itself) has the table put back.
+    public static string Log(Action act, bool rewire = false)
+    {
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter old = Console.Out;
+        Console.SetOut(log);
+        try { act(); }
+        finally { Console.SetOut(old); if (rewire) Rewire(); }
+        return log.ToString();
+    }
+
     // Tests that start Lua's Main (which enters the game on its own) or connect elsewhere put the table's connection and desk back.
     public static void Rewire(DeskRoles desk = null)
     {

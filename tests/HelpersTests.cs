@@ -157,8 +157,6 @@ public class HelpersTests
     [Fact]
     public void WebViewsLoadTheUrlAndReportThePageOnce()
     {
-        var log = new StringWriter();
-        TextWriter old = Console.Out;
         GameObject root = new GameObject("web");
         UniWebView one = new GameObject("webview").AddComponent<UniWebView>(), two = new GameObject("webview2").AddComponent<UniWebView>();
         one.transform.SetParent(root.transform);
@@ -168,23 +166,22 @@ public class HelpersTests
         EngineLoop.Frame();
         int status = 0;
         two.OnPageFinished += (v, code, url) => status = code;
+        string log;
         using (var http = new LocalHttp())
         {
             http.Files["notice.html"] = Encoding.UTF8.GetBytes("<html></html>");
-            Console.SetOut(log);
-            try
+            log = FishScene.Log(() =>
             {
                 op.OnLoadedByUrl(http.Url + "notice.html");
                 opTwo.OnLoadedByUrl(http.Url + "missing.html");
                 FramesUntil(() => status != 0 && http.Requests.Count == 2);
                 EngineLoop.Frame();
-            }
-            finally { Console.SetOut(old); }
+            });
             Assert.Equal(http.Url + "notice.html", one.Url);
         }
         Assert.Equal(404, status);
-        Assert.Single(Regex.Matches(log.ToString(), "statusCode:200"));
-        Assert.Single(Regex.Matches(log.ToString(), "statusCode:404"));
+        Assert.Single(Regex.Matches(log, "statusCode:200"));
+        Assert.Single(Regex.Matches(log, "statusCode:404"));
         UnityEngine.Object.Destroy(root);
     }
 

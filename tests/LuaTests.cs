@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using LuaFramework;
@@ -56,10 +55,7 @@ public class LuaTests
     [Fact]
     public void OnResourceInitedRunsMainLuaWhichUtilCallMethodReachesAndRestartRunsItAgain()
     {
-        StringWriter log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = FishScene.Log(() =>
         {
             AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua);
             GameManager gm = Bound(out LuaState L, true);
@@ -68,10 +64,9 @@ public class LuaTests
             L.GetFunction("f").Call(new object[] { gm });
             L.Dispose();
             for (int i = 0; i < 2; i++) EngineLoop.Frame();
-        }
-        finally { Console.SetOut(old); FishScene.Rewire(); }
-        Assert.Contains("Billing.Pay fishMonth: unpaid", log.ToString());
-        Assert.Equal(2, Regex.Matches(log.ToString(), "Lua Main: FishGame").Count);
+        }, true);
+        Assert.Contains("Billing.Pay fishMonth: unpaid", log);
+        Assert.Equal(2, Regex.Matches(log, "Lua Main: FishGame").Count);
     }
 
     [Fact]

@@ -14,15 +14,6 @@ public class PanelTests
 
     static string Text(Component panel, string path) => panel.transform.Find(path).GetComponent<UILabel>().text;
 
-    static string Log(Action act)
-    {
-        StringWriter log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
-        try { act(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     [Fact]
     public void TipDialogOkActsByTypeAndCancelCloses()
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using LuaFramework;
 using UnityEngine;
 using Xunit;
@@ -12,38 +11,30 @@ public class StartTests
     [Fact]
     public void MainStartsTheFrameworkThroughOnResourceInited()
     {
-        var log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = FishScene.Log(() =>
         {
             new GameObject("Main").AddComponent<Main>();
             for (int i = 0; i < 3; i++) EngineLoop.Frame();
-        }
-        finally { Console.SetOut(old); FishScene.Rewire(); }
+        }, true);
 
         GameObject gm = GameObject.Find("GameManager");
         Assert.NotNull(gm);
         Assert.Same(gm.GetComponent<GameManager>(), AppFacade.Instance.GetManager<GameManager>(ManagerName.Game));
         Assert.Equal("127.0.0.1", EngineConfig.Instance.SocketAddress);
         Assert.Equal(EngineConfig.Instance.GameFrameRate, Application.targetFrameRate);
-        Assert.Contains("OnResourceInited", log.ToString());
+        Assert.Contains("OnResourceInited", log);
     }
 
     [Fact]
     public void DispatchMessageReachesLuaNetworkOnSocketThroughSocketCommand()
     {
-        var log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = FishScene.Log(() =>
         {
             EngineConfig.Instance.Init();
             AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
             var data = new SocketData(new ConvertByteBuffer(new byte[] { 0, 0, 0, 1 }), 4);
             AppFacade.Instance.SendMessageCommand(NotiConst.DISPATCH_MESSAGE, new KeyValuePair<int, SocketData>(101, data));
-        }
-        finally { Console.SetOut(old); FishScene.Rewire(); }
-        Assert.Contains("Network.OnSocket 101", log.ToString());
+        }, true);
+        Assert.Contains("Network.OnSocket 101", log);
     }
 }
