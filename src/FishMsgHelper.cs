@@ -136,16 +136,20 @@ public class NetWorkMgr
         EnsurePump();
         Link link = new Link { socket = new WebSocket("ws://" + host + ":" + port + "/"), startTime = Time.time };
         link.socket.Log.Output = (d, s) => { };
-        link.socket.OnOpen += (s, e) =>
-        {
-            lock (link) link.opened = true;
-            Post(link, (int)MsgID.iMSG_Socket_Start, null);
-        };
+        link.socket.OnOpen += (s, e) => { lock (link) link.opened = true; };
         link.socket.OnMessage += (s, e) => { if (e.IsBinary) Receive(link, e.RawData); };
         link.socket.OnError += (s, e) => End(link, (int)MsgID.iMSG_Socket_Error);
         link.socket.OnClose += (s, e) => End(link, (int)MsgID.iMSG_Socket_Close);
         m_link = link;
-        Task.Run(() => link.socket.Connect());
+        // 连上后 Connect 返回了才上报: websocket-sharp 在它的 OnOpen 期间收到的消息会丢 (它用 .NET 不支持的 BeginInvoke 转交),
+        // 所以登录等第一条消息要等到那之后再发
+        Task.Run(() =>
+        {
+            link.socket.Connect();
+            lock (link)
+                if (link.opened && !link.ended)
+                    Post(link, (int)MsgID.iMSG_Socket_Start, null);
+        });
     }
 
     public void SendMessage(byte[] data)

@@ -37,7 +37,6 @@ public class WebSocketProxy
     {
         _luaTable = luaTable;
         _webSocket = new WebSocket(url, protocols);
-        _webSocket.OnOpen += new EventHandler(OnOpen);
         _webSocket.OnMessage += new EventHandler<MessageEventArgs>(OnMessage);
         _webSocket.OnError += new EventHandler<WebSocketSharp.ErrorEventArgs>(OnError);
         _webSocket.OnClose += new EventHandler<CloseEventArgs>(OnClose);
@@ -47,7 +46,14 @@ public class WebSocketProxy
 
     public void startConnect()
     {
-        System.Threading.Tasks.Task.Run(() => _webSocket.Connect());
+        // OnOpen once Connect has returned: websocket-sharp loses a message that arrives while its own OnOpen runs
+        // (it hands it on with BeginInvoke, which .NET does not support), so Lua sends nothing before that
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            _webSocket.Connect();
+            if (_webSocket.ReadyState == WebSocketState.Open)
+                OnOpen(_webSocket, EventArgs.Empty);
+        });
     }
 
     byte[] _buff = new byte[512]; //消息解析缓冲区 websocket会自动进行分包发送 但是这里可以不用考虑这一点 我们以及同二进制头解决粘包问题
