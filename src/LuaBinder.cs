@@ -17,6 +17,8 @@ public static class LuaBinder
         GetObjectWrap.Register(L);
         IphoneXDeviceWrap.Register(L);
         WebSocketProxyWrap.Register(L);
+        SocketDataWrap.Register(L);
+        ConvertByteBufferWrap.Register(L);
         BombFishWrap.Register(L);
         FishMovePathWrap.Register(L);
         LeanAudioWrap.Register(L);

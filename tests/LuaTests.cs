@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using LuaFramework;
@@ -67,6 +70,45 @@ public class LuaTests
         }, true);
         Assert.Contains("Billing.Pay fishMonth: unpaid", log);
         Assert.Equal(2, Regex.Matches(log, "Lua Main: FishGame").Count);
+    }
+
+    // The update step (UpdateMode, MsgUrl) copies the listed files into the data folder; Lua loads the copies first, and a
+    // failed update stops the start at its error.
+    [Fact]
+    public void UpdatedLuaFilesRunAndAFailedUpdateStopsTheStart()
+    {
+        string served = Path.Combine(Path.GetTempPath(), "served-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(served, "lua"));
+        File.WriteAllText(Path.Combine(served, "lua", "Network.lua"), "Network = {}\nprint('served Network.lua')\n");
+        File.WriteAllText(Path.Combine(served, "files.txt"), "lua/Network.lua|0\n");
+        AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua);
+        GameManager gm = Bound(out LuaState L, false);
+        L.Dispose();
+        EngineConfig.Instance.Init();
+        object config = typeof(EngineConfig).GetField("mData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EngineConfig.Instance);
+        Probe runner = new GameObject("runner").AddComponent<Probe>();
+        string Start(string url)
+        {
+            config.GetType().GetField("UpdateMode").SetValue(config, true);
+            config.GetType().GetField("MsgUrl").SetValue(config, url);
+            return FishScene.Log(() => { runner.StartCoroutine(gm.CheckExtractResource()); for (int i = 0; i < 100; i++) { EngineLoop.Frame(); Thread.Sleep(2); } }, true);
+        }
+        try
+        {
+            string log = Start(served);
+            Assert.Contains("served Network.lua", log);
+            Assert.Contains("Lua Main: FishGame", log);
+            log = Start(Path.Combine(served, "nosuch"));
+            Assert.Contains("UpdateInitProgress Error", log);
+            Assert.DoesNotContain("OnResourceInited", log);
+        }
+        finally
+        {
+            EngineConfig.Instance.Init();
+            if (Directory.Exists(Util.DataPath + "lua")) Directory.Delete(Util.DataPath + "lua", true);
+            File.Delete(Util.DataPath + "files.txt");
+            Directory.Delete(served, true);
+        }
     }
 
     [Fact]

@@ -194,22 +194,21 @@ public class ProtocolTests : IDisposable
         AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
         LuaState L = new LuaState();
         LuaBinder.Bind(L);
-        L.DoString(@"t = { got = {} }
+        L.DoString(@"t = { got = {}, read = {} }
             function t.OnOpen(self) self.ws:SendString('go') end
-            function t.OnData(self, d) table.insert(self.got, d) end
+            function t.OnData(self, d) table.insert(self.got, d) table.insert(self.read, string.unpack('>i4', d.byteBuffer.buffer) .. '/' .. d.length) end
             function t.OnClose(self) self.closed = true end
             t.ws = WebSocketProxy.New(t, 'ws://127.0.0.1:" + rawPort + @"/')
             t.ws:startConnect()");
         FramesUntil(() => (double)L.DoString("return #t.got")[0] == 2);
-        object[] r = L.DoString("return t.got[1], t.got[2]");
+        object[] r = L.DoString("return t.got[1], t.got[2], t.read[1], t.read[2]");
         L.DoString("t.ws:Close()");
         FramesUntil(() => true.Equals(L.DoString("return t.closed")[0]));
         L.Dispose();
         raw.Stop();
 
-        SocketData first = (SocketData)r[0], second = (SocketData)r[1];
-        Assert.Equal(new object[] { 8, 4 }, new object[] { first.length, second.length });
+        SocketData first = (SocketData)r[0];
+        Assert.Equal(new object[] { (int)MsgID.MSGID_SwitchWeapon_Rs + "/8", (int)MsgID.MSGID_HeartRs + "/4" }, r[2..]);
         Assert.Equal(2, PackCodec.Deserialize<SwitchWeaponRs>(first.byteBuffer.buffer[4..]).weapon);
-        Assert.Equal((int)MsgID.MSGID_HeartRs, (second.byteBuffer.buffer[2] << 8) | second.byteBuffer.buffer[3]);
     }
 }

@@ -35,6 +35,6 @@ public class StartTests
             var data = new SocketData(new ConvertByteBuffer(new byte[] { 0, 0, 0, 1 }), 4);
             AppFacade.Instance.SendMessageCommand(NotiConst.DISPATCH_MESSAGE, new KeyValuePair<int, SocketData>(101, data));
         }, true);
-        Assert.Contains("Network.OnSocket 101", log);
+        Assert.Contains("Network.OnSocket 101 msg 1 length 4", log);
     }
 }

@@ -2,5 +2,7 @@
 Network = {}
 
 function Network.OnSocket(id, data)
-    print("Network.OnSocket " .. tostring(id) .. " " .. tostring(data))
+    -- 消息的字节: 4字节消息ID (大端) + 消息体
+    local msgId = string.unpack(">i4", data.byteBuffer.buffer)
+    print("Network.OnSocket " .. id .. " msg " .. msgId .. " length " .. data.length)
 end

@@ -42,21 +42,27 @@ namespace LuaFramework
         public IEnumerator CheckExtractResource()
         {
             string dataPath = Util.DataPath;
+            copyFailed = false;
             if (EngineConfig.Instance.WithResIn && !File.Exists(dataPath + "files.txt"))
                 yield return CopyFiles(Application.streamingAssetsPath + "/", dataPath, eInitStat.Extract);
-            if (EngineConfig.Instance.UpdateMode && EngineConfig.Instance.MsgUrl.Length > 0)
+            if (!copyFailed && EngineConfig.Instance.UpdateMode && EngineConfig.Instance.MsgUrl.Length > 0)
                 yield return CopyFiles(EngineConfig.Instance.MsgUrl.TrimEnd('/') + "/", dataPath, eInitStat.Update);
+            // 解包或更新出错: 停在加载界面的出错提示 (请重启游戏重试)
+            if (copyFailed)
+                yield break;
             OnResourceInited();
         }
 
         /// <summary>
         /// 按 files.txt (每行 "文件|md5") 把文件从源目录或网址复制到数据目录
         /// </summary>
+        bool copyFailed;
+
         IEnumerator CopyFiles(string from, string to, eInitStat stat)
         {
             Task<string> list = ReadText(from + "files.txt");
             yield return new WaitUntil(() => list.IsCompleted);
-            if (list.IsFaulted) { UpdateInitProgress(eInitStat.Error, stat == eInitStat.Update ? 1 : 0); yield break; }
+            if (list.IsFaulted) { copyFailed = true; UpdateInitProgress(eInitStat.Error, stat == eInitStat.Update ? 1 : 0); yield break; }
             Directory.CreateDirectory(to);
             string[] files = list.Result.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < files.Length; i++)
@@ -64,7 +70,7 @@ namespace LuaFramework
                 string name = files[i].Split('|')[0];
                 Task<byte[]> file = ReadBytes(from + name);
                 yield return new WaitUntil(() => file.IsCompleted);
-                if (file.IsFaulted) { UpdateInitProgress(eInitStat.Error, stat == eInitStat.Update ? 1 : 0); yield break; }
+                if (file.IsFaulted) { copyFailed = true; UpdateInitProgress(eInitStat.Error, stat == eInitStat.Update ? 1 : 0); yield break; }
                 Directory.CreateDirectory(Path.GetDirectoryName(to + name));
                 File.WriteAllBytes(to + name, file.Result);
                 UpdateInitProgress(stat, (i + 1f) / files.Length);

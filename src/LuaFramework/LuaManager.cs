@@ -12,6 +12,8 @@ namespace LuaFramework
         public void InitStart()
         {
             lua = new LuaState();
+            // 解包或更新到数据目录的 Lua 文件优先, 包内的 Lua 目录在后
+            lua.AddSearchPath(Util.DataPath + "lua");
             LuaBinder.Bind(lua);
             DelegateFactory.Init();
             lua.Start();

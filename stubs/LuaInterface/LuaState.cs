@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using KeraLua;
 
 namespace LuaInterface
@@ -80,6 +81,7 @@ return ERR, wrap, index, newindex, smeta, ubox";
         readonly HashSet<Type> registered = new HashSet<Type>();
         int nextId = 1, errRef, wrapRef, indexRef, newindexRef, smetaRef, uboxRef;
         static readonly string LuaPath = Path.Combine(AppContext.BaseDirectory, "Lua");
+        readonly List<string> searchPaths = new List<string> { LuaPath };
 
         public LuaState()
         {
@@ -96,9 +98,16 @@ return ERR, wrap, index, newindex, smeta, ubox";
         public void Start()
         {
             L.GetGlobal("package");
-            L.PushString(Path.Combine(LuaPath, "?.lua"));
+            L.PushString(string.Join(";", searchPaths.Select(p => Path.Combine(p, "?.lua"))));
             L.SetField(-2, "path");
             L.Pop(1);
+        }
+
+        // A folder searched, by require and DoFile, before those added earlier and the shipped Lua folder.
+        public void AddSearchPath(string fullPath)
+        {
+            searchPaths.Insert(0, fullPath);
+            Start();
         }
 
         internal static LuaState Get(IntPtr p)
@@ -275,7 +284,8 @@ return ERR, wrap, index, newindex, smeta, ubox";
 
         public object[] DoFile(string file)
         {
-            return DoString(File.ReadAllText(Path.Combine(LuaPath, file)), "@" + file);
+            string path = searchPaths.Select(p => Path.Combine(p, file)).FirstOrDefault(File.Exists) ?? Path.Combine(LuaPath, file);
+            return DoString(File.ReadAllText(path), "@" + file);
         }
 
         // A global function by dotted name ("Network.OnSocket"), or null.
