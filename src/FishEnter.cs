@@ -11,6 +11,8 @@ public static class FishEnter
 		info.GameID = gameId;
 		info.RoomID = roomId;
 		info.HttpUrl = "http://" + EngineConfig.Instance.SocketAddress + ":" + EngineConfig.Instance.SocketPort + "/";
+		// 在大厅 (中间层) 连接: 连不上时 NetStateHandle 按此状态提示断网
+		gameInfo.getInstance().CurrentState = gameConfig.GameState.OnMiddleUI;
 		// 鱼游戏的图集与声音管理器 (离开到加载场景时 SceneMgr 按名字销毁 "soundManager")
 		Singleton<AtlasMaster>.Instance.Init();
 		if (UnityEngine.GameObject.Find("soundManager") == null)

@@ -24,6 +24,7 @@ public class FishMsgParseMgr : Singleton<FishMsgParseMgr> {
                     Singleton<FishMsgHelper>.Instance.ISCONNECT = true;
                     Singleton<FishMsgHelper>.Instance.UpdateReciveHeartTime();
                     Singleton<FishMsgHelper>.Instance.UpdateSendHeartTime();
+                    Singleton<NetStateHandle>.Instance.handleNet(0);
                     // Login is sent only after ISCONNECT and the heartbeat times are set, so its
                     // reply is handled as live traffic.
                     FishEnter.SendMsgToSvr();
@@ -122,6 +123,7 @@ public class FishMsgParseMgr : Singleton<FishMsgParseMgr> {
             case (int)MsgID.MSGID_HeartRs:
                 {
                     Singleton<FishMsgHelper>.Instance.UpdateReciveHeartTime();
+                    Singleton<NetStateHandle>.Instance.handleNet(3);
                 }
                 break;
             case (int)MsgID.MSGID_EnterDesk_Rs:

@@ -15,8 +15,8 @@ public class Global : MonoSingleton<Global>
 		CHANGE_TYPE_BOMB_NORMAL = 41, CHANGE_TYPE_BOMB_SILVER = 42, CHANGE_TYPE_BOMB_GOLD = 43, CHANGE_TYPE_BOMB_GOLDPLATE = 44, CHANGE_TYPE_BOMB_NUCLEAR = 45
 	}
 
-	// 心跳超时秒数: 超过没有心跳则视为重连
-	public float heartTimeout = 15f;
+	// 心跳超时秒数: 超过没有心跳回应则显示重连 (两次心跳间隔, 早于 FishMsgHelper 15 秒断开)
+	public float heartTimeout = 10f;
 
 	public bool ANDROIDUISHOW = false;
 	public int MAXPAOVALUE;

@@ -34,27 +34,31 @@ static class FishScene
     public static void Msg(MsgID id, object body = null) =>
         Singleton<FishMsgParseMgr>.Instance.ParseFishMsg((int)id, body == null ? new byte[0] : PackCodec.Serialize(body));
     // Runs frames, pausing a moment now and then so the socket's answers keep up with game time; game time runs far ahead of
-    // the wire's, so the heartbeat's reply clock is kept fresh meanwhile.
+    // the wire's, so a heart reply is handed in meanwhile.
     public static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
         {
             EngineLoop.Frame();
-            if (i % 50 == 49) { Thread.Sleep(10); Singleton<FishMsgHelper>.Instance.UpdateReciveHeartTime(); }
+            if (i % 50 == 49) { Thread.Sleep(10); Msg(MsgID.MSGID_HeartRs); }
         }
     }
 
     public static DeskRole Role(int pos, long id, long gold = 100000) => new DeskRole { roleId = id, pos = pos, gold = gold, rate = 1000, nick = "P" + id };
 
-    // The game socket's far end for the tests: records what the game sends and answers heartbeats.
+    // The game socket's far end for the tests: records what the game sends and answers heartbeats while Hearts is on.
     class Wire : WebSocketBehavior
     {
         protected override void OnMessage(MessageEventArgs e)
         {
             foreach (var f in GameServerStandIn.ReadFrames(e.RawData))
-                if (f.Key == MsgID.MSGID_Heart_Rq) Send(GameServerStandIn.Frame(MsgID.MSGID_HeartRs)); else Got.Enqueue(f);
+                if (f.Key != MsgID.MSGID_Heart_Rq) Got.Enqueue(f); else if (Hearts) Send(GameServerStandIn.Frame(MsgID.MSGID_HeartRs));
         }
     }
+    public static volatile bool Hearts = true;
+    static WebSocketServer wire;
+    // A heart reply that comes late, sent by the wire on its own.
+    public static void LateHeartReply() => wire.WebSocketServices["/"].Sessions.Broadcast(GameServerStandIn.Frame(MsgID.MSGID_HeartRs));
     static readonly ConcurrentQueue<KeyValuePair<MsgID, byte[]>> Got = new ConcurrentQueue<KeyValuePair<MsgID, byte[]>>();
     public static readonly int WirePort = FreePort(), PayPort = FreePort();
     static int FreePort()
@@ -100,6 +104,7 @@ static class FishScene
         if (UI == null) return;
         Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", WirePort);
         for (int i = 0; i < 300 && !Singleton<FishMsgHelper>.Instance.ISCONNECT; i++) { Frames(1); Thread.Sleep(5); }
+        Info.CurrentState = gameConfig.GameState.OnGame;   // FishEnter.EnterGame put the game in the hall's state
         if (desk != null) { Msg(MsgID.MSGID_EnterDesk_Rs, desk); Frames(3); }
     }
 
@@ -116,8 +121,7 @@ static class FishScene
             AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
             EngineConfig.Instance.Init();
             if (AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua) == null) AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
-            Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";
-            WebSocketServer wire = new WebSocketServer(IPAddress.Loopback, WirePort);
+            wire = new WebSocketServer(IPAddress.Loopback, WirePort);
             wire.Log.Output = (d, s) => { };
             wire.AddWebSocketService<Wire>("/");
             wire.Start();
@@ -130,6 +134,7 @@ static class FishScene
             SceneManager.sceneLoaded += (s, m) => { if (s.name == "FishGame") Build(); };
         }
         Info.PlayerInfo.RoomID = "2";
+        Info.PlayerInfo.HttpUrl = "http://127.0.0.1:" + PayPort + "/";
         if (!Singleton<FishMsgHelper>.Instance.ISCONNECT) Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", WirePort);
         for (int i = 0; i < 300 && !Singleton<FishMsgHelper>.Instance.ISCONNECT; i++) { Frames(1); Thread.Sleep(5); }
         DeskRoles roles = new DeskRoles { myDeskRole = Role(Seat, 10001), roomId = 2, roomType = 2, point = 0 };

@@ -119,8 +119,9 @@ public class ProtocolTests : IDisposable
         Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
         Defines.NewPlayerInfo info = gameInfo.getInstance().PlayerInfo;
         DeskRoles before = info.RoleInfos;
+        bool table = LeaveTable();
         FishEnter.EnterGame("token-b", "7", "1");
-        FramesUntil(() => info.RoleInfos != before);
+        FramesUntil(() => info.RoleInfos != null && info.RoleInfos != before);
 
         Assert.True(Singleton<FishMsgHelper>.Instance.ISCONNECT);
         Assert.NotEqual(0, info.RoleID);
@@ -129,7 +130,30 @@ public class ProtocolTests : IDisposable
         Assert.Equal(1, gameInfo.getInstance().UserGameInfo.roomId);
         FishEnter.CloseCurrentGame();
         FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
-        FishScene.Rewire(before);
+        if (table) { LeaveTable(); FishScene.Enter(); }
+    }
+
+    // The hall enters the game: a table the tests laid out is left first (and entered again after), as the exit button does.
+    static bool LeaveTable()
+    {
+        if (FishScene.UI == null) return false;
+        SceneMgr.Instance.QuitGameScene();
+        EngineLoop.Frame();
+        return true;
+    }
+
+    [Fact]
+    public void EnterGameWithoutAServerShowsTheNetworkDownTip()
+    {
+        GameServerStandIn.Stop();
+        Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
+        bool table = LeaveTable();
+        TipDialogUI.Instance.CloseTipDialog();
+        FishEnter.EnterGame("token-c", "7", "1");
+        FramesUntil(() => TipDialogUI.Instance.gameObject.activeSelf);
+        Assert.Equal(Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(1505), TipDialogUI.Instance.transform.Find("Label").GetComponent<UILabel>().text);
+        TipDialogUI.Instance.CloseTipDialog();
+        if (table) FishScene.Enter();
     }
 
     // Takes every message and answers none.
