@@ -6,6 +6,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+static class TestStart
+{
+    // The tables the program loads before Lua starts (GameManager); tests that start Lua by themselves read them too.
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void LoadTables() => Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
+}
+
 public class StartTests
 {
     [Fact]
