@@ -12,6 +12,12 @@ public class BulletIDHelper : Singleton<BulletIDHelper>
 		_costs[bulletId] = cost;
 	}
 
+	// 进入桌子时清空: 上一桌未确认的花费不再算
+	public void Clear()
+	{
+		_costs.Clear();
+	}
+
 	public void RemoveInfo(int bulletId, long gold)
 	{
 		if (!_costs.Remove(bulletId))

@@ -20,6 +20,8 @@ public static class FishEnter
 			UnityEngine.GameObject sound = new UnityEngine.GameObject("soundManager", typeof(UnityEngine.AudioSource));
 			UnityEngine.Object.DontDestroyOnLoad(sound);
 			sound.AddComponent<soundManager>();
+			// 本地保存的音量设置交给新的声音管理器
+			localData.getInstance().loadUserSetting();
 		}
 		Singleton<FishMsgHelper>.Instance.Connect();
 	}

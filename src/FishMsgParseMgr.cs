@@ -132,6 +132,7 @@ public class FishMsgParseMgr : Singleton<FishMsgParseMgr> {
                     // handleSelfEnterDesk see the new desk data.
                     DeskRoles _DeskRoles = PackCodec.Deserialize<DeskRoles>(msgData);
                     gameInfo.getInstance().PlayerInfo.RoleInfos = _DeskRoles;
+                    Singleton<BulletIDHelper>.Instance.Clear();
                     // Already in the game scene this is a re-join, so only the desk state is
                     // refreshed. Otherwise the fish scene is loaded and the main UI closed.
                     if (gameInfo.getInstance().CurrentState == gameConfig.GameState.OnGame && gameInfo.getInstance().GameScene != null)

@@ -262,6 +262,13 @@ public class GameTests
     [Fact]
     public void ReJoiningTheDeskTakesTheServersWeaponAndCoins()
     {
+        // A shot the server never answered (its connection dropped) costs nothing at the next desk.
+        ClearFish();
+        Frames(10);
+        ClearSent();
+        UICamera.currentTouch.pos = new Vector2(1200, 600);
+        Bullets.pressBackCollider(); Bullets.clickBackCollider(); Bullets.releaseBackCollider();
+        Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
         DeskRoles roles = new DeskRoles { myDeskRole = Role(Seat, 10001, 50000), roomId = 2, roomType = 2 };
         roles.myDeskRole.weapon = 4;
         for (int i = 1; i <= 3; i++) roles.redTask.Add(new RedTask { id = i, name = "RedTask" + i, number = i * 1000 });
@@ -273,6 +280,11 @@ public class GameTests
         roles.myDeskRole = Role(Seat, 10001);
         Msg(MsgID.MSGID_EnterDesk_Rs, roles);
         Assert.Equal(0, Info.CurrentBatteryType);
+        Frames(10);
+        Bullets.pressBackCollider(); Bullets.clickBackCollider(); Bullets.releaseBackCollider();
+        ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
+        Msg(MsgID.MSGID_ShootFish_Rs, new ShootFishRs { paodanId = shot.paodan[0].paodanId, gold = 100000 - shot.paoVal });
+        Assert.Equal(100000 - shot.paoVal, Info.UserSelf.CoinCount);
     }
 
     [Fact]

@@ -120,7 +120,13 @@ public class ProtocolTests : IDisposable
         Defines.NewPlayerInfo info = gameInfo.getInstance().PlayerInfo;
         DeskRoles before = info.RoleInfos;
         bool table = LeaveTable();
+        // the volume saved before a restart goes to the sound manager the game makes
+        System.IO.File.WriteAllText(Application.persistentDataPath + "/localData.xml",
+            "<Data><userSetting><gameVolum>0.3</gameVolum><buttonVolum>0.5</buttonVolum><isForbidChat>true</isForbidChat><isMute>false</isMute></userSetting></Data>");
+        for (GameObject sound; (sound = GameObject.Find("soundManager")) != null;) UnityEngine.Object.DestroyImmediate(sound);
         FishEnter.EnterGame("token-b", "7", "1");
+        Assert.Equal(0.3f, MonoSingleton<soundManager>.Instance.MusicVol);
+        MonoSingleton<soundManager>.Instance.setBgMusicVolum(1f);
         FramesUntil(() => info.RoleInfos != null && info.RoleInfos != before);
 
         Assert.True(Singleton<FishMsgHelper>.Instance.ISCONNECT);
@@ -140,6 +146,51 @@ public class ProtocolTests : IDisposable
         SceneMgr.Instance.QuitGameScene();
         EngineLoop.Frame();
         return true;
+    }
+
+    // At a room-2 desk of the stand-in: shots fill the red-packet point until a stage is claimed, and the torpedo a new player
+    // holds is used; a claim not reached and a torpedo not held fail.
+    [Fact]
+    public void AtAStandInDeskARedPacketIsClaimedAndATorpedoUsed()
+    {
+        GameServerStandIn.Start(Port, 600000);
+        FishScene.Enter();
+        LeaveTable();
+        gameInfo info = gameInfo.getInstance();
+        FishEnter.EnterGame("token-r", "7", "2");
+        FramesUntil(() => info.GameScene != null && info.PlayerInfo.RoleInfos?.roomId == 2);
+        UICamera.currentTouch.pos = new Vector2(1200, 600);
+        while (info.UserSelf.redTaskPoint < 2000)
+        {
+            long point = info.UserSelf.redTaskPoint;
+            FishScene.Frames(10);
+            FishScene.Bullets.pressBackCollider(); FishScene.Bullets.clickBackCollider(); FishScene.Bullets.releaseBackCollider();
+            FramesUntil(() => info.UserSelf.redTaskPoint > point);
+        }
+        long coins = info.UserSelf.CoinCount;
+        FishScene.Click("TaskRedPackge/BtnGet");
+        FishScene.Click(PanelGetRedReward.Instance, "GoGet/BtnGet");
+        FramesUntil(() => info.UserSelf.CoinCount == coins + 200);
+        Assert.True(BombRewardUI.Instance.gameObject.activeSelf);
+        Assert.Equal(0, info.UserSelf.redTaskPoint);
+        TipDialogUI.Instance.CloseTipDialog();
+        Singleton<FishMsgSendMgr>.Instance.SendGetRedTaskReward("1");
+        FramesUntil(() => TipDialogUI.Instance.gameObject.activeSelf);
+        Assert.Equal("领取失败", TipDialogUI.Instance.transform.Find("Label").GetComponent<UILabel>().text);
+        TipDialogUI.Instance.CloseTipDialog();
+
+        Assert.Equal(1, info.UserSelf.propInfoList[10].count);
+        BombInfo.UseBombItem(0, false);
+        FramesUntil(() => info.UserSelf.propInfoList[10].count == 0);
+        Assert.Equal(coins + 200 + 10000, info.UserSelf.CoinCount);
+        Singleton<FishMsgSendMgr>.Instance.SendUseProp(10, 1);
+        FramesUntil(() => TipDialogUI.Instance.gameObject.activeSelf);
+        Assert.Equal("使用失败", TipDialogUI.Instance.transform.Find("Label").GetComponent<UILabel>().text);
+        TipDialogUI.Instance.CloseTipDialog();
+        FishEnter.CloseCurrentGame();
+        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        LeaveTable();
+        FishScene.Enter();
     }
 
     [Fact]

@@ -88,15 +88,16 @@ public class SoundSaveTests
     {
         string file = Application.persistentDataPath + "/localData.xml";
         File.Delete(file);
-        localData.getInstance().loadUserSetting();
+        localData data = new localData();   // a fresh start's
+        data.loadUserSetting();
         Assert.True(File.Exists(file));
         Assert.Equal(0.5f, Info.SetInfo.GameVolum);
         Assert.True(Info.SetInfo.isForbidChat);
         Info.SetInfo.GameVolum = 0.8f;
         Info.SetInfo.isMute = true;
-        localData.getInstance().saveUserSetting();
+        data.saveUserSetting();
         Info.SetInfo = null;
-        localData.getInstance().loadUserSetting();
+        data.loadUserSetting();
         Assert.Equal(0.8f, Info.SetInfo.GameVolum);
         Assert.True(Info.SetInfo.isMute);
         Assert.Equal(0.8f, Sound.MusicVol);

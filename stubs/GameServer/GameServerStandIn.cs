@@ -17,6 +17,7 @@ namespace GameServer
         public const int DefaultPort = 8650;
         const int Seats = 4;
         const long StartGold = 100000;
+        static readonly int[] Torpedoes = { 10, 11, 12, 13, 14 };   // bronze .. nuclear (Defines.BombGoldId); each tier pays 10000 more
         static readonly int[] Ratios = { 2, 2, 3, 4, 5, 6, 7, 8, 9, 10, 12, 15, 18, 20, 25, 30, 40, 50, 60, 70, 80, 100, 120, 150, 200, 250, 300 };
 
         internal class Player
@@ -28,6 +29,7 @@ namespace GameServer
             public Desk desk;
             public int pos;
             public readonly Dictionary<int, int> bullets = new Dictionary<int, int>();
+            public readonly Dictionary<int, int> props = new Dictionary<int, int> { { 10, 1 } };   // a new player holds one bronze torpedo
             public DeskRole Role() => new DeskRole { roleId = roleId, pos = pos, gold = gold, weapon = weapon, rate = rate, nick = nick };
         }
 
@@ -163,6 +165,8 @@ namespace GameServer
                         lockFish.pos = player.pos;
                         ToDesk(desk, Frame(MsgID.MSGID_LockFish_Rs, lockFish), player);
                         break;
+                    case MsgID.MSGID_FishReward_Rq: Claim(Read<StrList>(body)); break;
+                    case MsgID.MSGID_Jipaiqi_Rq: UseProp(Read<FishUseProp>(body)); break;
                     case MsgID.MSGID_SwitchWeapon_Rq:
                         player.weapon = Read<PBInt32>(body).value;
                         ToDesk(desk, Frame(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = player.pos, weapon = player.weapon }));
@@ -182,8 +186,8 @@ namespace GameServer
                 player.desk = desk;
                 DeskRoles roles = new DeskRoles { myDeskRole = player.Role(), roomId = room, roomType = room, point = player.point };
                 roles.deskRoles.AddRange(desk.Players.Select(p => p.Role()));
-                if (room == 2)
-                    for (int i = 1; i <= 3; i++) roles.redTask.Add(new RedTask { id = i, name = "RedTask" + i, number = i * 100000 });
+                roles.redTask.AddRange(RedTasks(room));
+                roles.propList.AddRange(player.props.Select(p => new FishPropInfo { id = p.Key, count = p.Value }));
                 Push(Frame(MsgID.MSGID_EnterDesk_Rs, roles));
                 ToDesk(desk, Frame(MsgID.iMSGID_SomeEnterDesk_Rs, player.Role()), player);
             }
@@ -200,6 +204,40 @@ namespace GameServer
                 player.desk = null;
                 player.bullets.Clear();
                 if (!desk.Players.Any()) Desks.Remove(desk);
+            }
+
+            // A red-packet stage the player's point has reached pays a tenth of it in coins, and the point starts again.
+            void Claim(StrList req)
+            {
+                RedTask task = RedTasks(player.desk.roomId).FirstOrDefault(t => req.strs.Count > 0 && t.id.ToString() == req.strs[0]);
+                FishRewardResult result = new FishRewardResult { gold = player.gold };
+                if (task != null && player.point >= task.number)
+                {
+                    player.gold += task.number / 10;
+                    player.point = 0;
+                    result.result = 1;
+                    result.gold = player.gold;
+                    result.taskReward.Add(new FishTaskReward { rewardType = 1, rewardNum = (int)(task.number / 10) });
+                }
+                Push(Frame(MsgID.MSGID_FishRewardRs, result));
+            }
+
+            // A torpedo the player holds is used up for coins by its tier; one not held fails.
+            void UseProp(FishUseProp req)
+            {
+                int held, tier = Array.IndexOf(Torpedoes, req.id);
+                player.props.TryGetValue(req.id, out held);
+                FishUsePropResult result = new FishUsePropResult { gold = player.gold, propId = req.id, residueNum = held };
+                if (tier >= 0 && req.count > 0 && held >= req.count)
+                {
+                    int coins = (tier + 1) * 10000 * req.count;
+                    player.gold += coins;
+                    player.props[req.id] = result.residueNum = held - req.count;
+                    result.result = 1;
+                    result.gold = player.gold;
+                    result.taskReward.Add(new FishTaskReward { rewardType = 1, rewardNum = coins });
+                }
+                Push(Frame(MsgID.MSGID_JipaiqiRs, result));
             }
 
             void Shoot(ShootFishRq req)
@@ -241,6 +279,10 @@ namespace GameServer
                 ToDesk(desk, Frame(MsgID.MSGID_DeadFish_Rs, dead));
             }
         }
+
+        // The red-packet stages of a room-2 desk: 2000, 4000 and 6000 points.
+        static IEnumerable<RedTask> RedTasks(int room) =>
+            Enumerable.Range(1, room == 2 ? 3 : 0).Select(i => new RedTask { id = i, name = "RedTask" + i, number = i * 2000 });
 
         static void OutFish()
         {
