@@ -164,7 +164,8 @@ public class HelpersTests
         WebViewOperation op = root.AddComponent<WebViewOperation>();
         WebViewOpenTwo opTwo = root.AddComponent<WebViewOpenTwo>();
         EngineLoop.Frame();
-        int status = 0;
+        int status = 0, first = 0;
+        one.OnPageFinished += (v, code, url) => first = code;
         two.OnPageFinished += (v, code, url) => status = code;
         string log;
         using (var http = new LocalHttp())
@@ -174,7 +175,7 @@ public class HelpersTests
             {
                 op.OnLoadedByUrl(http.Url + "notice.html");
                 opTwo.OnLoadedByUrl(http.Url + "missing.html");
-                FramesUntil(() => status != 0 && http.Requests.Count == 2);
+                FramesUntil(() => first != 0 && status != 0);
                 EngineLoop.Frame();
             });
             Assert.Equal(http.Url + "notice.html", one.Url);
