@@ -10,8 +10,6 @@ using PathologicalGames;
 using protos.FishNet;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using WebSocketSharp;
-using WebSocketSharp.Server;
 
 // The "FishGame" scene (an engine scene, not shipped) placed as the scene would be: entered once per test run by the server's
 // EnterDesk_Rs for seat 2 in a red-packet room (room type 2), so the table is shown flipped.
@@ -47,18 +45,15 @@ static class FishScene
     public static DeskRole Role(int pos, long id, long gold = 100000) => new DeskRole { roleId = id, pos = pos, gold = gold, rate = 1000, nick = "P" + id };
 
     // The game socket's far end for the tests: records what the game sends and answers heartbeats while Hearts is on.
-    class Wire : WebSocketBehavior
+    static void Wire(SocketServer.Conn c, byte[] data)
     {
-        protected override void OnMessage(MessageEventArgs e)
-        {
-            foreach (var f in GameServerStandIn.ReadFrames(e.RawData))
-                if (f.Key != MsgID.MSGID_Heart_Rq) Got.Enqueue(f); else if (Hearts) Send(GameServerStandIn.Frame(MsgID.MSGID_HeartRs));
-        }
+        foreach (var f in GameServerStandIn.ReadFrames(data))
+            if (f.Key != MsgID.MSGID_Heart_Rq) Got.Enqueue(f); else if (Hearts) c.Send(GameServerStandIn.Frame(MsgID.MSGID_HeartRs));
     }
     public static volatile bool Hearts = true;
-    static WebSocketServer wire;
+    static SocketServer wire;
     // A heart reply that comes late, sent by the wire on its own.
-    public static void LateHeartReply() => wire.WebSocketServices["/"].Sessions.Broadcast(GameServerStandIn.Frame(MsgID.MSGID_HeartRs));
+    public static void LateHeartReply() => wire.Broadcast(GameServerStandIn.Frame(MsgID.MSGID_HeartRs));
     static readonly ConcurrentQueue<KeyValuePair<MsgID, byte[]>> Got = new ConcurrentQueue<KeyValuePair<MsgID, byte[]>>();
     public static readonly int WirePort = FreePort(), PayPort = FreePort();
     static int FreePort()
@@ -102,9 +97,9 @@ static class FishScene
     public static void Rewire(DeskRoles desk = null)
     {
         if (UI == null) return;
+        Info.CurrentState = gameConfig.GameState.OnGame;   // FishEnter.EnterGame put the game in the hall's state
         Singleton<FishMsgHelper>.Instance.NetWorkMgr.Connect("127.0.0.1", WirePort);
         for (int i = 0; i < 300 && !Singleton<FishMsgHelper>.Instance.ISCONNECT; i++) { Frames(1); Thread.Sleep(5); }
-        Info.CurrentState = gameConfig.GameState.OnGame;   // FishEnter.EnterGame put the game in the hall's state
         if (desk != null) { Msg(MsgID.MSGID_EnterDesk_Rs, desk); Frames(3); }
     }
 
@@ -112,7 +107,16 @@ static class FishScene
     // Enters the desk (building the scene as FishGame's load would); again after the table was left.
     public static void Enter()
     {
-        if (UI != null) return;
+        if (UI != null)
+        {
+            // A test before may have run game time past the heartbeat watchdog (its overlay turns input off) or the drop: the
+            // table starts connected, with its input on.
+            if (!Singleton<FishMsgHelper>.Instance.ISCONNECT) Rewire();
+            Info.CurrentState = gameConfig.GameState.OnGame;
+            Singleton<NetStateHandle>.Instance.handleNet(0);
+            Msg(MsgID.MSGID_HeartRs);
+            return;
+        }
         if (!started)
         {
             started = true;
@@ -121,9 +125,7 @@ static class FishScene
             AppFacade.Instance.AddManager<MyResourceManager>(ManagerName.MyResource);
             EngineConfig.Instance.Init();
             if (AppFacade.Instance.GetManager<LuaManager>(ManagerName.Lua) == null) AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua).InitStart();
-            wire = new WebSocketServer(IPAddress.Loopback, WirePort);
-            wire.Log.Output = (d, s) => { };
-            wire.AddWebSocketService<Wire>("/");
+            wire = new SocketServer(WirePort) { OnMessage = Wire };
             wire.Start();
             Singleton<CSVLoadMgr>.Instance.PreCsvLoad();
             Singleton<AtlasMaster>.Instance.Init();

@@ -14,7 +14,9 @@ public class LuaTests
     class Probe : MonoBehaviour
     {
         public float got = -1;
+        public int error = -1;
         void UpdateProgess(float p) { got = p; }
+        void ShowError(int code) { error = code; }
     }
 
     static GameManager Bound(out LuaState L, bool active)
@@ -87,18 +89,24 @@ public class LuaTests
         EngineConfig.Instance.Init();
         object config = typeof(EngineConfig).GetField("mData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EngineConfig.Instance);
         Probe runner = new GameObject("runner").AddComponent<Probe>();
-        string Start(string url)
+        File.Delete(Util.DataPath + "files.txt");
+        string Start(string url, Func<bool> done)
         {
             config.GetType().GetField("UpdateMode").SetValue(config, true);
             config.GetType().GetField("MsgUrl").SetValue(config, url);
-            return FishScene.Log(() => { runner.StartCoroutine(gm.CheckExtractResource()); for (int i = 0; i < 100; i++) { EngineLoop.Frame(); Thread.Sleep(2); } }, true);
+            return FishScene.Log(() =>
+            {
+                runner.StartCoroutine(gm.CheckExtractResource());
+                for (int i = 0; i < 2000 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(5); }
+                for (int i = 0; i < 5; i++) EngineLoop.Frame();
+            }, true);
         }
         try
         {
-            string log = Start(served);
+            string log = Start(served, () => File.Exists(Util.DataPath + "files.txt"));
             Assert.Contains("served Network.lua", log);
             Assert.Contains("Lua Main: FishGame", log);
-            log = Start(Path.Combine(served, "nosuch"));
+            log = Start(Path.Combine(served, "nosuch"), () => runner.error == 1);
             Assert.Contains("UpdateInitProgress Error", log);
             Assert.DoesNotContain("OnResourceInited", log);
         }

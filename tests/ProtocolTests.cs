@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -7,7 +8,6 @@ using System.Threading;
 using GameServer;
 using LuaFramework;
 using LuaInterface;
-using WebSocketSharp.Server;
 using protos.Common;
 using protos.FishNet;
 using UnityEngine;
@@ -21,6 +21,11 @@ public class ProtocolTests : IDisposable
     public ProtocolTests()
     {
         GameServerStandIn.Start(Port, 200);
+        PointConfigAtPort();
+    }
+
+    void PointConfigAtPort()
+    {
         EngineConfig.Instance.Init();
         object config = typeof(EngineConfig).GetField("mData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EngineConfig.Instance);
         config.GetType().GetField("SocketPort").SetValue(config, Port);
@@ -155,6 +160,7 @@ public class ProtocolTests : IDisposable
     {
         GameServerStandIn.Start(Port, 600000);
         FishScene.Enter();
+        PointConfigAtPort();
         LeaveTable();
         gameInfo info = gameInfo.getInstance();
         FishEnter.EnterGame("token-r", "7", "2");
@@ -207,23 +213,13 @@ public class ProtocolTests : IDisposable
         if (table) FishScene.Enter();
     }
 
-    // Takes every message and answers none.
-    class Silent : WebSocketBehavior
-    {
-        public static int hearts;
-        protected override void OnMessage(WebSocketSharp.MessageEventArgs e)
-        {
-            foreach (var f in GameServerStandIn.ReadFrames(e.RawData))
-                if (f.Key == MsgID.MSGID_Heart_Rq) Interlocked.Increment(ref hearts);
-        }
-    }
-
     [Fact]
     public void HeartbeatsGoOutAndAMissedReplyCloses()
     {
         GameServerStandIn.Stop();
-        HttpServer raw = new HttpServer(IPAddress.Loopback, Port);
-        raw.AddWebSocketService<Silent>("/");
+        int hearts = 0;
+        SocketServer raw = new SocketServer(Port);   // takes every message and answers none
+        raw.OnMessage = (c, data) => hearts += GameServerStandIn.ReadFrames(data).Count(f => f.Key == MsgID.MSGID_Heart_Rq);
         raw.Start();
         FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
         helper.Connect();
@@ -231,7 +227,7 @@ public class ProtocolTests : IDisposable
         FramesUntil(() => !helper.ISCONNECT);
         raw.Stop();
         FishScene.Rewire(gameInfo.getInstance().PlayerInfo.RoleInfos);
-        Assert.InRange(Silent.hearts, 2, 3);
+        Assert.InRange(hearts, 2, 3);
     }
 
     [Fact]
@@ -247,24 +243,19 @@ public class ProtocolTests : IDisposable
         FramesUntil(() => Got(MsgID.iMSG_Socket_ConnectFail));
     }
 
-    // Answers any message with two frames: the first packet holds one and a half frames, the second the rest.
-    class SplitSender : WebSocketBehavior
-    {
-        protected override void OnMessage(WebSocketSharp.MessageEventArgs e)
-        {
-            byte[] a = GameServerStandIn.Frame(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = 1, weapon = 2 });
-            byte[] b = GameServerStandIn.Frame(MsgID.MSGID_HeartRs);
-            Send(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(a, System.Linq.Enumerable.Take(b, 3))));
-            Send(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(b, 3)));
-        }
-    }
-
     [Fact]
     public void WebSocketProxyJoinsSplitFramesAndSplitsJoinedOnes()
     {
         int rawPort = FreePort();
-        HttpServer raw = new HttpServer(IPAddress.Loopback, rawPort);
-        raw.AddWebSocketService<SplitSender>("/");
+        // Answers any message with two frames: the first packet holds one and a half frames, the second the rest.
+        SocketServer raw = new SocketServer(rawPort);
+        raw.OnMessage = (c, data) =>
+        {
+            byte[] a = GameServerStandIn.Frame(MsgID.MSGID_SwitchWeapon_Rs, new SwitchWeaponRs { pos = 1, weapon = 2 });
+            byte[] b = GameServerStandIn.Frame(MsgID.MSGID_HeartRs);
+            c.Send(a.Concat(b.Take(3)).ToArray());
+            c.Send(b.Skip(3).ToArray());
+        };
         raw.Start();
         AppFacade.Instance.AddManager<LuaFuncManager>(ManagerName.LuaFuncManager);
         LuaState L = new LuaState();

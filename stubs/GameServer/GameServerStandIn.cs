@@ -7,8 +7,6 @@ using System.Net;
 using System.Threading;
 using protos.Common;
 using protos.FishNet;
-using WebSocketSharp;
-using WebSocketSharp.Server;
 
 namespace GameServer
 {
@@ -48,31 +46,18 @@ namespace GameServer
         static readonly List<Desk> Desks = new List<Desk>();
         static readonly Dictionary<string, long> Roles = new Dictionary<string, long>();
         static readonly Random Rand = new Random();
-        static HttpServer server;
+        static SocketServer server;
         static Timer fishTimer;
 
 
         public static void Start(int port = DefaultPort, int fishIntervalMs = 1500)
         {
             Stop();
-            server = new HttpServer(IPAddress.Loopback, port);
-            server.Log.Output = (d, s) => { };
-            server.AddWebSocketService<Conn>("/");
-            server.OnPost += (s, e) =>
-            {
-                MemoryStream input = new MemoryStream();
-                e.Request.InputStream.CopyTo(input);
-                MemoryStream output = new MemoryStream();
-                foreach (var f in ReadFrames(input.ToArray()))
-                {
-                    byte[] reply = Pay(f.Key, f.Value);
-                    output.Write(reply, 0, reply.Length);
-                }
-                e.Response.StatusCode = 200;
-                e.Response.ContentLength64 = output.Length;
-                output.WriteTo(e.Response.OutputStream);
-                e.Response.Close();
-            };
+            server = new SocketServer(port);
+            server.OnOpen = c => c.State = new Conn { socket = c };
+            server.OnMessage = (c, data) => ((Conn)c.State).OnMessage(data);
+            server.OnClose = c => ((Conn)c.State).OnClose();
+            server.OnPost = body => ReadFrames(body).SelectMany(f => Pay(f.Key, f.Value)).ToArray();
             server.Start();
             fishTimer = new Timer(_ => OutFish(), null, fishIntervalMs, fishIntervalMs);
         }
@@ -115,23 +100,23 @@ namespace GameServer
             foreach (Player p in desk.Players) if (p != except) p.conn.Push(data);
         }
 
-        internal class Conn : WebSocketBehavior
+        internal class Conn
         {
+            internal SocketServer.Conn socket;
             Player player;
 
             internal void Push(byte[] data)
             {
-                if (State == WebSocketState.Open) Send(data);
+                socket.Send(data);
             }
 
-            protected override void OnMessage(MessageEventArgs e)
+            internal void OnMessage(byte[] data)
             {
-                if (!e.IsBinary) return;
                 lock (Gate)
-                    foreach (var f in ReadFrames(e.RawData)) Handle(f.Key, f.Value);
+                    foreach (var f in ReadFrames(data)) Handle(f.Key, f.Value);
             }
 
-            protected override void OnClose(CloseEventArgs e)
+            internal void OnClose()
             {
                 lock (Gate) Leave();
             }
