@@ -89,6 +89,7 @@ public class LuaTests
         EngineConfig.Instance.Init();
         object config = typeof(EngineConfig).GetField("mData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EngineConfig.Instance);
         Probe runner = new GameObject("runner").AddComponent<Probe>();
+        Directory.CreateDirectory(Util.DataPath);
         File.Delete(Util.DataPath + "files.txt");
         string Start(string url, Func<bool> done)
         {
