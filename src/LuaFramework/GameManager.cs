@@ -53,11 +53,11 @@ namespace LuaFramework
             OnResourceInited();
         }
 
+        bool copyFailed;
+
         /// <summary>
         /// 按 files.txt (每行 "文件|md5") 把文件从源目录或网址复制到数据目录
         /// </summary>
-        bool copyFailed;
-
         IEnumerator CopyFiles(string from, string to, eInitStat stat)
         {
             Task<string> list = ReadText(from + "files.txt");
