@@ -23,6 +23,8 @@ static class FishScene
     public static SpawnPool Pool(string name) => PoolManager.Pools[name];
     public static void Click(string path) => Click(UI, path);
     public static void Click(Component panel, string path) => UICamera.Notify(panel.transform.Find(path).gameObject, "OnClick", null);
+    // A tap on the sea at UICamera.currentTouch.pos: the seat fires once.
+    public static void Tap() { Bullets.pressBackCollider(); Bullets.clickBackCollider(); Bullets.releaseBackCollider(); }
     // Every fish on the table dies (as setFishDead does for a kill) and flying bullets go back to the pool, so a test starts with an empty sea.
     public static void ClearFish() { foreach (int id in Fish.fishTable.Keys.ToList()) Fish.setFishDead(id); Pool("bulletPool").DespawnAll(); }
     public static void Spawn(int id, int fishId, int line, int type = -1) =>

@@ -75,9 +75,7 @@ public class GameTests
         ClearSent();
         long coins = Info.UserSelf.CoinCount;
         UICamera.currentTouch.pos = new Vector2(1200, 600);
-        Bullets.pressBackCollider();
-        Bullets.clickBackCollider();
-        Bullets.releaseBackCollider();
+        Tap();
         Assert.Equal(coins - 100, Info.UserSelf.CoinCount);
         ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
         Assert.Equal(100, shot.paoVal);
@@ -146,9 +144,7 @@ public class GameTests
         fishObject fish = Fish.fishTable[500];
         ClearSent();
         UICamera.currentTouch.pos = new Vector2(640, 600);
-        Bullets.pressBackCollider();
-        Bullets.clickBackCollider();
-        Bullets.releaseBackCollider();
+        Tap();
         ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
         Transform bullet = Pool("bulletPool").Last();
         int nets = Pool("particlePool").Count;
@@ -267,7 +263,7 @@ public class GameTests
         Frames(10);
         ClearSent();
         UICamera.currentTouch.pos = new Vector2(1200, 600);
-        Bullets.pressBackCollider(); Bullets.clickBackCollider(); Bullets.releaseBackCollider();
+        Tap();
         Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
         DeskRoles roles = new DeskRoles { myDeskRole = Role(Seat, 10001, 50000), roomId = 2, roomType = 2 };
         roles.myDeskRole.weapon = 4;
@@ -281,7 +277,7 @@ public class GameTests
         Msg(MsgID.MSGID_EnterDesk_Rs, roles);
         Assert.Equal(0, Info.CurrentBatteryType);
         Frames(10);
-        Bullets.pressBackCollider(); Bullets.clickBackCollider(); Bullets.releaseBackCollider();
+        Tap();
         ShootFishRq shot = Sent<ShootFishRq>(MsgID.MSGID_ShootFish_Rq);
         Msg(MsgID.MSGID_ShootFish_Rs, new ShootFishRs { paodanId = shot.paodan[0].paodanId, gold = 100000 - shot.paoVal });
         Assert.Equal(100000 - shot.paoVal, Info.UserSelf.CoinCount);

@@ -170,7 +170,7 @@ public class ProtocolTests : IDisposable
         {
             long point = info.UserSelf.redTaskPoint;
             FishScene.Frames(10);
-            FishScene.Bullets.pressBackCollider(); FishScene.Bullets.clickBackCollider(); FishScene.Bullets.releaseBackCollider();
+            FishScene.Tap();
             FramesUntil(() => info.UserSelf.redTaskPoint > point);
         }
         long coins = info.UserSelf.CoinCount;
