@@ -198,11 +198,12 @@ namespace GameServer
                 FishRewardResult result = new FishRewardResult { gold = player.gold };
                 if (task != null && player.point >= task.number)
                 {
-                    player.gold += task.number / 10;
+                    int coins = (int)(task.number / 10);
+                    player.gold += coins;
                     player.point = 0;
                     result.result = 1;
                     result.gold = player.gold;
-                    result.taskReward.Add(new FishTaskReward { rewardType = 1, rewardNum = (int)(task.number / 10) });
+                    result.taskReward.Add(new FishTaskReward { rewardType = 1, rewardNum = coins });
                 }
                 Push(Frame(MsgID.MSGID_FishRewardRs, result));
             }

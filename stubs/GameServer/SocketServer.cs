@@ -48,9 +48,7 @@ namespace GameServer
         // Closes each connection as a server going away does, then stops listening.
         public void Stop()
         {
-            List<Conn> open;
-            lock (conns) open = new List<Conn>(conns);
-            foreach (Conn c in open)
+            foreach (Conn c in Open())
                 try { c.socket.CloseOutputAsync(WebSocketCloseStatus.EndpointUnavailable, "", CancellationToken.None).Wait(1000); }
                 catch (Exception) { }
             listener.Close();
@@ -58,9 +56,12 @@ namespace GameServer
 
         public void Broadcast(byte[] data)
         {
-            List<Conn> open;
-            lock (conns) open = new List<Conn>(conns);
-            foreach (Conn c in open) c.Send(data);
+            foreach (Conn c in Open()) c.Send(data);
+        }
+
+        List<Conn> Open()
+        {
+            lock (conns) return new List<Conn>(conns);
         }
 
         async Task Accept()
