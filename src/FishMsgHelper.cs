@@ -25,10 +25,11 @@ public class FishMsgHelper
         NetWorkMgr = new NetWorkMgr(ParseMsg, CheckHeart);
     }
 
-    // 连接游戏服务器 (EngineConfig 的 SocketAddress / SocketPort)
+    // 连接游戏服务器 (EngineConfig 的 SocketAddress / SocketPort); 连上之前不计心跳超时
     public void Connect()
     {
         FISHSOCKETBEGIN = true;
+        ISCONNECT = false;
         NetWorkMgr.Connect(EngineConfig.Instance.SocketAddress, EngineConfig.Instance.SocketPort);
     }
 

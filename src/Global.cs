@@ -15,7 +15,7 @@ public class Global : MonoSingleton<Global>
 		CHANGE_TYPE_BOMB_NORMAL = 41, CHANGE_TYPE_BOMB_SILVER = 42, CHANGE_TYPE_BOMB_GOLD = 43, CHANGE_TYPE_BOMB_GOLDPLATE = 44, CHANGE_TYPE_BOMB_NUCLEAR = 45
 	}
 
-	// 心跳超时秒数: 超过没有心跳回应则显示重连 (两次心跳间隔, 早于 FishMsgHelper 15 秒断开)
+	// 心跳超时秒数: 超过没有心跳回应则显示重连并重新连接 (两次心跳间隔, 早于 FishMsgHelper 15 秒断开)
 	public float heartTimeout = 10f;
 
 	public bool ANDROIDUISHOW = false;
@@ -59,6 +59,9 @@ public class Global : MonoSingleton<Global>
 	{
 		yield return new WaitForSeconds(heartTimeout);
 		Singleton<NetStateHandle>.Instance.handleNet(1);
+		// 牌桌上显示了重连: 重新连接 (旧连接关闭, 不提示断开), 连上后重新登录并回到原桌; 连不上则提示断网
+		if (gameInfo.getInstance().CurrentState == gameConfig.GameState.OnGame)
+			Singleton<FishMsgHelper>.Instance.Connect();
 	}
 
 	// 回到初始状态: 清掉玩家信息

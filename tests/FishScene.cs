@@ -54,8 +54,6 @@ static class FishScene
     }
     public static volatile bool Hearts = true;
     static SocketServer wire;
-    // A heart reply that comes late, sent by the wire on its own.
-    public static void LateHeartReply() => wire.Broadcast(GameServerStandIn.Frame(MsgID.MSGID_HeartRs));
     static readonly ConcurrentQueue<KeyValuePair<MsgID, byte[]>> Got = new ConcurrentQueue<KeyValuePair<MsgID, byte[]>>();
     public static readonly int WirePort = FreePort(), PayPort = FreePort();
     static int FreePort()

@@ -71,40 +71,6 @@ public class PanelTests
     }
 
     [Fact]
-    public void NetStateShowsTheReconnectOverlayWhenHeartRepliesStopBeforeTheDrop()
-    {
-        NetStateHandle net = Singleton<NetStateHandle>.Instance;
-        net.handleNet(1);
-        Assert.True(NetStateTips.Instance.gameObject.activeSelf);
-        Assert.Equal("网络连接中...", Text(NetStateTips.Instance, "Label"));
-        Assert.False(UI.GetComponent<UICamera>().enabled);
-        net.handleNet(3);
-        Assert.False(NetStateTips.Instance.gameObject.activeSelf);
-        net.handleNet(0);
-        Assert.True(UI.GetComponent<UICamera>().enabled);
-
-        // The wire stops answering heartbeats: the overlay shows while the socket is still up, and a late reply hides it.
-        Hearts = false;
-        try
-        {
-            FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
-            for (int i = 0; i < 20 * 30 && helper.ISCONNECT && !NetStateTips.Instance.gameObject.activeSelf; i++) { EngineLoop.Frame(); Thread.Sleep(1); }
-            Assert.True(NetStateTips.Instance.gameObject.activeSelf);
-            Assert.True(helper.ISCONNECT);
-            LateHeartReply();
-            for (int i = 0; i < 300 && NetStateTips.Instance.gameObject.activeSelf; i++) { EngineLoop.Frame(); Thread.Sleep(2); }
-            Assert.False(NetStateTips.Instance.gameObject.activeSelf);
-            Assert.True(helper.ISCONNECT);
-        }
-        finally { Hearts = true; }
-        net.handleNet(2);
-        Assert.False(NetStateTips.Instance.gameObject.activeSelf);
-        Assert.Equal("网络已断开，请检查网络后重试", Text(TipDialogUI.Instance, "Label"));
-        Assert.True(UI.GetComponent<UICamera>().enabled);
-        TipDialogUI.Instance.CloseTipDialog();
-    }
-
-    [Fact]
     public void FloatTipHidesWhenItsFadeEnds()
     {
         PanelFloatTip.Instance.onShow("tip");

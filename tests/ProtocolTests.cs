@@ -199,6 +199,67 @@ public class ProtocolTests : IDisposable
         FishScene.Enter();
     }
 
+    // The stand-in stalls and holds its heart replies: after Global.heartTimeout the overlay shows, the game connects again,
+    // logs in and re-joins its desk with the same coins, and input is back for a tap that fires a shot.
+    [Fact]
+    public void HeldHeartRepliesShowTheOverlayThenTheGameRejoinsItsDesk()
+    {
+        GameServerStandIn.Start(Port, 600000);
+        FishScene.Enter();
+        PointConfigAtPort();
+        LeaveTable();
+        gameInfo info = gameInfo.getInstance();
+        FishEnter.EnterGame("token-h", "7", "2");
+        FramesUntil(() => info.GameScene != null && info.PlayerInfo.RoleInfos?.roomId == 2);
+        UICamera.currentTouch.pos = new Vector2(1200, 600);
+        FishScene.Frames(10);
+        FishScene.Tap();
+        FramesUntil(() => info.UserSelf.CoinCount < 100000);
+        long coins = info.UserSelf.CoinCount;
+        DeskRoles desk = info.PlayerInfo.RoleInfos;
+        float since = Time.time;
+        FramesUntil(() => Time.time > since + 6);   // a heart goes out at 5 s: its reply starts the watchdog
+        lock (typeof(GameServerStandIn).GetField("Gate", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+            FramesUntil(() => NetStateTips.Instance.gameObject.activeSelf);
+        FramesUntil(() => info.PlayerInfo.RoleInfos != desk && !NetStateTips.Instance.gameObject.activeSelf);
+        Assert.Equal(coins, info.PlayerInfo.RoleInfos.myDeskRole.gold);
+        Assert.Equal(coins, info.UserSelf.CoinCount);
+        Assert.True(FishScene.UI.GetComponent<UICamera>().enabled);
+        Assert.False(TipDialogUI.Instance.gameObject.activeSelf);   // the old link went without a close tip
+        FishScene.Frames(10);
+        FishScene.Tap();
+        FramesUntil(() => info.UserSelf.CoinCount < coins);
+        FishEnter.CloseCurrentGame();
+        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        LeaveTable();
+        FishScene.Enter();
+    }
+
+    // Heart replies stop and the game's new connect is refused: the overlay (input off) gives way to the network-down tip,
+    // with input on so its OK takes the click.
+    [Fact]
+    public void HeldHeartRepliesAndARefusedReconnectShowTheNetworkDownTip()
+    {
+        GameServerStandIn.Stop();
+        FishScene.Enter();
+        FishScene.Hearts = false;
+        try
+        {
+            FishScene.Msg(MsgID.MSGID_HeartRs);   // the last reply: the watchdog counts from here
+            FramesUntil(() => NetStateTips.Instance.gameObject.activeSelf);
+            Assert.Equal("网络连接中...", NetStateTips.Instance.transform.Find("Label").GetComponent<UILabel>().text);
+            Assert.False(FishScene.UI.GetComponent<UICamera>().enabled);
+            FramesUntil(() => TipDialogUI.Instance.gameObject.activeSelf);
+        }
+        finally { FishScene.Hearts = true; }
+        Assert.False(NetStateTips.Instance.gameObject.activeSelf);
+        Assert.Equal(Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(1505), TipDialogUI.Instance.transform.Find("Label").GetComponent<UILabel>().text);
+        Assert.True(FishScene.UI.GetComponent<UICamera>().enabled);
+        FishScene.Click(TipDialogUI.Instance, "ok");
+        Assert.False(TipDialogUI.Instance.gameObject.activeSelf);
+        FishScene.Enter();
+    }
+
     [Fact]
     public void EnterGameWithoutAServerShowsTheNetworkDownTip()
     {
@@ -222,6 +283,7 @@ public class ProtocolTests : IDisposable
         raw.OnMessage = (c, data) => hearts += GameServerStandIn.ReadFrames(data).Count(f => f.Key == MsgID.MSGID_Heart_Rq);
         raw.Start();
         FishMsgHelper helper = Singleton<FishMsgHelper>.Instance;
+        gameInfo.getInstance().CurrentState = gameConfig.GameState.OnMiddleUI;   // in the hall: no reconnect overlay
         helper.Connect();
         FramesUntil(() => helper.ISCONNECT);
         FramesUntil(() => !helper.ISCONNECT);

@@ -44,7 +44,7 @@ namespace GameServer
 
         static readonly object Gate = new object();
         static readonly List<Desk> Desks = new List<Desk>();
-        static readonly Dictionary<string, long> Roles = new Dictionary<string, long>();
+        static readonly Dictionary<string, Player> Roles = new Dictionary<string, Player>();   // by login token
         static readonly Random Rand = new Random();
         static SocketServer server;
         static Timer fishTimer;
@@ -68,7 +68,7 @@ namespace GameServer
             fishTimer = null;
             server?.Stop();
             server = null;
-            lock (Gate) Desks.Clear();
+            lock (Gate) { Desks.Clear(); Roles.Clear(); }
         }
 
         public static byte[] Frame(MsgID id, object msg = null)
@@ -118,7 +118,8 @@ namespace GameServer
 
             internal void OnClose()
             {
-                lock (Gate) Leave();
+                // a role that logged in again on another connection stays at the desk it re-joined there
+                lock (Gate) if (player?.conn == this) Leave();
             }
 
             void Handle(MsgID id, byte[] body)
@@ -128,14 +129,18 @@ namespace GameServer
                 {
                     StrList login = Read<StrList>(body);
                     string token = login.strs.Count > 0 ? login.strs[0] : "";
-                    long roleId;
-                    if (!Roles.TryGetValue(token, out roleId)) Roles[token] = roleId = 10001 + Roles.Count;
-                    player = new Player { conn = this, roleId = roleId, nick = "Player" + roleId, gold = StartGold };
+                    // a token seen before resumes its role: coins, red-task point and props
+                    if (!Roles.TryGetValue(token, out player))
+                    {
+                        long roleId = 10001 + Roles.Count;
+                        Roles[token] = player = new Player { roleId = roleId, nick = "Player" + roleId, gold = StartGold };
+                    }
+                    player.conn = this;
                     Console.WriteLine("game server: " + player.nick + " logged in");
-                    Push(Frame(MsgID.MSGID_Login_Rs, new RoleInfo { roleId = roleId, nick = player.nick, portrait = 1 }));
+                    Push(Frame(MsgID.MSGID_Login_Rs, new RoleInfo { roleId = player.roleId, nick = player.nick, portrait = 1 }));
                     return;
                 }
-                if (player == null) return;
+                if (player?.conn != this) return;
                 if (id == MsgID.MSGID_ExitGame_Rq) { Leave(); Push(Frame(MsgID.MSGID_ExitGame_Rs)); return; }
                 if (id == MsgID.MSGID_EnterDesk_Rq) { EnterDesk(Read<StrList>(body)); Console.WriteLine("game server: " + player.nick + " entered a desk at seat " + player.pos); return; }
                 Desk desk = player.desk;

@@ -54,11 +54,6 @@ namespace GameServer
             listener.Close();
         }
 
-        public void Broadcast(byte[] data)
-        {
-            foreach (Conn c in Open()) c.Send(data);
-        }
-
         List<Conn> Open()
         {
             lock (conns) return new List<Conn>(conns);
