@@ -153,19 +153,35 @@ public class ProtocolTests : IDisposable
         return true;
     }
 
-    // At a room-2 desk of the stand-in: shots fill the red-packet point until a stage is claimed, and the torpedo a new player
-    // holds is used; a claim not reached and a torpedo not held fail.
-    [Fact]
-    public void AtAStandInDeskARedPacketIsClaimedAndATorpedoUsed()
+    // The hall enters the game at a room-2 desk of the stand-in, in place of the tests' table; the touch is on the sea.
+    gameInfo SitAtStandInDesk(string token)
     {
         GameServerStandIn.Start(Port, 600000);
         FishScene.Enter();
         PointConfigAtPort();
         LeaveTable();
         gameInfo info = gameInfo.getInstance();
-        FishEnter.EnterGame("token-r", "7", "2");
+        FishEnter.EnterGame(token, "7", "2");
         FramesUntil(() => info.GameScene != null && info.PlayerInfo.RoleInfos?.roomId == 2);
         UICamera.currentTouch.pos = new Vector2(1200, 600);
+        return info;
+    }
+
+    // Leaves the stand-in's game as the exit does, and puts the tests' table back.
+    void LeaveStandInDesk()
+    {
+        FishEnter.CloseCurrentGame();
+        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
+        LeaveTable();
+        FishScene.Enter();
+    }
+
+    // At a room-2 desk of the stand-in: shots fill the red-packet point until a stage is claimed, and the torpedo a new player
+    // holds is used; a claim not reached and a torpedo not held fail.
+    [Fact]
+    public void AtAStandInDeskARedPacketIsClaimedAndATorpedoUsed()
+    {
+        gameInfo info = SitAtStandInDesk("token-r");
         while (info.UserSelf.redTaskPoint < 2000)
         {
             long point = info.UserSelf.redTaskPoint;
@@ -193,10 +209,7 @@ public class ProtocolTests : IDisposable
         FramesUntil(() => TipDialogUI.Instance.gameObject.activeSelf);
         Assert.Equal("使用失败", TipDialogUI.Instance.transform.Find("Label").GetComponent<UILabel>().text);
         TipDialogUI.Instance.CloseTipDialog();
-        FishEnter.CloseCurrentGame();
-        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
-        LeaveTable();
-        FishScene.Enter();
+        LeaveStandInDesk();
     }
 
     // The stand-in stalls and holds its heart replies: after Global.heartTimeout the overlay shows, the game connects again,
@@ -204,14 +217,7 @@ public class ProtocolTests : IDisposable
     [Fact]
     public void HeldHeartRepliesShowTheOverlayThenTheGameRejoinsItsDesk()
     {
-        GameServerStandIn.Start(Port, 600000);
-        FishScene.Enter();
-        PointConfigAtPort();
-        LeaveTable();
-        gameInfo info = gameInfo.getInstance();
-        FishEnter.EnterGame("token-h", "7", "2");
-        FramesUntil(() => info.GameScene != null && info.PlayerInfo.RoleInfos?.roomId == 2);
-        UICamera.currentTouch.pos = new Vector2(1200, 600);
+        gameInfo info = SitAtStandInDesk("token-h");
         FishScene.Frames(10);
         FishScene.Tap();
         FramesUntil(() => info.UserSelf.CoinCount < 100000);
@@ -229,10 +235,7 @@ public class ProtocolTests : IDisposable
         FishScene.Frames(10);
         FishScene.Tap();
         FramesUntil(() => info.UserSelf.CoinCount < coins);
-        FishEnter.CloseCurrentGame();
-        FramesUntil(() => !Singleton<FishMsgHelper>.Instance.ISCONNECT);
-        LeaveTable();
-        FishScene.Enter();
+        LeaveStandInDesk();
     }
 
     // Heart replies stop and the game's new connect is refused: the overlay (input off) gives way to the network-down tip,
