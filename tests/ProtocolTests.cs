@@ -213,11 +213,19 @@ public class ProtocolTests : IDisposable
     }
 
     // The stand-in stalls and holds its heart replies: after Global.heartTimeout the overlay shows, the game connects again,
-    // logs in and re-joins its desk with the same coins, and input is back for a tap that fires a shot.
+    // logs in and re-joins its desk with the same coins and fish, and input is back for a tap that fires a shot. The desk's
+    // next fish joins the table, and shots kill a fish the table kept from before.
     [Fact]
     public void HeldHeartRepliesShowTheOverlayThenTheGameRejoinsItsDesk()
     {
         gameInfo info = SitAtStandInDesk("token-h");
+        Action outFish = () => typeof(GameServerStandIn).GetMethod("OutFish", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        Dictionary<int, fishObject> table = FishScene.Fish.fishTable;
+        for (int i = 0; i < 3; i++) outFish();
+        FramesUntil(() => table.ContainsKey(3));
+        // of the fish kept, one a new desk would not start with; it stays on the sea (its mover paused) through the re-join
+        fishObject kept = table[table[2].Odds < table[3].Odds ? 2 : 3];
+        kept.Hm.tween.Pause();
         FishScene.Frames(10);
         FishScene.Tap();
         FramesUntil(() => info.UserSelf.CoinCount < 100000);
@@ -235,6 +243,18 @@ public class ProtocolTests : IDisposable
         FishScene.Frames(10);
         FishScene.Tap();
         FramesUntil(() => info.UserSelf.CoinCount < coins);
+        outFish();
+        FramesUntil(() => table.ContainsKey(4));
+        // shots over it until it dies: one may hit a fish that shares its place
+        int id = kept.Id;
+        while (table.ContainsKey(id) && info.UserSelf.CoinCount >= 100)
+        {
+            FishScene.Frames(10);
+            FishScene.Tap();
+            FishScene.Pool("bulletPool").Last().position = new Vector3(kept.transform.position.x, 530, kept.transform.position.z);
+            FishScene.Frames(1);
+        }
+        Assert.False(kept.enabled);   // killed, not swum off the end of its path
         LeaveStandInDesk();
     }
 

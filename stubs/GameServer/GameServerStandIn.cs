@@ -24,7 +24,7 @@ namespace GameServer
             public long roleId, gold, point;
             public string nick;
             public int weapon, rate = 1000;
-            public Desk desk;
+            public Desk desk, lastDesk;   // lastDesk: the desk it sat at last, which it comes back to in the same room
             public int pos;
             public readonly Dictionary<int, int> bullets = new Dictionary<int, int>();
             public readonly Dictionary<int, int> props = new Dictionary<int, int> { { 10, 1 } };   // a new player holds one bronze torpedo
@@ -169,11 +169,11 @@ namespace GameServer
                 Leave();
                 int room = int.Parse(req.strs[0]);
                 player.weapon = req.strs.Count > 1 ? int.Parse(req.strs[1]) : 0;
-                Desk desk = Desks.FirstOrDefault(d => d.roomId == room && d.seats.Contains(null));
+                Desk desk = new[] { player.lastDesk }.Concat(Desks).FirstOrDefault(d => d?.roomId == room && d.seats.Contains(null));
                 if (desk == null) Desks.Add(desk = new Desk { roomId = room });
                 player.pos = Array.IndexOf(desk.seats, null);
                 desk.seats[player.pos] = player;
-                player.desk = desk;
+                player.desk = player.lastDesk = desk;
                 DeskRoles roles = new DeskRoles { myDeskRole = player.Role(), roomId = room, roomType = room, point = player.point };
                 roles.deskRoles.AddRange(desk.Players.Select(p => p.Role()));
                 roles.redTask.AddRange(RedTasks(room));
@@ -193,7 +193,6 @@ namespace GameServer
                 desk.seats[player.pos] = null;
                 player.desk = null;
                 player.bullets.Clear();
-                if (!desk.Players.Any()) Desks.Remove(desk);
             }
 
             // A red-packet stage the player's point has reached pays a tenth of it in coins, and the point starts again.
