@@ -88,9 +88,9 @@ public class EventManager : MonoBehaviour
                 List<EventHandler> lisHandler;
                 if (_mapHandleList.TryGetValue(eventTrigger.key, out lisHandler))
                 {
-                    for (int i = 0; i < lisHandler.Count; i++)
+                    foreach (EventHandler handler in lisHandler.ToArray())
                     {
-                        lisHandler[i](eventTrigger.arg);
+                        handler(eventTrigger.arg);
                     }
                 }
             }

@@ -72,7 +72,7 @@ public class NativeMethodImpl
     private string SpsdkGetPorts(string strParam)
     {
         JsonData data = new JsonData();
-        data["code"] = -1;
+        data["code"] = 0;
         data["errMsg"] = "SUCC";
         // This is a fixed list of comma-separated port pairs, each written as "a:b".
         data["content"] = "8088:8888,8089:8889,17777:4443";

@@ -43,7 +43,9 @@ public class HelpersTests
         Assert.Equal("0", native.UnityCall("{\"methodName\":\"GetSubChannel\",\"strParam\":\"\"}"));
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, native.UnityCall("{\"methodName\":\"GetDeviceID\"}"));
         Assert.Contains("\"code\":0", native.UnityCall("{\"methodName\":\"SpsdkStart\"}"));
-        Assert.Contains("8088:8888", native.UnityCall("{\"methodName\":\"SpsdkGetPorts\"}"));
+        string ports = native.UnityCall("{\"methodName\":\"SpsdkGetPorts\"}");
+        Assert.Contains("8088:8888", ports);
+        Assert.Contains("\"code\":0", ports);
         Assert.Null(native.UnityCall("{\"methodName\":\"Nope\"}"));
     }
 
@@ -55,7 +57,9 @@ public class HelpersTests
         EventManager events = EventManager.GetIntance();
         int mainThread = Environment.CurrentManagedThreadId, calledOn = 0;
         object got = null;
-        EventManager.EventHandler h = arg => { got = arg; calledOn = Environment.CurrentManagedThreadId; };
+        EventManager.EventHandler h = arg => { got = arg; calledOn = Environment.CurrentManagedThreadId; }, once = null;
+        once = arg => events.UnregisterEvent("hit", once);     // leaves while it runs: the handler after it still runs
+        events.RegisterEvent("hit", once);
         events.RegisterEvent("hit", h);
         var t = new Thread(() => events.TriggerEvent("hit", 7));
         t.Start(); t.Join();
@@ -77,6 +81,24 @@ public class HelpersTests
     }
 
     static string Md5(byte[] b) => Convert.ToHexString(MD5.HashData(b)).ToLowerInvariant();
+
+    // Answers every request on the connection with 200 "ok", keeping it open.
+    static void KeepAliveOk(TcpClient client)
+    {
+        NetworkStream s = client.GetStream();
+        var r = new StreamReader(s);
+        try
+        {
+            while (true)
+            {
+                string l;
+                while ((l = r.ReadLine()) != null && l != "") { }
+                if (l == null) return;
+                s.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\n\r\nok"));
+            }
+        }
+        catch (IOException) { }
+    }
 
     [Fact]
     public void DownloadManagerFetchesOnlyTheChangedFilesOfASubGame()
@@ -102,12 +124,28 @@ public class HelpersTests
             Assert.Equal(a, File.ReadAllBytes(dir + "a.lua"));
             Assert.Equal(new[] { "sub/files.txt", "sub/a.lua" }, http.Requests);
 
+            byte[] c = Encoding.UTF8.GetBytes("print('c')");             // a second update waits for the changed file again
+            http.Files["sub/files.txt"] = Encoding.UTF8.GetBytes("a.lua|" + Md5(c) + "\nlib/b.lua|" + Md5(b) + "\n");
+            http.Files["sub/a.lua"] = c;
+            L.DoString("result = nil");
+            dm.DownloadToPath(http.Url, "sub", L.GetFunction("p"), L.GetFunction("done"));
+            FramesUntil(() => L.DoString("return result")[0] != null);
+            Assert.Equal(0.0, L.DoString("return result")[0]);
+            Assert.Equal(c, File.ReadAllBytes(dir + "a.lua"));
+
             L.DoString("result = nil");
             dm.DownloadToPath(http.Url, "nosuch", L.GetFunction("p"), L.GetFunction("done"));
             FramesUntil(() => L.DoString("return result")[0] != null);
             Assert.Equal(404.0, L.DoString("return result")[0]);
         }
         Assert.True(dm.CheckUrlVisit("http://127.0.0.1:1/") == false);
+        var tcp = new TcpListener(IPAddress.Loopback, 0);                // each answered check hands its connection back
+        tcp.Start();
+        int accepted = 0;
+        new Thread(() => { try { while (true) { TcpClient client = tcp.AcceptTcpClient(); Interlocked.Increment(ref accepted); ThreadPool.QueueUserWorkItem(_ => KeepAliveOk(client)); } } catch (SocketException) { } }) { IsBackground = true }.Start();
+        for (int i = 0; i < 3; i++) Assert.True(dm.CheckUrlVisit("http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/"));
+        Assert.Equal(1, accepted);
+        tcp.Stop();
         L.Dispose();
         UnityEngine.Object.Destroy(dm.gameObject);
         Directory.Delete(dir, true);
@@ -242,6 +280,8 @@ public class HelpersTests
         ExecuteEvents.Execute(cards[0].gameObject, new PointerEventData(), ExecuteEvents.pointerClickHandler);
         Assert.Equal(20f, cards[0].transform.localPosition.y);
         Assert.True(sound.isPlaying);
+        cards[0].State = DDZ_Card.DDZ_CardState.click;                 // already up: it stays up
+        Assert.Equal(20f, cards[0].transform.localPosition.y);
         EngineLoop.Frame();
         ExecuteEvents.Execute(cards[0].gameObject, new PointerEventData(), ExecuteEvents.pointerClickHandler);
         Assert.Equal(0f, cards[0].transform.localPosition.y);
@@ -259,6 +299,15 @@ public class HelpersTests
         EngineLoop.Frame();
         Assert.Equal(new[] { 20f, 20f }, new[] { cards[0].transform.localPosition.y, cards[1].transform.localPosition.y });
         Assert.Null(DDZ_Manager.Instance.GetPokerList());
+
+        GameObject otherSeat = new GameObject("point_1");                // a seat without the click sound
+        DDZ_Card other = new GameObject("card_0_9").AddComponent<DDZ_Card>();
+        other.transform.SetParent(otherSeat.transform);
+        other.poker = other.transform;
+        EngineLoop.Frame();
+        ExecuteEvents.Execute(other.gameObject, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(20f, other.transform.localPosition.y);
+        UnityEngine.Object.Destroy(otherSeat);
         UnityEngine.Object.Destroy(seat);
     }
 }

@@ -16,7 +16,7 @@ namespace LuaFramework
         public DDZ_CardState State
         {
             get { return state; }
-            set { ChangeState(); }
+            set { if (value != state) ChangeState(); }
         }
 
         void Start()
@@ -88,7 +88,7 @@ namespace LuaFramework
 
         public void ChangeState()
         {
-            au.Play();
+            if (au != null) au.Play();
             if (state == DDZ_CardState.stop)
             {
                 poker.transform.localPosition = new Vector3(poker.transform.localPosition.x ,20, poker.transform.localPosition.z);

@@ -40,7 +40,7 @@ namespace LuaFramework
             try
             {
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
-                HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
                 if (httpWebResponse.StatusCode == HttpStatusCode.OK)
                 {
                     // 返回OK表示访问到了该地址  
@@ -51,8 +51,9 @@ namespace LuaFramework
                     return false;
                 }
             }
-            catch (WebException)
+            catch (WebException e)
             {
+                if (e.Response != null) e.Response.Close();
                 return false;
             }
         }
@@ -142,6 +143,7 @@ namespace LuaFramework
 
                     #region 单线程版本
                     {
+                        downloadFiles.Remove(localfile);
                         BeginDownload(fileUrl, localfile);
 
                         while (!(IsDownOK(localfile)))

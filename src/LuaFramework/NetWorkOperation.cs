@@ -58,6 +58,7 @@ namespace LuaFramework
             {
                 m_callback.Call<int>(0);
             }
+            www.Dispose();
         }
     }
 }
