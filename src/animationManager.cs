@@ -316,8 +316,9 @@ public class animationManager : MonoBehaviour {
 			}
 			else
 			{
-				if (fishTable.ContainsKey(id))
+				if (fishTable.ContainsKey(id) && !findFishIds.Contains(id))
 				{
+					findFishIds.Add(id);
 					soundManager.Instance.playkillFishSound(soundEffectType.FishDeadParticleSound);
 
 					handleFishDead((byte)deadInfo.posNo, fo, gameInfo.getInstance().UserGameInfo.GunValue, (int)deadInfo.gainGold, 0, 0, bSelf);

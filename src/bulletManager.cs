@@ -414,9 +414,9 @@ public class bulletManager : MonoSingleton<bulletManager> {
         {
             return;
         }
-        // Seat 5's coin check relies on the second clause; special batteries may fire regardless
-        // of coins.
-        if ((mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue && mGameScene.WeaponType[ownDeskIndex] != 4) || ((mGameScene.WeaponType[ownDeskIndex] == 4 || mGameScene.WeaponType[ownDeskIndex] == 5) && mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue*3) || FishUtil.IsSpecialBattery(mGameInfo.CurrentSpecialBatteryType))
+        // Weapon types 4 and 5 need three times the gun value, as in isBulletEnough; special
+        // batteries may fire regardless of coins.
+        if ((mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue && mGameScene.WeaponType[ownDeskIndex] != 4 && mGameScene.WeaponType[ownDeskIndex] != 5) || ((mGameScene.WeaponType[ownDeskIndex] == 4 || mGameScene.WeaponType[ownDeskIndex] == 5) && mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue*3) || FishUtil.IsSpecialBattery(mGameInfo.CurrentSpecialBatteryType))
         {
             if ((mGameInfo.CurrentProp & 4) != 0)
             {
@@ -568,7 +568,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         else
         {
             // Angles travel as text scaled by 10000, e.g. "-452500" becomes -45.25 degrees.
-            float angel = float.Parse(fireInfo.paodan[0].fPosition) * 0.0001f;
+            float angel = float.Parse(fireInfo.paodan[0].fPosition, System.Globalization.CultureInfo.InvariantCulture) * 0.0001f;
             muzzles[fireInfo.posNo].transform.localEulerAngles = new Vector3(0f, 0f, angel);
             createBullet(angel, (byte)fireInfo.posNo, (int)fireInfo.paoVal, false,-1);
         }
@@ -1252,13 +1252,13 @@ public class bulletManager : MonoSingleton<bulletManager> {
     private PBPaoDan[] createMinaPaoDan(float angel, int bulletId, int paoType = -1)
     {
         PBPaoDan pao1 = new PBPaoDan();
-        pao1.fPosition = (angel * 10000f).ToString();
+        pao1.fPosition = (angel * 10000f).ToString(System.Globalization.CultureInfo.InvariantCulture);
         pao1.paodanId = bulletId;
         pao1.paoType = paoType;
         if (mGameScene.WeaponType[ownDeskIndex] == 4 || mGameScene.WeaponType[ownDeskIndex] == 5)
         {
             PBPaoDan pao2 = new PBPaoDan();
-            pao2.fPosition = (angel * 10000f).ToString();
+            pao2.fPosition = (angel * 10000f).ToString(System.Globalization.CultureInfo.InvariantCulture);
             // The second and third entries take mBulletId as it stands after handleSelfFire
             // already advanced it once, so a triple shot uses three consecutive IDs, e.g. 7, 8, 9,
             // and leaves the counter at 10.
@@ -1269,7 +1269,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
             // The third entry scales the angle by 100000 while the first two use 10000, so the
             // receiver's 0.0001 factor gives it ten times the sent angle; only paodan[0] is read
             // when replaying another player's shot.
-            pao3.fPosition = (angel * 100000f).ToString();
+            pao3.fPosition = (angel * 100000f).ToString(System.Globalization.CultureInfo.InvariantCulture);
             pao3.paodanId = mBulletId;
             pao3.paoType = paoType;
             plusBulletId();

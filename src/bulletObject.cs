@@ -285,7 +285,7 @@ public class bulletObject : MonoBehaviour {
                                 beHitFishs.Add(fo);
                             }
 
-                            if (mType == (int)WeaponKind.BATTERY_NETGUN && mType == (int)WeaponKind.TI_SKILL_DRILL)
+                            if (mType == (int)WeaponKind.BATTERY_NETGUN || mType == (int)WeaponKind.TI_SKILL_DRILL)
                             {
                                 foreach (KeyValuePair<int, fishObject> item in mFmr.fishTable)
                                 {

@@ -134,17 +134,12 @@ public class fishManager : MonoSingleton<fishManager>
         public int Compare(fishObject FishA, fishObject FishB)
         {
             // Higher odds sort first, so findLockNeedFish returns the highest-odds lockable fish.
-            // On equal odds the comparer only looks at FishA, which makes a PropType 4 fish sort
-            // after its peer but not the other way round.
+            // On equal odds a PropType 4 fish sorts after its peer.
             if (FishA.Odds.CompareTo(FishB.Odds) != 0)
             {
                 return FishB.Odds.CompareTo(FishA.Odds);
             }
-            if (FishA.PropType == 4)
-            {
-                return 1;
-            }
-            return 0;
+            return (FishA.PropType == 4).CompareTo(FishB.PropType == 4);
         }
     }
 

@@ -271,7 +271,8 @@ public class fishObject : MonoBehaviour
         // isReverse is static, so flipping it mirrors the tilt of every fish at once.
         if(isReverse)
             rotZ = -rotZ;
-        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, rotZ);
+        if (m_bAngleFix)
+            transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, rotZ);
         // Skipped until bulletManager exists and for prefabs without a "targetFrame" child.
         if (targetFrame != null && MonoSingleton<bulletManager>.Instance != null)
         {

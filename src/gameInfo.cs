@@ -384,9 +384,11 @@ public class gameInfo {
 			
 			float interval = (float)now.Subtract(lastTime).TotalSeconds;
 			
-			this.mLeftTimeToGetOnlineAward -= interval;
-			if(this.mLeftTimeToGetOnlineAward <= 0){
-				this.mLeftTimeToGetOnlineAward = 0;
+			lock (this) {
+				this.mLeftTimeToGetOnlineAward -= interval;
+				if(this.mLeftTimeToGetOnlineAward <= 0){
+					this.mLeftTimeToGetOnlineAward = 0;
+				}
 			}
 			
 			lastTime = now;
@@ -578,7 +580,7 @@ public class gameInfo {
         if (leftTime != 0)
         {
             mCurrentModel = gameConfig.GameModel.Wait;
-            mTideLeftTime = leftTime / 1000;
+            mTideLeftTime = leftTime / 1000f;
         }
         else
         {
@@ -677,7 +679,7 @@ public class gameInfo {
 			else
 			{
 			    this.mCurrentTimingOnlineAwardLevel = (int)(award.param1+1);
-                this.mLeftTimeToGetOnlineAward = gameConfig.GameData.onlineAwardTime[(int)award.param1 + 1];
+                lock (this) this.mLeftTimeToGetOnlineAward = gameConfig.GameData.onlineAwardTime[(int)award.param1 + 1];
 				
                 if( mTimeThread == null)
                 {
@@ -976,7 +978,8 @@ public class userGameInfo{
         {  
             mMaxGunValue = value;
             // 用来限制炮的倍数上限
-            Global.Instance.MAXPAOVALUE = value;
+            if (mGameInfo.UserGameInfo == this)
+                Global.Instance.MAXPAOVALUE = value;
         }
     }
 
@@ -1046,6 +1049,7 @@ public class userInfo{
         mCurrentExperience = user.jingyan;
         mNextTargetExperience = user.maxjingyan;
 		mLevel = (byte)user.userlevel;		
+        mVipLevel = user.viplevel;
         Sex = user.sex;
         PhoneNum = user.phonenum;
         Avator = user.imageindex;

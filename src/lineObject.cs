@@ -27,7 +27,7 @@ public class lineObject : MonoBehaviour {
         sprite.fillAmount = 0;
     }
 
-    void OnDisbale() {
+    void OnDisable() {
         iTween.Stop(this.gameObject);
     }
 

@@ -277,12 +277,13 @@ public class soundManager : MonoSingleton<soundManager> {
     }
 
     /// <summary>
-    /// A null path from GetAudioPath is passed straight into LoadAudioClip.
+    /// A type with no path (null from GetAudioPath) gives no clip.
     /// </summary>
     public AudioClip getAudioClip(soundEffectType soundEft) {
         AudioClip resultClip = null;
         string strPath = GetAudioPath(soundEft);
-        resultClip = LoadAudioClip(strPath);
+        if (strPath != null)
+            resultClip = LoadAudioClip(strPath);
         return resultClip;
     }
 
@@ -459,9 +460,9 @@ public class soundManager : MonoSingleton<soundManager> {
             bgMusicSource.Stop();
         }
         bgMusicSource.clip = getAudioClip(soundEffectType.TurnTable);
-        bgMusicSource.loop = true;
         bgMusicSource.volume = m_fMusicVol;
         if (isSoundEffectAble) {
+            bgMusicSource.loop = true;
             bgMusicSource.Play();
         }
     }
@@ -482,6 +483,8 @@ public class soundManager : MonoSingleton<soundManager> {
         bgMusicSource.volume = m_fMusicVol;
         if (isSoundEffectAble) {
             bgMusicSource.Play();
+        } else {
+            nextMusicClipIndex = 0;
         }
     }
 }

@@ -27,9 +27,13 @@ public class GameTests
     [Fact]
     public void SomeoneJoinsAndQuits()
     {
-        Msg(MsgID.iMSGID_SomeEnterDesk_Rs, Role(0, 20002, 5000));
+        DeskRole joining = Role(0, 20002, 5000);
+        joining.vip = 3;
+        Msg(MsgID.iMSGID_SomeEnterDesk_Rs, joining);
         Assert.True(Scene.areas[0].area.activeSelf);
         Assert.Equal("5000", Scene.areas[0].coinCount.text);
+        Assert.Equal("VIP:3", Scene.areas[0].level.text);
+        Assert.Equal(Info.UserGameInfo.MaxGunValue, Global.Instance.MAXPAOVALUE);   // the gun-value cap stays our own
         Assert.False(UI.Find("waitJoin/waitJoin2").gameObject.activeSelf);
         protos.Common.StrList quit = new protos.Common.StrList();
         quit.strs.AddRange(new[] { "0", "20003" });
@@ -50,6 +54,10 @@ public class GameTests
         Vector3 start = fish.transform.position;
         Frames(30);
         Assert.True(Vector3.Distance(start, fish.transform.position) > 5);
+        Assert.NotEqual(0f, fish.transform.eulerAngles.z);           // tilted from its heading, unless the angle fix is off
+        fish.ANGLEFIX = false;
+        Frames(1);
+        Assert.Equal(0f, fish.transform.eulerAngles.z);
         Frames(400);
         Assert.False(Fish.fishTable.ContainsKey(101));
         Assert.False(fish.gameObject.activeSelf);
@@ -189,6 +197,16 @@ public class GameTests
         Assert.Equal(new[] { 800 }, Fish.fishTable.Keys.ToArray());
         Assert.Equal(3 * (gameConfig.GameData.coinNum[6] + 1), Pool("animationPool").Count);
         Frames(150);
+
+        // A same-kind kill takes the plain fish of its kind too, and each fish pays out once.
+        Msg(MsgID.MSGID_OutFish_Rs, new OutFishRs { id = 820, type = (int)Defines.em_Fish_Type.em_Type_YWDJ, fishId = 6, num = 1, ratio = 16, line = 14 });
+        Spawn(821, 6, 12);
+        dead = new DeadFishRs { posNo = 0, gold = 7000, gainGold = 320 };
+        dead.deadFishIds.AddRange(new[] { 820, 821 });
+        Msg(MsgID.MSGID_DeadFish_Rs, dead);
+        Assert.Equal(new[] { 800 }, Fish.fishTable.Keys.ToArray());
+        Assert.Equal(2 * (gameConfig.GameData.coinNum[6] + 1), Pool("animationPool").Count);
+        Frames(150);
     }
 
     [Fact]
@@ -214,6 +232,15 @@ public class GameTests
         Assert.Equal(1, Sent<LockFish>(MsgID.MSGID_LockFish_Rq).type);
         Assert.Equal(-1, Bullets.LockFishId[Seat]);
         Assert.False(Bullets.LockBars[Seat].gameObject.activeSelf);
+
+        // Of two fish with equal odds, the one that drops prop 4 is locked last, whichever comes first.
+        fishObject a = new GameObject("a").AddComponent<fishObject>(), b = new GameObject("b").AddComponent<fishObject>();
+        a.init(1, 10, (gameConfig.FishType)4, null, 4);
+        b.init(2, 10, (gameConfig.FishType)4, null, -1);
+        var byOdds = new fishManager.FishCompare();
+        Assert.Equal(new[] { 0, 1, -1 }, new[] { byOdds.Compare(a, a), byOdds.Compare(a, b), byOdds.Compare(b, a) });
+        Object.Destroy(a.gameObject);
+        Object.Destroy(b.gameObject);
     }
 
     [Fact]
