@@ -83,8 +83,8 @@ public class PanelGetRedReward : UIBase
 	{
         gameInfo gameInfo = gameInfo.getInstance();
         List<Defines.RedTaskInfo> redTaskInfoList = gameInfo.redTaskInfoList;
-        // Clamped into the list range; with an empty list this becomes Clamp(x, 0, -1), giving 0.
-        taskIdx = Mathf.Clamp(taskIdx, 0, redTaskInfoList.Count - 1);
+        // Clamped into the list range; an empty list gives 0.
+        taskIdx = Mathf.Clamp(taskIdx, 0, Mathf.Max(redTaskInfoList.Count - 1, 0));
         this._txtName.text = RedTaskHelper.RedPackNameList[taskIdx];
         // Sprite names are 1-based, so index 0 shows hongbao1.
         this._sprIcon.spriteName = string.Format("hongbao{0}", taskIdx + 1);

@@ -520,7 +520,7 @@ public class Panel_Pay : UIBase
         }
 
         //销毁多于按钮
-        for (; m_objNormalPanel.transform.childCount >= i; i++)
+        for (int nShown = m_objNormalPanel.transform.childCount; nShown >= i; i++)
         {
 
             sName.Length = 0;

@@ -12,6 +12,7 @@ public class RedPointMgr : Singleton<RedPointMgr>
 	public void Reset()
 	{
 		m_dicRedObj.Clear();
+		m_bMail = false;
 	}
 
 	public void RegisterModel(emRedPointModel emType, GameObject objRedPointParent)
@@ -47,9 +48,8 @@ public class RedPointMgr : Singleton<RedPointMgr>
 
 	private void HandleMailRedPoint(emRedPointModel emType, bool bShow)
 	{
-		// m_bMail caches the last state shown, so a repeat value does nothing. After Reset the
-		// cache is not cleared, so a newly registered dot may never get a repeat of the same
-		// value.
+		// m_bMail caches the last state shown, so a repeat value does nothing. Reset clears it
+		// with the registered dots.
 		if (m_dicRedObj.ContainsKey(emType) && m_bMail != bShow)
 		{
 			m_bMail = bShow;

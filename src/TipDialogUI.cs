@@ -125,7 +125,7 @@ public class TipDialogUI : UIBase
 
     private void RefreshUI(bool isTurntable = false)
     {
-        _okButton.transform.localPosition = _onePos;
+        _okButton.transform.localPosition = _isDouble ? _twoPos : _onePos;
         _cancelButton.SetActive(_isDouble);
     }
 

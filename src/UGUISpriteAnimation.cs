@@ -67,6 +67,10 @@ public class UGUISpriteAnimation : MonoBehaviour
     /// <param name="idx">Index.</param>
     private void SetSprite(int idx)
     {
+        if (FrameCount == 0)
+        {
+            return;
+        }
         if (spriteFrames[idx] == null && _assetBundleFake != null)
         {
             // Asset names are 1-based: with prefix "walk", index 0 loads "walk1".

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using config;
 using Defines;
 using LuaFramework;
@@ -37,6 +39,22 @@ public class ConfigTests
         Assert.Equal("bg_1_3", m.m_TollgateCSV.GetMaterial3Name(1, 3));
         Assert.Equal("pay_bg", m.m_PayCsv.GetBgPic(2));
         Assert.Equal("金币不足", FishUtil.FindErrorContentFromErrorType(LOCAL_ERROR_CODE.EC_Jinbi_NotEnough));
+
+        // A decimal cell reads the same where the decimal separator is a comma.
+        string file = Path.Combine(Resources.Root, "decimals.csv");
+        File.WriteAllText(file, "ID,ItemID,probability,Sell\nint,int,float,float\n1,41,0.5,2.5\n");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(0.5f, new LotteryCsv("decimals").Dict[1].probability);
+            Assert.Equal(2.5f, new ItemCsv("decimals").m_dicItem[41].m_fSell);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            File.Delete(file);
+        }
     }
 
     [Fact]

@@ -409,6 +409,13 @@ public class GameTests
         Assert.Equal(0, Info.UserSelf.redTaskPoint);
         Assert.Equal(-1, Info.currentRedTaskIndex);
         Assert.Equal(0f, UI.Find("TaskRedPackge/FillProgress0").GetComponent<UISprite>().fillAmount);
+
+        var tasks = Info.redTaskInfoList.ToList();                  // shown with no red tasks: the first packet's name
+        Info.redTaskInfoList.Clear();
+        PanelGetRedReward.Instance.onShow(1);
+        Assert.Equal("普通红包", PanelGetRedReward.Instance.transform.Find("GoGet/bg2/TxtName").GetComponent<UILabel>().text);
+        Info.redTaskInfoList.AddRange(tasks);
+        Click(PanelGetRedReward.Instance, "BtnClose");
     }
 
     [Fact]

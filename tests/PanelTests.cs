@@ -183,6 +183,18 @@ public class PanelTests
             Assert.Equal("充值成功", Text(TipDialogUI.Instance, "Label"));
             Assert.False(pay.gameObject.activeSelf);
             Click(TipDialogUI.Instance, "ok");
+
+            // A shorter list takes the pages it no longer fills away, and a longer one brings them back.
+            foreach (int amounts in new[] { 24, 6, 18 })
+            {
+                ChargeInfo offers = new ChargeInfo { v1 = 2, v2 = 10 };
+                offers.v3.AddRange(Enumerable.Range(1, amounts).Select(a => (a * 10).ToString()));
+                ChargeList list = new ChargeList();
+                list.chargeInfo.Add(offers);
+                Msg(MsgID.MSGID_QueryRechargeList_Rs, list);
+                Assert.Equal(amounts / 6, pay.transform.Find("Sprite_MainBg/Pay_Noramal/Scroll View/Panel").childCount);
+            }
+            Click(pay, "Sprite_MainBg/close");
     }
 
     [Fact]

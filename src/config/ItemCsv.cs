@@ -65,7 +65,7 @@ namespace config
         {
             string strVal = this.GetFiledData(id, val);
 
-            return strVal != string.Empty ? (float)double.Parse(strVal) : 0f;
+            return strVal != string.Empty ? (float)double.Parse(strVal, System.Globalization.CultureInfo.InvariantCulture) : 0f;
         }
 
         protected override void postProcess()

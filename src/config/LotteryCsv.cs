@@ -65,9 +65,7 @@ namespace config
         {
             string strVal = this.GetFiledData(id, val);
 
-            // float.Parse uses the current culture, so a decimal-comma locale reads "0.5"
-            // differently.
-            return strVal != string.Empty ? float.Parse(strVal) : 0f;
+            return strVal != string.Empty ? float.Parse(strVal, System.Globalization.CultureInfo.InvariantCulture) : 0f;
         }
 
 
