@@ -91,7 +91,8 @@ public static class FishUtil
     public static Vector3 StrToVector3(string str, char separator)
     {
         string[] parts = str.Split(separator);
-        return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
+        System.Globalization.CultureInfo c = System.Globalization.CultureInfo.InvariantCulture;
+        return new Vector3(float.Parse(parts[0], c), float.Parse(parts[1], c), float.Parse(parts[2], c));
     }
 
     // 打开充值: 先向服务器要充值列表, 回应到达后面板显示
