@@ -48,15 +48,12 @@ namespace GameServer
         // Closes each connection as a server going away does, then stops listening.
         public void Stop()
         {
-            foreach (Conn c in Open())
+            List<Conn> open;
+            lock (conns) open = new List<Conn>(conns);
+            foreach (Conn c in open)
                 try { c.socket.CloseOutputAsync(WebSocketCloseStatus.EndpointUnavailable, "", CancellationToken.None).Wait(1000); }
                 catch (Exception) { }
             listener.Close();
-        }
-
-        List<Conn> Open()
-        {
-            lock (conns) return new List<Conn>(conns);
         }
 
         async Task Accept()
