@@ -16,48 +16,48 @@ public class BGEffect : MonoBehaviour
 		// 1.5; beyond that the scale goes back to 1. Example: 720 gives 1.406, but 1080 gives
 		// 2.11, which is reset to 1.
 		float width = 1f;
-		float num = 1f;
+		float scale = 1f;
 		if (Screen.height > 512)
 		{
-			num = (float)Screen.height / 512f;
-			if (num > 1.5f)
+			scale = Screen.height / 512f;
+			if (scale > 1.5f)
 			{
-				num = 1f;
+				scale = 1f;
 			}
 			else
 			{
-				width = num;
+				width = scale;
 			}
 		}
-		GameObject gameObject = base.transform.Find("Texture-1").gameObject;
-		gameObject.transform.GetComponent<UIStretch>().relativeSize.x = (gameObject.transform.GetComponent<UIStretch>().relativeSize.y = num);
+		GameObject textureObject = transform.Find("Texture-1").gameObject;
+		textureObject.transform.GetComponent<UIStretch>().relativeSize.x = (textureObject.transform.GetComponent<UIStretch>().relativeSize.y = scale);
 		// Materials come from the table row for the current level, CurrentSceneIndex+1. If the
 		// name is empty, row 1 is used instead. A name that is not in m_dicMat throws.
-		string material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial1Name(gameInfo.getInstance().CurrentSceneIndex + 1, 1);
-		if (string.IsNullOrEmpty(material1Name))
+		string materialName = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial1Name(gameInfo.getInstance().CurrentSceneIndex + 1, 1);
+		if (string.IsNullOrEmpty(materialName))
 		{
-			material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial1Name(1, 1);
+			materialName = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial1Name(1, 1);
 		}
-		gameObject.transform.GetComponent<UITexture>().material = m_dicMat[material1Name];
-		gameObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[material1Name].mainTexture;
-		gameObject = base.transform.Find("Texture-2").gameObject;
-		gameObject.transform.GetComponent<UIStretch>().relativeSize.x = (gameObject.transform.GetComponent<UIStretch>().relativeSize.y = num);
-		material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial2Name(gameInfo.getInstance().CurrentSceneIndex + 1, 2);
-		if (string.IsNullOrEmpty(material1Name))
+		textureObject.transform.GetComponent<UITexture>().material = m_dicMat[materialName];
+		textureObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[materialName].mainTexture;
+		textureObject = transform.Find("Texture-2").gameObject;
+		textureObject.transform.GetComponent<UIStretch>().relativeSize.x = (textureObject.transform.GetComponent<UIStretch>().relativeSize.y = scale);
+		materialName = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial2Name(gameInfo.getInstance().CurrentSceneIndex + 1, 2);
+		if (string.IsNullOrEmpty(materialName))
 		{
-			material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial2Name(1, 2);
+			materialName = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial2Name(1, 2);
 		}
-		gameObject.transform.GetComponent<UITexture>().material = m_dicMat[material1Name];
-		gameObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[material1Name].mainTexture;
-		gameObject = base.transform.Find("Texture-3").gameObject;
-		gameObject.transform.GetComponent<UIStretch>().relativeSize.x = (gameObject.transform.GetComponent<UIStretch>().relativeSize.y = num);
-		material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial3Name(gameInfo.getInstance().CurrentSceneIndex + 1, 3);
-		if (string.IsNullOrEmpty(material1Name))
+		textureObject.transform.GetComponent<UITexture>().material = m_dicMat[materialName];
+		textureObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[materialName].mainTexture;
+		textureObject = transform.Find("Texture-3").gameObject;
+		textureObject.transform.GetComponent<UIStretch>().relativeSize.x = (textureObject.transform.GetComponent<UIStretch>().relativeSize.y = scale);
+		materialName = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial3Name(gameInfo.getInstance().CurrentSceneIndex + 1, 3);
+		if (string.IsNullOrEmpty(materialName))
 		{
-			material1Name = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial3Name(1, 3);
+			materialName = Singleton<CSVLoadMgr>.Instance.m_TollgateCSV.GetMaterial3Name(1, 3);
 		}
-		gameObject.transform.GetComponent<UITexture>().material = m_dicMat[material1Name];
-		gameObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[material1Name].mainTexture;
+		textureObject.transform.GetComponent<UITexture>().material = m_dicMat[materialName];
+		textureObject.transform.GetComponent<UITexture>().mainTexture = m_dicMat[materialName].mainTexture;
 	}
 
 	private void Awake()
@@ -66,8 +66,7 @@ public class BGEffect : MonoBehaviour
 		// Start, so the lookup is ready there.
 		if (m_matBG.Length > 0 && m_dicMat.Count <= 0)
 		{
-			int num = m_matBG.Length;
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < m_matBG.Length; i++)
 			{
 				if (!m_dicMat.ContainsKey(m_matBG[i].name))
 				{
