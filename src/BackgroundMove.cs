@@ -31,8 +31,8 @@ public class BackgroundMove : BackMoveBase
 
 	private void Awake()
 	{
-		m_tex = base.gameObject.GetComponent<UITexture>();
-		m_render = base.gameObject.GetComponent<Renderer>();
+		m_tex = gameObject.GetComponent<UITexture>();
+		m_render = gameObject.GetComponent<Renderer>();
 	}
 
 	private void Start()

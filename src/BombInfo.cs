@@ -46,14 +46,14 @@ public class BombInfo : MonoSingleton<BombInfo>
 		base.Awake();
 		_pressBombIndex = -1;
 		_sprBombBtn = GetComponent<UISprite>();
-		_goBombPackage = base.transform.Find("GoContent").gameObject;
+		_goBombPackage = transform.Find("GoContent").gameObject;
 		for (int i = 0; i < 5; i++)
 		{
 			BombItem bombItem = new BombItem();
 			bombItem.index = i;
-			bombItem.btnUse = base.transform.Find(string.Format("GoContent/Grid/item{0}", i)).gameObject;
-			bombItem.txtCount = base.transform.Find(string.Format("GoContent/Grid/item{0}/TxtCount", i)).GetComponent<UILabel>();
-			bombItem.icon = base.transform.Find(string.Format("GoContent/Grid/item{0}/icon", i)).GetComponent<UISprite>();
+			bombItem.btnUse = transform.Find(string.Format("GoContent/Grid/item{0}", i)).gameObject;
+			bombItem.txtCount = transform.Find(string.Format("GoContent/Grid/item{0}/TxtCount", i)).GetComponent<UILabel>();
+			bombItem.icon = transform.Find(string.Format("GoContent/Grid/item{0}/icon", i)).GetComponent<UISprite>();
 			UIEventListener.Get(bombItem.btnUse).onPress = bombItem.OnPress;
 			_bombItemList[i] = bombItem;
 		}

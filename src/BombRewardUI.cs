@@ -39,20 +39,20 @@ public class BombRewardUI : UIBase
 	protected override void V_Init()
 	{
 		base.V_Init();
-		_rewardLabel = base.transform.Find("Label_RewardCount").GetComponent<UILabel>();
-		_itemSprite = base.transform.Find("Sprite_item").GetComponent<UISprite>();
-		GameObject gameObject = base.transform.Find("Sprite_Collision").gameObject;
-		UIEventListener.Get(gameObject).onClick = CloseDlg;
-		gameObject = base.transform.Find("Effect_Obj").gameObject;
-		_scale1 = gameObject.transform.Find("Sprite_Effect3_1").GetComponent<TweenScale>();
-		_alpha1 = gameObject.transform.Find("Sprite_Effect3_1").GetComponent<TweenAlpha>();
-		_scale2 = gameObject.transform.Find("Sprite_Effect3_2").GetComponent<TweenScale>();
-		_alpha2 = gameObject.transform.Find("Sprite_Effect3_2").GetComponent<TweenAlpha>();
+		_rewardLabel = transform.Find("Label_RewardCount").GetComponent<UILabel>();
+		_itemSprite = transform.Find("Sprite_item").GetComponent<UISprite>();
+		GameObject child = transform.Find("Sprite_Collision").gameObject;
+		UIEventListener.Get(child).onClick = CloseDlg;
+		child = transform.Find("Effect_Obj").gameObject;
+		_scale1 = child.transform.Find("Sprite_Effect3_1").GetComponent<TweenScale>();
+		_alpha1 = child.transform.Find("Sprite_Effect3_1").GetComponent<TweenAlpha>();
+		_scale2 = child.transform.Find("Sprite_Effect3_2").GetComponent<TweenScale>();
+		_alpha2 = child.transform.Find("Sprite_Effect3_2").GetComponent<TweenAlpha>();
 		// The second effect starts 0.2 seconds after the first.
 		float delay = 0.2f;
 		_scale2.delay = delay;
 		_alpha2.delay = delay;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public bool IsReadyShow
@@ -73,8 +73,8 @@ public class BombRewardUI : UIBase
 		_alpha2.enabled = true;
 		_scale2.ResetToBeginning();
 		_scale2.enabled = true;
-		base.gameObject.SetActive(true);
-		iTween.ScaleFrom(base.gameObject, iTween.Hash("scale", Vector3.one / 10f, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));
+		gameObject.SetActive(true);
+		iTween.ScaleFrom(gameObject, iTween.Hash("scale", Vector3.one / 10f, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));
 		// The coroutine is started by name so that CloseDlg can stop it by name. The dialog closes
 		// after 3 seconds unless it was tapped first.
 		StartCoroutine("AutoCloseDlg");
@@ -97,7 +97,7 @@ public class BombRewardUI : UIBase
 	private void CloseDlg(GameObject obj)
 	{
 		_isReadyShow = false;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		StopCoroutine("AutoCloseDlg");
 	}
 }
