@@ -66,23 +66,23 @@ public class BombInfo : MonoSingleton<BombInfo>
 		System.Collections.Generic.Dictionary<int, Defines.PropInfo> propInfoList = gameInfo.getInstance().UserSelf.propInfoList;
 		for (int i = 0; i < 5; i++)
 		{
-			int num = 0;
+			int count = 0;
 			Defines.PropInfo value;
 			// A prop that is missing shows as 0.
 			if (propInfoList.TryGetValue(Defines.BombGoldId.IdList[i], out value))
 			{
-				num = value.count;
+				count = value.count;
 			}
-			UpdateBombItemInfo(Defines.BombGoldId.IdList[i], num);
+			UpdateBombItemInfo(Defines.BombGoldId.IdList[i], count);
 		}
 	}
 
 	public void UpdateBombItemInfo(int propId, int count)
 	{
-		int num = Array.IndexOf(Defines.BombGoldId.IdList, propId);
-		if (num != -1)
+		int slot = Array.IndexOf(Defines.BombGoldId.IdList, propId);
+		if (slot != -1)
 		{
-			BombItem bombItem = _bombItemList[num];
+			BombItem bombItem = _bombItemList[slot];
 			bombItem.txtCount.text = string.Format("{0}", count);
 		}
 	}
@@ -117,8 +117,8 @@ public class BombInfo : MonoSingleton<BombInfo>
 		_bBombPackageOpenStat = bVal;
 		_goBombPackage.SetActive(_bBombPackageOpenStat);
 		_sprBombBtn.spriteName = (_bBombPackageOpenStat ? "yulei2" : "yulei1");
-		UIButton component = _sprBombBtn.GetComponent<UIButton>();
-		component.normalSprite = _sprBombBtn.spriteName;
+		UIButton button = _sprBombBtn.GetComponent<UIButton>();
+		button.normalSprite = _sprBombBtn.spriteName;
 	}
 
 	public static void UseBombItem(int idx, bool useTip)
@@ -126,13 +126,13 @@ public class BombInfo : MonoSingleton<BombInfo>
 		Debug.Log(string.Format("UseBombItem {0} {1}", idx, useTip));
 		System.Collections.Generic.Dictionary<int, Defines.PropInfo> propInfoList = gameInfo.getInstance().UserSelf.propInfoList;
 		Defines.PropInfo value;
-		int num = 0;
+		int count = 0;
 		if (propInfoList.TryGetValue(Defines.BombGoldId.IdList[idx], out value))
 		{
-			num = value.count;
+			count = value.count;
 		}
 		// With no stock, nothing is sent. The count is not lowered here.
-		if (num <= 0)
+		if (count <= 0)
 		{
 			return;
 		}
