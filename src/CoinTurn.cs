@@ -33,7 +33,7 @@ public class CoinTurnCsv : config.csvloader
 	{	
 		for (int i = 2; i < RowCount; i++)
 		{
-			string idStr = this[i, (int)row_id];
+			string idStr = this[i, row_id];
 			if (idStr.Equals(System.String.Empty))
 			{
 				continue;
@@ -41,10 +41,10 @@ public class CoinTurnCsv : config.csvloader
 			else
 			{
                         int id = int.Parse(idStr);
-                        CoinTurnCsvStruct gsp = new CoinTurnCsvStruct();
-                        gsp.baseNum = GetAttrValueToInt(id, "baseNum");
-                        gsp.aniCount = GetAttrValueToInt(id, "aniCount");
-                        _dic.Add(id, gsp);
+                        CoinTurnCsvStruct entry = new CoinTurnCsvStruct();
+                        entry.baseNum = GetAttrValueToInt(id, "baseNum");
+                        entry.aniCount = GetAttrValueToInt(id, "aniCount");
+                        _dic.Add(id, entry);
                     }
 		}
 	}
