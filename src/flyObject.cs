@@ -30,7 +30,7 @@ public class flyObject : MonoBehaviour
         float popTime = popHeight / gameConfig.GameData.coinPopSpeed;
         // This is a distance, not a time. The flight lasts distance / flySpeed, so a distance of
         // 10 at speed 5 takes 2 s.
-        float flyTime = Vector3.Distance(destPos, transform.position);
+        float flyDistance = Vector3.Distance(destPos, transform.position);
 
         Vector3 upDir = Vector3.forward;
 
@@ -72,12 +72,12 @@ public class flyObject : MonoBehaviour
         // z gap to one side. The side flips for seats 2 and 3 so the arc bows toward the right
         // edge of the table.
         centrePos += 0.7f * Vector3.right * (destPos.x - centrePos.x);
-        float dis = Mathf.Abs(destPos.z - centrePos.z);
-        centrePos += 0.7f * Vector3.forward * (deskIndex > 1 ? -dis : dis);
+        float zGap = Mathf.Abs(destPos.z - centrePos.z);
+        centrePos += 0.7f * Vector3.forward * (deskIndex > 1 ? -zGap : zGap);
 
         iTween.MoveTo(this.gameObject,
                       iTween.Hash("position", destPos,
-                                  "time", flyTime / flySpeed,
+                                  "time", flyDistance / flySpeed,
                                   "delay", 2 * popTime + 0.35f,
                                   "path", new Vector3[] { transform.position, centrePos, destPos },
                                   "easetype", iTween.EaseType.easeInSine,
@@ -105,7 +105,7 @@ public class flyObject : MonoBehaviour
 
     public void showPropTween(Vector3 destPos, int propType, int deskIndex,int itemNum)
     {
-        float tempScale = 1.0f;
+        float iconScale = 1.0f;
         float textMeshOffset = 0.28f;
 
         switch (propType)
@@ -126,7 +126,7 @@ public class flyObject : MonoBehaviour
             case 45:
                 // Types 41-45 use icons drawn at a larger size, so they are shrunk to 0.2 and the
                 // count text is moved further right.
-                tempScale = 0.2f;
+                iconScale = 0.2f;
                 textMeshOffset = 0.5f;
                 break;
             default:
@@ -135,7 +135,7 @@ public class flyObject : MonoBehaviour
 
         tk2dSprite tks = this.gameObject.GetComponent<tk2dSprite>();
         tks.SetSprite("attribute" + propType);
-        tks.scale = Vector3.one * tempScale;
+        tks.scale = Vector3.one * iconScale;
 
         tks = transform.Find("nameSprite").GetComponent<tk2dSprite>();
         tks.SetSprite("propFont" + propType);
