@@ -63,11 +63,11 @@ public class animationManager : MonoBehaviour {
 		for(int i = 0; i < array.Length - 1; i++)
 		{
 			
-			int t = UnityEngine.Random.Range(0,9999)%len;
-			array[i] = dict.ContainsKey(t) ? dict[t] : t;
+			int pick = UnityEngine.Random.Range(0,9999)%len;
+			array[i] = dict.ContainsKey(pick) ? dict[pick] : pick;
 			// Moves the value at the current last position into the picked slot so the shrinking
 			// range [0, len-1) still holds each remaining index exactly once.
-			dict[t] = dict.ContainsKey(len-1) ? dict[len-1] : len-1;
+			dict[pick] = dict.ContainsKey(len-1) ? dict[len-1] : len-1;
 			len--;
 		}
 	}
@@ -80,7 +80,7 @@ public class animationManager : MonoBehaviour {
 		int coinNum = GameData.coinNum[(int)fo.Type];
 		float coinSize = GameData.coinSize[(int)fo.Type];
 		float scoreSize = GameData.scoreSize[(int)fo.Type];
-		Vector3 desPos = mGameInfo.GameScene.GetUIIconPos(emUIIcon.player, (int)deskIndex);
+		Vector3 desPos = mGameInfo.GameScene.GetUIIconPos(emUIIcon.player, deskIndex);
 		// Seats 1 and 3 nudge the target 10 units right and the rest 10 left; the bonus payout
 		// below uses 80 units in the opposite directions.
 		if (deskIndex == 1 || deskIndex == 3)
@@ -125,7 +125,7 @@ public class animationManager : MonoBehaviour {
 		// the item animation.
 		if (fo.PropType != -1 && self)
 		{
-			Vector3 desPos1 = desPos ;
+			Vector3 propDesPos = desPos ;
 			switch (fo.PropType)
 			{
 				case (int)PROP_TYPE.BONUS:
@@ -146,7 +146,7 @@ public class animationManager : MonoBehaviour {
 				case (int)PROP_TYPE.CHANGE_TYPE_BOMB_NUCLEAR:
 				    // Bomb props fly to the shared bomb icon rather than the player seat;
 				    // LOWER_ODDS and unknown types keep the seat target and the passed getItemNum.
-				    desPos1 = mGameInfo.GameScene.GetUIIconPos(emUIIcon.bomb, -1);
+				    propDesPos = mGameInfo.GameScene.GetUIIconPos(emUIIcon.bomb, -1);
 					break;
 			    default:
 					break;
@@ -167,7 +167,7 @@ public class animationManager : MonoBehaviour {
 				}
 
 				propTrans.position = fixPos(pos);
-				propTrans.GetComponent<flyObject>().showPropTween(desPos1, fo.PropType, (int)deskIndex,getItemNum);
+				propTrans.GetComponent<flyObject>().showPropTween(propDesPos, fo.PropType, deskIndex,getItemNum);
 
 		}
 
@@ -201,11 +201,11 @@ public class animationManager : MonoBehaviour {
 			{
 				soundManager.Instance.playkillFishSound(soundEffectType.FishDeadParticleSound);
 				// YWDJ collects every fish on screen with the same nFishType as the killed one.
-				foreach (KeyValuePair<int, fishObject> obj in fishTable)
+				foreach (KeyValuePair<int, fishObject> entry in fishTable)
 				{
-					if ((int)obj.Value.Type == fishDeadArray[i].nFishType)
+					if ((int)entry.Value.Type == fishDeadArray[i].nFishType)
 					{
-						handleFishDead(deskIndex, obj.Value, gunValue, coinOdds, getDiamond, getItemNum, self);
+						handleFishDead(deskIndex, entry.Value, gunValue, coinOdds, getDiamond, getItemNum, self);
 					}
 				}
 			}
@@ -217,9 +217,9 @@ public class animationManager : MonoBehaviour {
 				   
 					// XDZ clears the whole screen, so each fish in the table gets its own reward
 					// animation.
-					foreach (KeyValuePair<int, fishObject> obj in fishTable)
+					foreach (KeyValuePair<int, fishObject> entry in fishTable)
 					{
-						handleFishDead(deskIndex, obj.Value, gunValue, coinOdds, getDiamond, getItemNum, self);
+						handleFishDead(deskIndex, entry.Value, gunValue, coinOdds, getDiamond, getItemNum, self);
 					}
 					soundManager.Instance.playkillFishSound(soundEffectType.KillScreenBomb);
 				}
@@ -264,45 +264,44 @@ public class animationManager : MonoBehaviour {
 		soundManager.Instance.playkillFishSound(soundEffectType.PopCoin);
 
 		Dictionary<int, fishObject> fishTable = fishManager.Instance.fishTable;
-		int num = deadInfo.deadFishIds.Count;
 
 		// 已经找到的鱼id
 		List<int> findFishIds = new List<int>();
 
-		for (int i = 0; i < num; ++i)
+		for (int i = 0; i < deadInfo.deadFishIds.Count; ++i)
 		{
 			int id = deadInfo.deadFishIds[i];
 			if (!fishTable.ContainsKey(id))
 				continue; 
 
-			List<int> fId = new List<int>();
+			List<int> groupIds = new List<int>();
 			fishObject fo = fishTable[id];
 			if (fo.SpecialType == (int)Defines.em_Fish_Type.em_Type_TSLH)
 			{
-				fId = GetDeadFishInType(Defines.em_Fish_Type.em_Type_TSLH, deadInfo.deadFishIds, ref findFishIds, fo.Type);
-				if (fId.Count <= 0)
+				groupIds = GetDeadFishInType(Defines.em_Fish_Type.em_Type_TSLH, deadInfo.deadFishIds, ref findFishIds, fo.Type);
+				if (groupIds.Count <= 0)
 					continue;
 
-				newDeadFishHandle(fId, deadInfo, bSelf);
+				newDeadFishHandle(groupIds, deadInfo, bSelf);
 				soundManager.Instance.playkillFishSound(soundEffectType.FishDeadParticleSound);
 
 			}
 			else if (fo.SpecialType == (int)Defines.em_Fish_Type.em_Type_YWDJ)
 			{
-				fId = GetDeadFishInType(Defines.em_Fish_Type.em_Type_YWDJ, deadInfo.deadFishIds, ref findFishIds, fo.Type);
-				if (fId.Count <= 0)
+				groupIds = GetDeadFishInType(Defines.em_Fish_Type.em_Type_YWDJ, deadInfo.deadFishIds, ref findFishIds, fo.Type);
+				if (groupIds.Count <= 0)
 					continue;
 
-				newDeadFishHandle(fId, deadInfo, bSelf);
+				newDeadFishHandle(groupIds, deadInfo, bSelf);
 				soundManager.Instance.playkillFishSound(soundEffectType.FishDeadParticleSound);
 			}
 			else if (fo.SpecialType == (int)Defines.em_Fish_Type.em_Type_XDZ)
 			{
-				foreach (KeyValuePair<int, fishObject> obj in fishTable)
+				foreach (KeyValuePair<int, fishObject> entry in fishTable)
 				{
 					// gainGold is passed as coinOdds, which the per-fish handler does not use for
 					// the shown score.
-					handleFishDead((byte)deadInfo.posNo, obj.Value, gameInfo.getInstance().UserGameInfo.GunValue, (int)deadInfo.gainGold, 0, 0, bSelf);
+					handleFishDead((byte)deadInfo.posNo, entry.Value, gameInfo.getInstance().UserGameInfo.GunValue, (int)deadInfo.gainGold, 0, 0, bSelf);
 				}
 				soundManager.Instance.playkillFishSound(soundEffectType.KillScreenBomb);
 				// A screen clear already covers every fish, so the remaining ids are not
@@ -333,7 +332,7 @@ public class animationManager : MonoBehaviour {
 	/// </summary>
 	private List<int> GetDeadFishInType(Defines.em_Fish_Type emType, List<int> ids, ref List<int> findFishs, FishType fType)
 	{
-		List<int> fId = new List<int>();
+		List<int> groupIds = new List<int>();
 
 		Dictionary<int, fishObject> fishTable = fishManager.Instance.fishTable;
 		for (int i = 0; i < ids.Count; i++)
@@ -347,17 +346,17 @@ public class animationManager : MonoBehaviour {
 			fishObject fo = fishTable[ids[i]];
 			if (emType == Defines.em_Fish_Type.em_Type_TSLH && fo.SpecialType == (int)Defines.em_Fish_Type.em_Type_TSLH)
 			{
-				fId.Add(ids[i]);
+				groupIds.Add(ids[i]);
 				findFishs.Add(ids[i]);
 			}
 			else if (emType == Defines.em_Fish_Type.em_Type_YWDJ && fo.Type == fType)
 			{
-				fId.Add(ids[i]);
+				groupIds.Add(ids[i]);
 				findFishs.Add(ids[i]);
 			}			
 		}
 
-		return fId;
+		return groupIds;
 	}
 
 	private void newDeadFishHandle(List<int> deadFishIds, protos.FishNet.DeadFishRs deadInfo, bool bSelf)
@@ -379,8 +378,8 @@ public class animationManager : MonoBehaviour {
 		
 		// Projects the point onto the plane 30 units in front of the camera so bonus coins spawn
 		// at a fixed depth whatever the source point's depth.
-		Vector3 sP = bmManager.mainCamera.WorldToScreenPoint(p);
-		Vector3 pos = bmManager.mainCamera.ScreenToWorldPoint(new Vector3(sP.x,sP.y,30));
+		Vector3 screenPos = bmManager.mainCamera.WorldToScreenPoint(p);
+		Vector3 pos = bmManager.mainCamera.ScreenToWorldPoint(new Vector3(screenPos.x,screenPos.y,30));
 
 		Vector3 desPos = mGameInfo.GameScene.GetUIIconPos(emUIIcon.player, deskIndex);
 		if (deskIndex == 1 || deskIndex == 3)
