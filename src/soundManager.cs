@@ -69,19 +69,19 @@ public class soundManager : MonoSingleton<soundManager> {
 
     // 加载音效(带有缓存机制)
     public AudioClip LoadAudioClip(string strPath) {
-        AudioClip ac = null;
+        AudioClip clip = null;
         if (musics.ContainsKey(strPath)) {
-            ac = musics[strPath];
-            if (ac == null) {
+            clip = musics[strPath];
+            if (clip == null) {
                 musics.Remove(strPath);
-                ac = Singleton<MudleResourceLoader>.Instance.LoadFish3dAssetSync<AudioClip>(strPath, null);
-                musics.Add(strPath, ac);
+                clip = Singleton<MudleResourceLoader>.Instance.LoadFish3dAssetSync<AudioClip>(strPath, null);
+                musics.Add(strPath, clip);
             }
         } else {
-            ac = Singleton<MudleResourceLoader>.Instance.LoadFish3dAssetSync<AudioClip>(strPath, null);
-            musics.Add(strPath, ac);
+            clip = Singleton<MudleResourceLoader>.Instance.LoadFish3dAssetSync<AudioClip>(strPath, null);
+            musics.Add(strPath, clip);
         }
-        return ac;
+        return clip;
     }
 
     AudioSource GetAudiosource(string name) {
@@ -319,10 +319,10 @@ public class soundManager : MonoSingleton<soundManager> {
     }
 
     /// <summary>
-    /// param scales the effect volume. A new clip is skipped while the UI source is still playing,
+    /// volumeScale scales the effect volume. A new clip is skipped while the UI source is still playing,
     /// so UI sounds never overlap.
     /// </summary>
-    public void playNormalSound(soundEffectType type, float param = 1.0f) {
+    public void playNormalSound(soundEffectType type, float volumeScale = 1.0f) {
         if (isSoundEffectAble == false) {
             return;
         }
@@ -335,7 +335,7 @@ public class soundManager : MonoSingleton<soundManager> {
                 normalSoundSource.transform.parent = this.transform;
             }
             if (!normalSoundSource.isPlaying) {
-                normalSoundSource.PlayOneShot(currentSoundEffect, param * m_fEffectVol);
+                normalSoundSource.PlayOneShot(currentSoundEffect, volumeScale * m_fEffectVol);
             }
             // The warning for an incoming fish group repeats up to twice more, 2 seconds apart,
             // and only when the UI source is idle.
@@ -380,10 +380,10 @@ public class soundManager : MonoSingleton<soundManager> {
     /// <summary>
     /// Takes an already-loaded clip with the same no-overlap rule, but no bomb override applies.
     /// </summary>
-    public void playkillFishSound(AudioClip ac) {
+    public void playkillFishSound(AudioClip clip) {
         if (!isSoundEffectAble)
             return;
-        currentSoundEffect = ac;
+        currentSoundEffect = clip;
         if (currentSoundEffect != null) {
             if (killFishSoundSource == null || killFishSoundSource.Equals(null)) {
                 killFishSoundSource = new GameObject("killFish").AddComponent<AudioSource>();
@@ -416,14 +416,14 @@ public class soundManager : MonoSingleton<soundManager> {
     /// Each new shot restarts the fire source, so rapid fire replaces the sound instead of layering
     /// it.
     /// </summary>
-    public void playFireSound(int param) {
+    public void playFireSound(int weaponType) {
         if (isSoundEffectAble == false) {
             return;
         }
 
         AudioClip fireSound = null;
 
-        fireSound = GetFireAudio(param);
+        fireSound = GetFireAudio(weaponType);
 
         if (fireSound != null) {
             if (fireSoundSource == null || fireSoundSource.Equals(null)) {
@@ -441,14 +441,14 @@ public class soundManager : MonoSingleton<soundManager> {
     /// Special batteries map to another index first. The result must be 0..7 or indexing fire
     /// throws.
     /// </summary>
-    AudioClip GetFireAudio(int param) {
-        if (FishUtil.IsSpecialBattery(param)) {
-            param = FishUtil.ChangeSpecialBatteryIndex(param);
+    AudioClip GetFireAudio(int weaponType) {
+        if (FishUtil.IsSpecialBattery(weaponType)) {
+            weaponType = FishUtil.ChangeSpecialBatteryIndex(weaponType);
         }
         if (fire.Count <= 0) {
             getFireMusic();
         }
-        return fire[param];
+        return fire[weaponType];
     }
 
     /// <summary>
