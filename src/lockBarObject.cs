@@ -28,9 +28,9 @@ public class lockBarObject : MonoBehaviour {
         // mFo.Id throws here.
         if (MonoSingleton<fishManager>.Instance.fishTable.ContainsKey(mFo.Id)) {
             var fishPos = mFo.GetComponent<Collider>().bounds.center;
-            Vector3 v3 = MonoSingleton<bulletManager>.Instance.mainCamera.WorldToScreenPoint(fishPos);
-            var v4 = MonoSingleton<bulletManager>.Instance.uiCamera.ScreenToWorldPoint(v3);
-            Vector3 localPos = transform.InverseTransformPoint(v4);
+            Vector3 screenPos = MonoSingleton<bulletManager>.Instance.mainCamera.WorldToScreenPoint(fishPos);
+            var uiPos = MonoSingleton<bulletManager>.Instance.uiCamera.ScreenToWorldPoint(screenPos);
+            Vector3 localPos = transform.InverseTransformPoint(uiPos);
             // Rounds the distance down to a whole 71-unit step and then drops one step. For
             // example, |y| = 300 leaves 300 - 16 - 71 = 213, so fill is 0.213.
             float showY = Mathf.Abs(localPos.y) % 71;
