@@ -494,20 +494,20 @@ public class gameInfo {
 		{
             propAmount[i] = 0;
 		}
-		Defines.MinaUser u = new Defines.MinaUser();
-        u.userid = (int)data.roleId;
-        u.jinbi = data.gold;
-        u.paovalue = data.rate;
-        u.strNickName = data.nick;
-        u.jingyan = 0;
-        u.maxjingyan = 0;
-        u.zuanshi = 0;
-        u.userlevel = 0;
-        u.viplevel = data.vip;
-        u.phonenum = String.Empty;
-		u.maxjingyan = 1;
-		u.sex = 1;
-		mUserSelf = new userInfo (u, propAmount);
+		Defines.MinaUser user = new Defines.MinaUser();
+        user.userid = (int)data.roleId;
+        user.jinbi = data.gold;
+        user.paovalue = data.rate;
+        user.strNickName = data.nick;
+        user.jingyan = 0;
+        user.maxjingyan = 0;
+        user.zuanshi = 0;
+        user.userlevel = 0;
+        user.viplevel = data.vip;
+        user.phonenum = String.Empty;
+		user.maxjingyan = 1;
+		user.sex = 1;
+		mUserSelf = new userInfo (user, propAmount);
 
         mUserSelf.monthCardExpiredTime = roleInfos.monthly;
         mUserSelf.redTaskPoint = roleInfos.point;
@@ -541,7 +541,7 @@ public class gameInfo {
         clearUserGameInfo();
         mUserGameInfo = new userGameInfo(userGameInfo, tableId);
 		
-		int rateIndex = FishUtil.GetWeaponInfoById((byte)this.mCurrentBatteryType).LevelOffset;
+		int rateIndex = FishUtil.GetWeaponInfoById(this.mCurrentBatteryType).LevelOffset;
 		int bulletIndex = 1;
         mUserGameInfo.MaxGunValue = data.rate;
         mUserGameInfo.MinGunValue = data.rate; // 设置不变
@@ -657,7 +657,7 @@ public class gameInfo {
 	{
 		if (award.type == 1)
 		{
-			this.mOnlineAward = new onlineAward((int)award.awardid,(byte)award.param1);
+			this.mOnlineAward = new onlineAward(award.awardid,(byte)award.param1);
 		}else if (award.type == 3)
 		{
 		}
@@ -678,8 +678,8 @@ public class gameInfo {
             }
 			else
 			{
-			    this.mCurrentTimingOnlineAwardLevel = (int)(award.param1+1);
-                lock (this) this.mLeftTimeToGetOnlineAward = gameConfig.GameData.onlineAwardTime[(int)award.param1 + 1];
+			    this.mCurrentTimingOnlineAwardLevel = award.param1+1;
+                lock (this) this.mLeftTimeToGetOnlineAward = gameConfig.GameData.onlineAwardTime[award.param1 + 1];
 				
                 if( mTimeThread == null)
                 {
@@ -819,27 +819,27 @@ public class localData
             xmlDoc.AppendChild(nodeRoot);
 
             //用户设置
-            XmlElement nodeID = xmlDoc.CreateElement("userSetting");
-            nodeRoot.AppendChild(nodeID);
+            XmlElement nodeSetting = xmlDoc.CreateElement("userSetting");
+            nodeRoot.AppendChild(nodeSetting);
 
             #region 音乐音效
-            XmlElement soundID = xmlDoc.CreateElement("gameVolum");
-            nodeID.AppendChild(soundID);
-            soundID.InnerText = "0.5";
+            XmlElement nodeItem = xmlDoc.CreateElement("gameVolum");
+            nodeSetting.AppendChild(nodeItem);
+            nodeItem.InnerText = "0.5";
 
-            soundID = xmlDoc.CreateElement("buttonVolum");
-            nodeID.AppendChild(soundID);
-            soundID.InnerText = "0.5";
+            nodeItem = xmlDoc.CreateElement("buttonVolum");
+            nodeSetting.AppendChild(nodeItem);
+            nodeItem.InnerText = "0.5";
             #endregion
 
             #region 聊天设置
-            soundID = xmlDoc.CreateElement("isForbidChat");
-            nodeID.AppendChild(soundID);
-            soundID.InnerText = "true";
+            nodeItem = xmlDoc.CreateElement("isForbidChat");
+            nodeSetting.AppendChild(nodeItem);
+            nodeItem.InnerText = "true";
 
-            soundID = xmlDoc.CreateElement("isMute");
-            nodeID.AppendChild(soundID);
-            soundID.InnerText = "false";
+            nodeItem = xmlDoc.CreateElement("isMute");
+            nodeSetting.AppendChild(nodeItem);
+            nodeItem.InnerText = "false";
             #endregion
 
             xmlDoc.Save(name);
@@ -1116,7 +1116,7 @@ public class userInfo{
 
             if (mGameInfo.CurrentState == gameConfig.GameState.OnGame) 
             {
-                mGameInfo.GameScene.CoinCount[(int)mGameInfo.UserGameInfo.DeskIndex] = value;
+                mGameInfo.GameScene.CoinCount[mGameInfo.UserGameInfo.DeskIndex] = value;
 			}
 		}
 	}
