@@ -162,19 +162,19 @@ public class gameScene : MonoSingleton<gameScene>
 		int width = 1920;
 		int height = 1080;
 		
-		UIRoot ca = FindObjectOfType<UIRoot>();
-		if (ca != null)
+		UIRoot uiRoot = FindObjectOfType<UIRoot>();
+		if (uiRoot != null)
 		{
 			// On screens taller than 16:9 the UI root height is raised so the 1920 design width
 			// still fits. Example: a 1080x2400 screen gives 1920/1080*2400 ≈ 4267. Otherwise the
 			// 1080 design height is kept.
 			if (Convert.ToSingle(Screen.height) / Screen.width > Convert.ToSingle(height) / width)
 			{
-				ca.manualHeight = Mathf.RoundToInt(Convert.ToSingle(width) / Screen.width * Screen.height);
+				uiRoot.manualHeight = Mathf.RoundToInt(Convert.ToSingle(width) / Screen.width * Screen.height);
 			}
 			else
 			{
-				ca.manualHeight = height;
+				uiRoot.manualHeight = height;
 			}
 		}
 	}
@@ -323,8 +323,8 @@ public class gameScene : MonoSingleton<gameScene>
 		}
 		_allGameSceneButton.Add(_rechargeButton.GetComponent<BoxCollider>());
 		
-		GameObject go = transform.Find("Sprite_backBt").gameObject;
-		UIEventListener.Get(go).onClick = clickBack;
+		GameObject backButton = transform.Find("Sprite_backBt").gameObject;
+		UIEventListener.Get(backButton).onClick = clickBack;
 		
 		
 		GameObject _helpBtObj = transform.Find("Sprite_Help").gameObject;
@@ -526,10 +526,10 @@ public class gameScene : MonoSingleton<gameScene>
 		_specialBgName[22] = "dizuo-zuantoupao";
 		
 		//check if some fish info loaded from enterdesk message before render fish
-		int p = gameInfo.getInstance().PlayerInfo.RoleInfos.deskRoles.Count;
-		if (p > 0)
+		int deskRoleCount = gameInfo.getInstance().PlayerInfo.RoleInfos.deskRoles.Count;
+		if (deskRoleCount > 0)
 		{
-			for (int j = 0; j < p; j++)
+			for (int j = 0; j < deskRoleCount; j++)
 			{
 				gameInfo.getInstance().handleSomeoneEnterDesk(gameInfo.getInstance().PlayerInfo.RoleInfos.deskRoles[j]);
 			}
@@ -557,8 +557,8 @@ public class gameScene : MonoSingleton<gameScene>
 		area.nickName.text = user.NickName;
 		area.level.text = "VIP:" + user.VipLevel;
 		
-		float v = userGame.GunValue;
-		area.gunValue.text = v.ToString();
+		float gunValue = userGame.GunValue;
+		area.gunValue.text = gunValue.ToString();
 		MonoSingleton<bulletManager>.Instance.setBattery(userGame.DeskIndex, userGame.WeaponType);
 		
 		waitJoins[userGame.DeskIndex].SetActive(false);
@@ -674,8 +674,8 @@ public class gameScene : MonoSingleton<gameScene>
 			break;
 		case gameConfig.userInfoChangeType.GunValueChanged:
             // ob is parsed from its string form, so it must hold an integer value.
-            int num = int.Parse(ob.ToString());
-			float gunValue=(float)num;
+            int parsedValue = int.Parse(ob.ToString());
+			float gunValue=parsedValue;
 			areas[deskIndex].gunValue.text = gunValue.ToString();			
 			break;
 		default:
@@ -946,14 +946,14 @@ public class gameScene : MonoSingleton<gameScene>
 		
 		levelUpLevel.text = (level + 1).ToString();
 		
-		int typeTemp = FishUtil.FindTypeFormLevel(level + 1);
-		if (typeTemp == 4)
+		int awardType = FishUtil.FindTypeFormLevel(level + 1);
+		if (awardType == 4)
 		{
 			Singleton<AtlasMaster>.Instance.AssignSprite(levelUpIcon, "icon_zuanshi", false);
 			levelUpIcon.MakePixelPerfect();
 			levelUpAwardDescribe.text = FishUtil.LoadStringCsvFromDict(1553) + "+" + FishUtil.GetReAwardNumberFromLevel(level + 1);
 		}
-		else if (typeTemp == 5)
+		else if (awardType == 5)
 		{
 			Singleton<AtlasMaster>.Instance.AssignSprite(levelUpIcon, "icon_jinbi", false);
 			levelUpIcon.MakePixelPerfect();
@@ -961,7 +961,7 @@ public class gameScene : MonoSingleton<gameScene>
 		}
 		else
 		{
-			Singleton<AtlasMaster>.Instance.AssignSprite(levelUpIcon, "propIcon" + typeTemp, false);
+			Singleton<AtlasMaster>.Instance.AssignSprite(levelUpIcon, "propIcon" + awardType, false);
 			levelUpIcon.MakePixelPerfect();
 			levelUpAwardDescribe.text = "+" + FishUtil.GetReAwardNumberFromLevel(level + 1) + FishUtil.LoadStringCsvFromDict(1551);
 		}
@@ -1278,36 +1278,36 @@ public class gameScene : MonoSingleton<gameScene>
     #endregion
     public Vector3 GetUIIconPos(Global.emUIIcon icon, int type = -1)
 	{
-		GameObject obj = null;
+		GameObject iconObject = null;
 		switch (icon)
 		{
 		case Global.emUIIcon.player:
 			{
 				// For player icons, type is the desk index. For prop icons, it is the prop slot
 				// from 1 to 3, since slot 0 is never filled.
-				obj = areas[type].area.gameObject;
+				iconObject = areas[type].area.gameObject;
 			}
 			break;
 		case Global.emUIIcon.prop:
 			{
-				obj = prop.attributeSps[type].gameObject;
+				iconObject = prop.attributeSps[type].gameObject;
 			}
 			break;
 		case Global.emUIIcon.bomb:
 			{
-				obj = _bombButton;
+				iconObject = _bombButton;
 			}
 			break;
 		default:
 			break;
 		}
 		
-		if (obj == null)
+		if (iconObject == null)
 		{
 			return Vector3.zero;
 		}
 		
-		return Global.GetUIToWorldPos(obj);
+		return Global.GetUIToWorldPos(iconObject);
 	}
 	#endregion
 
@@ -1397,24 +1397,24 @@ public class gameScene : MonoSingleton<gameScene>
         _btnShowTask.GetComponent<UIButton>().isEnabled = (nowTaskInfoStat.taskIdx > 0);
 
         string[] allNormalBtnSpriteStr = { "hongbao1", "hongbao2", "hongbao3", "hongbao4" };
-        int noIdx = 0;
+        int spriteIdx = 0;
         // The fourth sprite is used only when the last stage (index 2) has no points left. The
         // Spine animation names are offset by one from the sprite index.
         if (nowTaskInfoStat.taskIdx == 2 && taskPoint == 0)
         {
-            noIdx = 3;
+            spriteIdx = 3;
         }
         else
         {
-            noIdx = Mathf.Clamp(nowTaskInfoStat.taskIdx, 0, allNormalBtnSpriteStr.Length-1);
+            spriteIdx = Mathf.Clamp(nowTaskInfoStat.taskIdx, 0, allNormalBtnSpriteStr.Length-1);
         }
-        _btnShowTask.GetComponent<UIButton>().normalSprite = allNormalBtnSpriteStr[noIdx];
+        _btnShowTask.GetComponent<UIButton>().normalSprite = allNormalBtnSpriteStr[spriteIdx];
 
-        _spinAnimGet.gameObject.SetActive(noIdx > 0);
-        if (noIdx > 0)
+        _spinAnimGet.gameObject.SetActive(spriteIdx > 0);
+        if (spriteIdx > 0)
         {
             string[] allSpineAnim = { "hongbao1", "hongbao2", "hongbao3" };
-            _spinAnimGet.AnimationName = allSpineAnim[noIdx - 1];
+            _spinAnimGet.AnimationName = allSpineAnim[spriteIdx - 1];
         }
 
         // refresh desc
@@ -1426,7 +1426,7 @@ public class gameScene : MonoSingleton<gameScene>
         {
             // The shots left is the points left divided by the gun value, rounded up. Example: 950
             // points at gun value 100 gives 10.
-            _txtRedTaskDesc.text = string.Format("当前炮塔还需{0}发",  Mathf.Ceil((float)taskPoint/ (float)gameInfo.getInstance().UserGameInfo.GunValue));
+            _txtRedTaskDesc.text = string.Format("当前炮塔还需{0}发",  Mathf.Ceil((float)taskPoint/ gameInfo.getInstance().UserGameInfo.GunValue));
         }
     }
 
