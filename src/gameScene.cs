@@ -1212,7 +1212,7 @@ public class gameScene : MonoSingleton<gameScene>
 		WeaponInfoStruct nowWeapon = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType);
 		// Durations come from the weapon focus entry at the current battery's level plus the
 		// weapon's level offset. CurrentBatteryType must be a key in WeaponInfo.
-		WeaponFocusStruct nowInfo = Singleton<HawkResource>.Instance.LoadWeaponFocus(mGameInfo.WeaponInfo[(byte)mGameInfo.CurrentBatteryType].Level + nowWeapon.LevelOffset);
+		WeaponFocusStruct nowInfo = Singleton<HawkResource>.Instance.LoadWeaponFocus(mGameInfo.WeaponInfo[mGameInfo.CurrentBatteryType].Level + nowWeapon.LevelOffset);
 		float time = 0;
 		switch (index)
 		{
