@@ -1167,9 +1167,9 @@ public class gameScene : MonoSingleton<gameScene>
 		}
 	}
 
-	public void toggelAutoFire(bool flag)
+	public void toggelAutoFire(bool turnOn)
 	{
-		if(flag)
+		if(turnOn)
 		{
 			if(!hasSendPayProp[1])
 			{
