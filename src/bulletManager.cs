@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PathologicalGames;
 using protos.FishNet;
+using gameConfig;
 //子弹管理类
 public class bulletManager : MonoSingleton<bulletManager> {
 	/// <summary>
@@ -239,7 +240,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         {
             // Bit 2 of CurrentProp is the auto-fire prop and special batteries don't hold-fire; in
             // both cases the hold is dropped so tempAutoFire can't run alongside.
-            if ((mGameInfo.CurrentProp & 2) != 0 || FishUtil.IsSpecialBattery(mGameInfo.CurrentSpecialBatteryType))
+            if ((mGameInfo.CurrentProp & (int)PropType.AutoFire) != 0 || FishUtil.IsSpecialBattery(mGameInfo.CurrentSpecialBatteryType))
             {
                 releaseBackCollider();
             }
@@ -253,7 +254,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
                 float rate = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType).fireRate;
                 // Bit 8 of CurrentProp adds one shot per second to every fire rate used in this
                 // class.
-                if((mGameInfo.CurrentProp & 8) != 0)
+                if((mGameInfo.CurrentProp & (int)PropType.FastFire) != 0)
                 {
                     rate+=1f;
                 }
@@ -270,7 +271,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
                 }
                 // While locked or with the lock prop (bit 4), aiming is driven by the target fish
                 // instead of the finger.
-                if (!isLockFire && (mGameInfo.CurrentProp & 4) == 0)
+                if (!isLockFire && (mGameInfo.CurrentProp & (int)PropType.Lock) == 0)
                 {
                     muzzles[ownDeskIndex].transform.localEulerAngles = new Vector3(0, 0, caculateBatteryDirection(Input.mousePosition, ownDeskIndex));
                 }
@@ -305,11 +306,11 @@ public class bulletManager : MonoSingleton<bulletManager> {
     {
         // With the auto-fire prop active the autoFire coroutine owns firing, so a press is
         // ignored.
-        if ((mGameInfo.CurrentProp & 2) != 0)
+        if ((mGameInfo.CurrentProp & (int)PropType.AutoFire) != 0)
             return;
-        nowAutoFireStatue = (mGameInfo.CurrentProp & 2) == 0 ? true : false;
+        nowAutoFireStatue = (mGameInfo.CurrentProp & (int)PropType.AutoFire) == 0 ? true : false;
         isPressBg = true;
-        if (!isLockFire && (mGameInfo.CurrentProp & 4) == 0)
+        if (!isLockFire && (mGameInfo.CurrentProp & (int)PropType.Lock) == 0)
         {
             muzzles[ownDeskIndex].transform.localEulerAngles = new Vector3(0, 0, caculateBatteryDirection(UICamera.currentTouch.pos, ownDeskIndex));
         }
@@ -343,7 +344,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
     /// <param name="delta">拖动速度</param>
     public void dragBackCollider(GameObject go,Vector2 delta)
     {
-        if (isPressBg && !isLockFire && (mGameInfo.CurrentProp & 4) == 0)
+        if (isPressBg && !isLockFire && (mGameInfo.CurrentProp & (int)PropType.Lock) == 0)
            muzzles[ownDeskIndex].transform.localEulerAngles = new Vector3(0, 0, caculateBatteryDirection(UICamera.currentTouch.pos, ownDeskIndex));
     }
     /// <summary>
@@ -353,11 +354,11 @@ public class bulletManager : MonoSingleton<bulletManager> {
     {
         // Stops as soon as the prop ends, a lock takes over or coins run short; the cleanup below
         // must run in every case so useAutoFireProp can start it again.
-        while ((mGameInfo.CurrentProp & 2) != 0 && !isLockFire && (mGameInfo.CurrentProp & 4) == 0 && isBulletEnough())
+        while ((mGameInfo.CurrentProp & (int)PropType.AutoFire) != 0 && !isLockFire && (mGameInfo.CurrentProp & (int)PropType.Lock) == 0 && isBulletEnough())
         {
             handleNormalFire();
             float rate = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType).fireRate;
-            if((mGameInfo.CurrentProp & 8) != 0)
+            if((mGameInfo.CurrentProp & (int)PropType.FastFire) != 0)
             {
                 rate+=1f;
             }
@@ -388,7 +389,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         {
             if (isBulletEnough())
             {
-                if ((mGameInfo.CurrentProp & 4) != 0)
+                if ((mGameInfo.CurrentProp & (int)PropType.Lock) != 0)
                 {
                     normalLockFire();
                 }
@@ -398,7 +399,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
                 }
             }
             float rate = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType).fireRate;
-            if((mGameInfo.CurrentProp & 8) != 0)
+            if((mGameInfo.CurrentProp & (int)PropType.FastFire) != 0)
             {
                 rate+=1f;
             } 
@@ -418,14 +419,14 @@ public class bulletManager : MonoSingleton<bulletManager> {
         // batteries may fire regardless of coins.
         if ((mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue && mGameScene.WeaponType[ownDeskIndex] != 4 && mGameScene.WeaponType[ownDeskIndex] != 5) || ((mGameScene.WeaponType[ownDeskIndex] == 4 || mGameScene.WeaponType[ownDeskIndex] == 5) && mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue*3) || FishUtil.IsSpecialBattery(mGameInfo.CurrentSpecialBatteryType))
         {
-            if ((mGameInfo.CurrentProp & 4) != 0)
+            if ((mGameInfo.CurrentProp & (int)PropType.Lock) != 0)
             {
                 setLockFish();
             }
             else if (!isAutoFire)
             {
 				float rate = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType).fireRate;
-                if((mGameInfo.CurrentProp & 8) != 0)
+                if((mGameInfo.CurrentProp & (int)PropType.FastFire) != 0)
                 {
                     rate+=1f;
                 }
@@ -1027,7 +1028,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
             {
                 float direction = caculateBatteryDirection(screenLockPosition, ownDeskIndex);
                 float rate = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType).fireRate;
-                if((mGameInfo.CurrentProp & 8) != 0)
+                if((mGameInfo.CurrentProp & (int)PropType.FastFire) != 0)
                 {
                     rate+=1f;
                 }
@@ -1048,7 +1049,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         int fishId = -1;
         // Loops while the lock prop (bit 4) is active; a fish that leaves the table ends the lock.
         // A fish off screen skips the shot but keeps the lock.
-        while ((mGameInfo.CurrentProp & 4) != 0)
+        while ((mGameInfo.CurrentProp & (int)PropType.Lock) != 0)
         {
             lockAutoFireRunning = true;
             fishId = lockFishId[ownDeskIndex];
@@ -1063,7 +1064,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
 //               计算发射的角度方向
                     float direction =  caculateBatteryDirection(screenLockPosition, ownDeskIndex);
 //                  有道具并且金钱够则继续发射
-                    if ((mGameInfo.CurrentProp & 2) != 0 && mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue)
+                    if ((mGameInfo.CurrentProp & (int)PropType.AutoFire) != 0 && mGameInfo.GameScene.currentDisplayCoinCount >= currentGunValue)
                     {
                         handleSelfFire(direction,true);
                     }
@@ -1079,7 +1080,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
                 break;
             }
             float rate = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType).fireRate;
-            if((mGameInfo.CurrentProp & 8) != 0)
+            if((mGameInfo.CurrentProp & (int)PropType.FastFire) != 0)
             {
                 rate+=1f;
             }
@@ -1090,7 +1091,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         lockAutoFireRunning = false;
         isLockFire = false;
 //  判断连续发射道具是否还存在，存在的话就继续按道具的状态发射
-        if ((mGameInfo.CurrentProp & 2) != 0)
+        if ((mGameInfo.CurrentProp & (int)PropType.AutoFire) != 0)
         {
             useAutoFireProp();
         }

@@ -398,7 +398,7 @@ public class fishObject : MonoBehaviour
         gameInfo info = gameInfo.getInstance();
         // Only while prop bit 4 is set. Lock finding is toggled when this seat's lock is on this
         // fish or empty (-1).
-        if ((info.CurrentProp & 4) != 0)
+        if ((info.CurrentProp & (int)gameConfig.PropType.Lock) != 0)
         {
             if (MonoSingleton<bulletManager>.Instance.LockFishId[(int)info.UserGameInfo.DeskIndex] == Id || MonoSingleton<bulletManager>.Instance.LockFishId[(int)info.UserGameInfo.DeskIndex] == -1)
                 info.GameScene.toggleFindLockFish(Id);
