@@ -481,10 +481,10 @@ public class bulletManager : MonoSingleton<bulletManager> {
                         // lockFire coroutine picks up the new ID, so none is started here.
                         if (isLockFire)
                         {
-                            int lockFishId = this.lockFishId[ownDeskIndex];
-                            this.lockFishId[ownDeskIndex] = fishId;
+                            int oldLockFishId = lockFishId[ownDeskIndex];
+                            lockFishId[ownDeskIndex] = fishId;
                             MonoSingleton<fishManager>.Instance.toggleLockBar(ownDeskIndex, fishId,0);
-                            Singleton<FishMsgSendMgr>.Instance.SendLockFish(mGameInfo.UserGameInfo.TableId, ownDeskIndex, lockFishId, 1);
+                            Singleton<FishMsgSendMgr>.Instance.SendLockFish(mGameInfo.UserGameInfo.TableId, ownDeskIndex, oldLockFishId, 1);
                             muzzles[ownDeskIndex].transform.localEulerAngles = new Vector3(0, 0, caculateBatteryDirection(center, ownDeskIndex));
 
                         }
@@ -694,8 +694,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         }
         else
         {
-            int tempBatteryType = mGameInfo.GameScene.WeaponType[mGameInfo.UserGameInfo.DeskIndex];
-            paodanArry = createMinaPaoDan(angel, tempBulletId,tempBatteryType );
+            paodanArry = createMinaPaoDan(angel, tempBulletId, mGameInfo.GameScene.WeaponType[mGameInfo.UserGameInfo.DeskIndex]);
         }
 
         if (mGameScene.WeaponType[ownDeskIndex] == 4)
@@ -760,8 +759,8 @@ public class bulletManager : MonoSingleton<bulletManager> {
         // Angle from the vertical between muzzle and touch. If the touch is level with the muzzle
         // the divisor is 0 and Atan gives +-90 degrees, which the clamp below keeps.
         float t = (touchPos.x - screenPos.x) / (touchPos.y-screenPos.y);
-        float normal = Mathf.Atan(t);
-        float direction = normal*180f/3.14159f;
+        float radians = Mathf.Atan(t);
+        float direction = radians*180f/3.14159f;
         direction = -direction;
         // Atan only covers half a circle; a touch on the far side of the muzzle (below for bottom
         // seats, above for top seats) is flipped by 180 degrees, and which side counts depends on
@@ -918,7 +917,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
         {
             _speed = bombSpeed;
         }
-        bullet.GetComponent<bulletObject>().init(bulletDir.normalized, _speed, value, (byte)deskIndex, isLock, lockFishId[(int)deskIndex],bulletType,bulletId,disTime);
+        bullet.GetComponent<bulletObject>().init(bulletDir.normalized, _speed, value, deskIndex, isLock, lockFishId[deskIndex],bulletType,bulletId,disTime);
     }
 
     /// <summary>
@@ -943,7 +942,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
     IEnumerator gunFireAnimation(int index)
     {
         GameObject go = gunFireParticle[index, 0];
-        if((bool)go)
+        if(go)
         {
             go.SetActive(true);
         }
@@ -1007,9 +1006,9 @@ public class bulletManager : MonoSingleton<bulletManager> {
     /// </summary>
     public void gunFireTweenEnd()
     {
-        UITweener temp = UITweener.current;
-        temp.ResetToBeginning();
-        temp.gameObject.SetActive(false);
+        UITweener tween = UITweener.current;
+        tween.ResetToBeginning();
+        tween.gameObject.SetActive(false);
     }
     /// <summary>
     /// 普通锁定发射的方法
@@ -1135,15 +1134,15 @@ public class bulletManager : MonoSingleton<bulletManager> {
         muzzles[deskIndex].parent = mGameInfo.GameScene.GetMuzzlesParent(deskIndex, batteryIndex);
         muzzles[deskIndex].transform.localEulerAngles = new Vector3(0, 0, 0);
         mGameScene.WeaponType[deskIndex] = batteryIndex;
-        Transform tempGameObj = null;
+        Transform child = null;
         // The old model is found by the name "battery" given below; Destroy takes effect at frame
         // end, so the loop still sees it.
         for (int i = 0; i < muzzles[deskIndex].childCount; i++)
         {
-            tempGameObj = muzzles[deskIndex].GetChild(i);
-            if (tempGameObj.name == "battery")
+            child = muzzles[deskIndex].GetChild(i);
+            if (child.name == "battery")
             {
-                Destroy(tempGameObj.gameObject);
+                Destroy(child.gameObject);
             }
         }
         GameObject batteryGO = GetBatterGO(batteryIndex);
@@ -1174,7 +1173,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
                 gunFireParticle[deskIndex, 0] = batteryGO.transform.Find("particle").gameObject;
                 break;
             // Types 21 and 22 keep a barrel object that is hidden once this seat fires.
-            case 21:
+            case Defines.SpecialBatteryType.chaoneng:
                 if (_hideBulletPre.ContainsKey(deskIndex))
                 {
                     _hideBulletPre[deskIndex] = batteryGO.transform.Find("paotong/paoguan/lightning_ball").gameObject;
@@ -1184,7 +1183,7 @@ public class bulletManager : MonoSingleton<bulletManager> {
                     _hideBulletPre.Add(deskIndex, batteryGO.transform.Find("paotong/paoguan/lightning_ball").gameObject);
                 }
                 break;
-            case 22:
+            case Defines.SpecialBatteryType.zuantou:
                 if (_hideBulletPre.ContainsKey(deskIndex))
                 {
                     _hideBulletPre[deskIndex] = batteryGO.transform.Find("paotong/paoguan").gameObject;
@@ -1287,11 +1286,11 @@ public class bulletManager : MonoSingleton<bulletManager> {
         // 使用超级炸弹子弹
        
 
-        Transform tmp = PoolManager.Pools["bulletPool"].Spawn(specialBombParticlePrefab[2]);
-        tmp.eulerAngles = new Vector3(90, 0f, 0);
-        tmp.position = bulletPos;
+        Transform bombParticle = PoolManager.Pools["bulletPool"].Spawn(specialBombParticlePrefab[2]);
+        bombParticle.eulerAngles = new Vector3(90, 0f, 0);
+        bombParticle.position = bulletPos;
         delayTime = 1.5f;        
-        StartCoroutine(DespawnSpecialBomb(delayTime, type, index,tmp));
+        StartCoroutine(DespawnSpecialBomb(delayTime, type, index,bombParticle));
         CameraShake.getInstance().ShakeCamera = true;
         MonoSingleton<soundManager>.Instance.playNormalSound(soundEffectType.Bomb, 1f);
     }
