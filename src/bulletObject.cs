@@ -139,11 +139,11 @@ public class bulletObject : MonoBehaviour {
             // Bounces only when the bullet is outside the bounds and still moving outward. A
             // bullet already turned back is left alone, so it does not flip again each frame while
             // it is still off screen.
-            if ((transform.position.x < -53.34f && mDirection.x < 0) || (transform.position.x > 53.34f && mDirection.x > 0))
+            if ((transform.position.x < gameConfig.ScreenEdge.maxLeft && mDirection.x < 0) || (transform.position.x > gameConfig.ScreenEdge.maxRight && mDirection.x > 0))
             {
                 mDirection = new Vector3(-mDirection.x, 0, mDirection.z);
             }
-            else if ((transform.position.z < -30f && mDirection.z < 0) || (transform.position.z > 30f && mDirection.z > 0))
+            else if ((transform.position.z < gameConfig.ScreenEdge.maxBack && mDirection.z < 0) || (transform.position.z > gameConfig.ScreenEdge.maxForward && mDirection.z > 0))
             {
                 mDirection = new Vector3(mDirection.x, 0, -mDirection.z);
             }
@@ -422,9 +422,9 @@ public class bulletObject : MonoBehaviour {
             if (mGameInfo.CurrentModel == gameConfig.GameModel.Tide && fish.SpecialType == (int)FishSpecialType.FISHKING) //计算倍数
             {
                 int count = 0;
-                foreach (KeyValuePair<int, fishObject> temp in mFmr.fishTable)
+                foreach (KeyValuePair<int, fishObject> item in mFmr.fishTable)
                 {
-                    if (temp.Value.Type == fish.Type)
+                    if (item.Value.Type == fish.Type)
                     {
                         ++count;
                     }
@@ -438,7 +438,7 @@ public class bulletObject : MonoBehaviour {
             }
 
             msg.nFishType = (byte)fish.Type;
-            msg.nFishSmallType = (byte)(int)fish.SpecialType;
+            msg.nFishSmallType = (byte)fish.SpecialType;
             msg.ndaoju = fish.PropType;
 
             tempList.Add(msg);
