@@ -400,7 +400,7 @@ public class fishObject : MonoBehaviour
         // fish or empty (-1).
         if ((info.CurrentProp & (int)gameConfig.PropType.Lock) != 0)
         {
-            if (MonoSingleton<bulletManager>.Instance.LockFishId[(int)info.UserGameInfo.DeskIndex] == Id || MonoSingleton<bulletManager>.Instance.LockFishId[(int)info.UserGameInfo.DeskIndex] == -1)
+            if (MonoSingleton<bulletManager>.Instance.LockFishId[info.UserGameInfo.DeskIndex] == Id || MonoSingleton<bulletManager>.Instance.LockFishId[info.UserGameInfo.DeskIndex] == -1)
                 info.GameScene.toggleFindLockFish(Id);
         }      
     }
