@@ -76,10 +76,10 @@ public class fishManager : MonoSingleton<fishManager>
         Transform runningPathParent = pathParent.Find("little");
         for (int i = 0; i < groupPathKinds; ++i)
         {
-            Transform tempTrans = runningPathParent.Find("little" + i);
+            Transform groupPathParent = runningPathParent.Find("little" + i);
             for (int j = 0; j < 5; ++j)
             {
-                groupPaths[i, j] = tempTrans.Find("path" + (j + 1)).GetComponent<PathManager>();
+                groupPaths[i, j] = groupPathParent.Find("path" + (j + 1)).GetComponent<PathManager>();
                 if (fishObject.isReverse)
                 {
                     groupPaths[i, j].transform.localEulerAngles = new Vector3(-groupPaths[i, j].transform.localEulerAngles.x, groupPaths[i, j].transform.localEulerAngles.y, groupPaths[i, j].transform.localEulerAngles.z);
@@ -160,10 +160,10 @@ public class fishManager : MonoSingleton<fishManager>
                         // Chain members take consecutive ids starting at the killed fish's id,
                         // wrapped at 10000 to match how spawnChainFish and spawnTideChainFish
                         // assign them. For id 9999 the three members are 9999, 0 and 1.
-                        int tempId = (fishDeadArray[i].nFishid + j) % 10000;
-                        if (fishTable.ContainsKey(tempId))
+                        int memberId = (fishDeadArray[i].nFishid + j) % 10000;
+                        if (fishTable.ContainsKey(memberId))
                         {
-                            setFishDead(tempId);
+                            setFishDead(memberId);
                         }
                     }
                 }
@@ -339,7 +339,7 @@ public class fishManager : MonoSingleton<fishManager>
     /// </summary>
     List<int> GetDeadFishInType(Defines.em_Fish_Type emType , List<int> ids , ref List<int> findFishs , gameConfig.FishType fType )
     {
-        List<int> rcv = new List<int>();
+        List<int> foundIds = new List<int>();
         var FishTable = fishManager.Instance.fishTable;
         for (int i = 0; i < ids.Count; i++)
         {
@@ -351,22 +351,22 @@ public class fishManager : MonoSingleton<fishManager>
 
             var fish = FishTable[ids[i]];
 
-            if (emType == Defines.em_Fish_Type.em_Type_TSLH && (int)fish.SpecialType == (int)Defines.em_Fish_Type.em_Type_TSLH)
+            if (emType == Defines.em_Fish_Type.em_Type_TSLH && fish.SpecialType == (int)Defines.em_Fish_Type.em_Type_TSLH)
             {
-                rcv.Add(ids[i]);
+                foundIds.Add(ids[i]);
                 findFishs.Add(ids[i]);
 
             }
             else
-            if (emType == Defines.em_Fish_Type.em_Type_YWDJ && (gameConfig.FishType)fish.Type == fType)
+            if (emType == Defines.em_Fish_Type.em_Type_YWDJ && fish.Type == fType)
             {
-                rcv.Add(ids[i]);
+                foundIds.Add(ids[i]);
 
                 findFishs.Add(ids[i]);
             }
 
         }
-        return rcv;
+        return foundIds;
     }
 
 
