@@ -38,7 +38,7 @@ public class FishMsgParseMgr : Singleton<FishMsgParseMgr> {
                     {
                         // The tip is shown only when GameScene is not null; outside the game the
                         // disconnect stays silent.
-                        TipDialogUI.Instance.ShowTips(6, Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(1503), false);
+                        TipDialogUI.Instance.ShowTips(Defines.Def_Tip_Type.TipType_Quit, Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(1503), false);
                     }
                     Singleton<FishMsgHelper>.Instance.ISCONNECT = false;
                     Singleton<FishMsgHelper>.Instance.OnCloseHandle();
@@ -49,7 +49,7 @@ public class FishMsgParseMgr : Singleton<FishMsgParseMgr> {
                 {
                     if (gameInfo.getInstance().GameScene != null)
                     {
-                        TipDialogUI.Instance.ShowTips(6, Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(1503), false);
+                        TipDialogUI.Instance.ShowTips(Defines.Def_Tip_Type.TipType_Quit, Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(1503), false);
                     }
                     Singleton<FishMsgHelper>.Instance.ISCONNECT = false;
                     Singleton<FishMsgHelper>.Instance.OnCloseHandle();
@@ -95,11 +95,10 @@ public class FishMsgParseMgr : Singleton<FishMsgParseMgr> {
                 {
                     // Only the first item with v1 == 1 is treated as gold; its v2 becomes the coin
                     // count and the loop stops, so later gold entries are ignored.
-                    ItemNoticeRs itemNoticeRs = (ItemNoticeRs)PackCodec.Deserialize<ItemNoticeRs>(msgData);
-                    int it = itemNoticeRs.items.Count;
+                    ItemNoticeRs itemNoticeRs = PackCodec.Deserialize<ItemNoticeRs>(msgData);
                     long _gold = 0;
                     // 获取金币信息
-                    for (int i = 0; i < it; i++)
+                    for (int i = 0; i < itemNoticeRs.items.Count; i++)
                     {
                         int itemType = itemNoticeRs.items[i].v1;
                         if (itemType == 1)
@@ -347,20 +346,20 @@ public class FishMsgParseMgr : Singleton<FishMsgParseMgr> {
             // count, prop count and bomb display are all updated from the reply.
             case (int)MsgID.MSGID_JipaiqiRs:
                 {
-                    FishUsePropResult _FishRewardResult = PackCodec.Deserialize<FishUsePropResult>(msgData);
-                    if (_FishRewardResult.result == 0)
+                    FishUsePropResult _FishUsePropResult = PackCodec.Deserialize<FishUsePropResult>(msgData);
+                    if (_FishUsePropResult.result == 0)
                     {
                         TipDialogUI.Instance.ShowTip("使用失败");
                         return;
                     }
-                    gameInfo.getInstance().UserSelf.CoinCount = _FishRewardResult.gold;
+                    gameInfo.getInstance().UserSelf.CoinCount = _FishUsePropResult.gold;
                     if (gameInfo.getInstance().PlayerInfo.RoleInfos != null)
                     {
-                        gameInfo.getInstance().GameScene.updateUserInfo((byte)gameInfo.getInstance().PlayerInfo.RoleInfos.myDeskRole.pos, gameConfig.userInfoChangeType.CoinChanged, _FishRewardResult.gold);
+                        gameInfo.getInstance().GameScene.updateUserInfo((byte)gameInfo.getInstance().PlayerInfo.RoleInfos.myDeskRole.pos, gameConfig.userInfoChangeType.CoinChanged, _FishUsePropResult.gold);
                     }
-                    gameInfo.getInstance().UserSelf.SetPropItemCount(_FishRewardResult.propId, _FishRewardResult.residueNum);
-                    MonoSingleton<BombInfo>.Instance.UpdateBombItemInfo(_FishRewardResult.propId, _FishRewardResult.residueNum);
-                    FishUtil.OpenGetRewardPanel(_FishRewardResult.taskReward);
+                    gameInfo.getInstance().UserSelf.SetPropItemCount(_FishUsePropResult.propId, _FishUsePropResult.residueNum);
+                    MonoSingleton<BombInfo>.Instance.UpdateBombItemInfo(_FishUsePropResult.propId, _FishUsePropResult.residueNum);
+                    FishUtil.OpenGetRewardPanel(_FishUsePropResult.taskReward);
                 }
                 break;
             // The pay replies below are dropped unless the game state is OnGame, so a reply
