@@ -56,11 +56,11 @@ public class FishMsgSendMgr : Singleton<FishMsgSendMgr> {
     // 发送退出桌子
     public void SendQuitDesk(int iDeskID, int iPlayerID)
     {
-        StrList _EnterDesk = new StrList();
-        _EnterDesk.strs.Add(iDeskID.ToString());
-        _EnterDesk.strs.Add(iPlayerID.ToString());
+        StrList _QuitDesk = new StrList();
+        _QuitDesk.strs.Add(iDeskID.ToString());
+        _QuitDesk.strs.Add(iPlayerID.ToString());
         // The payload order matches the quit reply: the desk position first, then the player ID.
-        byte[] _Data = Singleton<FishMsgHelper>.Instance.WriteMsg((int)MsgID.iMSGID_QuitDesk_Rq, _EnterDesk);
+        byte[] _Data = Singleton<FishMsgHelper>.Instance.WriteMsg((int)MsgID.iMSGID_QuitDesk_Rq, _QuitDesk);
         Singleton<FishMsgHelper>.Instance.NetWorkMgr.SendMessage(_Data);
     }
 
