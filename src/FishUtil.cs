@@ -18,13 +18,13 @@ public static class FishUtil
     // Defines.SpecialBatteryType: chaoneng 21, zuantou 22.
     public static bool IsSpecialBattery(int type)
     {
-        return type == 21 || type == 22;
+        return type == Defines.SpecialBatteryType.chaoneng || type == Defines.SpecialBatteryType.zuantou;
     }
 
     // Defines.PropType: bomb_putong 41 .. bomb_qicai 45.
     public static bool IsBombProp(int type)
     {
-        return type >= 41 && type <= 45;
+        return type >= Defines.PropType.bomb_putong && type <= Defines.PropType.bomb_qicai;
     }
 
     // The special batteries follow the six normal ones in the prefab and sound arrays: 21 -> 6, 22 -> 7.
