@@ -217,18 +217,18 @@ public class tideFishManager : MonoSingleton<tideFishManager>
             while (rowCount < 3)
             {
                 mFmr.spawnTideNormalFish(0, cruiseTidePaths, (gameConfig.FishType)cruiseTideSmallTypes[sceneryType][smallFishTypeIndex], ref startId, -1, specialType);
-                float fTmp = 2f;
+                float speedFactor = 2f;
                 // Types below 4 wait half as long and types above 16 wait 1.5 times as long. None
                 // of the current tables reach either range.
                 if (cruiseTideSmallTypes[sceneryType][smallFishTypeIndex] < 4)
                 {
-                    fTmp = 1f;
+                    speedFactor = 1f;
                 }
                 else if (cruiseTideSmallTypes[sceneryType][smallFishTypeIndex] > 16)
                 {
-                    fTmp = 3f;
+                    speedFactor = 3f;
                 }
-                yield return new WaitForSeconds(2.2f * fTmp);
+                yield return new WaitForSeconds(2.2f * speedFactor);
                 rowCount++;
             }
             rowCount = 0;
@@ -254,16 +254,16 @@ public class tideFishManager : MonoSingleton<tideFishManager>
             while (rowCount < 3)
             {
                 mFmr.spawnTideNormalFish(1, crossTidePaths, (gameConfig.FishType)crossTidefishTypes[sceneryType][fishTypeIndex], ref startId, -1, -1);
-                float fTmp = 2f;
+                float speedFactor = 2f;
                 if (crossTidefishTypes[sceneryType][fishTypeIndex] < 4)
                 {
-                    fTmp = 1f;
+                    speedFactor = 1f;
                 }
                 else if (crossTidefishTypes[sceneryType][fishTypeIndex] > 16)
                 {
-                    fTmp = 3f;
+                    speedFactor = 3f;
                 }
-                yield return new WaitForSeconds(2.2f * fTmp);
+                yield return new WaitForSeconds(2.2f * speedFactor);
                 rowCount++;
             }
             rowCount = 0;
@@ -294,16 +294,16 @@ public class tideFishManager : MonoSingleton<tideFishManager>
             while (rowCount < 3)
             {
                 mFmr.spawnTideNormalFish(2, similarTidePaths, (gameConfig.FishType)similarTidefishTypes[sceneryType][fishTypeIndex], ref startId, -1, specialType);
-                float fTmp = 2f;
+                float speedFactor = 2f;
                 if (similarTidefishTypes[sceneryType][fishTypeIndex] < 4)
                 {
-                    fTmp = 1f;
+                    speedFactor = 1f;
                 }
                 else if (similarTidefishTypes[sceneryType][fishTypeIndex] > 16)
                 {
-                    fTmp = 3f;
+                    speedFactor = 3f;
                 }
-                yield return new WaitForSeconds(2.2f * fTmp);
+                yield return new WaitForSeconds(2.2f * speedFactor);
                 rowCount++;
             }
             rowCount = 0;
@@ -329,16 +329,16 @@ public class tideFishManager : MonoSingleton<tideFishManager>
             // There is one chain per type and no inner rows. Each wait is 2.5 x 2 = 5s, so row 1's
             // 14 types take about 70s.
             mFmr.spawnTideChainFish(chainTidePaths, (gameConfig.FishType)chainTidefishTypes[sceneryType][fishTypeIndex], ref startId);
-            float fTmp = 2f;
+            float speedFactor = 2f;
             if (chainTidefishTypes[sceneryType][fishTypeIndex] < 4)
             {
-                fTmp = 1f;
+                speedFactor = 1f;
             }
             else if (chainTidefishTypes[sceneryType][fishTypeIndex] > 16)
             {
-                fTmp = 3f;
+                speedFactor = 3f;
             }
-            yield return new WaitForSeconds(2.5f * fTmp);
+            yield return new WaitForSeconds(2.5f * speedFactor);
             fishTypeIndex++;
         }
     }
