@@ -101,10 +101,10 @@ public class pathManager : MonoBehaviour {
         int size = array.Length - 1;
         for (int i = 0; i < array.Length - 1; i++) {
             // The modulo on a 0..9998 draw is slightly uneven when size does not divide 9999.
-            int tmp = Random.Range(0, 9999) % size;
-            array[i] = keyValueMap.ContainsKey(tmp) ? keyValueMap[tmp] : tmp;
+            int pick = Random.Range(0, 9999) % size;
+            array[i] = keyValueMap.ContainsKey(pick) ? keyValueMap[pick] : pick;
             // Moves the last unpicked value into the taken slot, so no value is drawn twice.
-            keyValueMap[tmp] = keyValueMap.ContainsKey(size - 1) ? keyValueMap[size - 1] : (size - 1);
+            keyValueMap[pick] = keyValueMap.ContainsKey(size - 1) ? keyValueMap[size - 1] : (size - 1);
             size--;
         }
         array[array.Length - 1] = 0;
