@@ -683,18 +683,18 @@ public class bulletManager : MonoSingleton<bulletManager> {
         // The ID is taken before plusBulletId so the spawned bullet and the first server entry
         // share it; createMinaPaoDan then advances the counter for the extra bullets of a triple
         // shot.
-        int tempBulletId = mBulletId;
+        int firstBulletId = mBulletId;
         plusBulletId();
-        createBullet(angel, ownDeskIndex, GunValue, isLock, tempBulletId);
+        createBullet(angel, ownDeskIndex, GunValue, isLock, firstBulletId);
         PBPaoDan[] paodanArry;
         if (FishUtil.IsSpecialBattery(mGameInfo.CurrentSpecialBatteryType))
         {
             GunValue = 0;
-            paodanArry = createMinaPaoDan(angel, tempBulletId, mGameInfo.CurrentSpecialBatteryType);
+            paodanArry = createMinaPaoDan(angel, firstBulletId, mGameInfo.CurrentSpecialBatteryType);
         }
         else
         {
-            paodanArry = createMinaPaoDan(angel, tempBulletId, mGameInfo.GameScene.WeaponType[mGameInfo.UserGameInfo.DeskIndex]);
+            paodanArry = createMinaPaoDan(angel, firstBulletId, mGameInfo.GameScene.WeaponType[mGameInfo.UserGameInfo.DeskIndex]);
         }
 
         if (mGameScene.WeaponType[ownDeskIndex] == 4)
@@ -1016,14 +1016,14 @@ public class bulletManager : MonoSingleton<bulletManager> {
     void normalLockFire()
     {
         Dictionary<int, fishObject> mFishTable = MonoSingleton<fishManager>.Instance.fishTable;
-        int tempFishId = -1;
-        tempFishId = lockFishId[ownDeskIndex];
-        if (mFishTable.ContainsKey(tempFishId))
+        int fishId = -1;
+        fishId = lockFishId[ownDeskIndex];
+        if (mFishTable.ContainsKey(fishId))
         {
-            Vector3 centerLockPosition = mFishTable[tempFishId].transform.GetComponent<Collider>().bounds.center;
+            Vector3 centerLockPosition = mFishTable[fishId].transform.GetComponent<Collider>().bounds.center;
             Vector2 screenLockPosition = mainCamera.WorldToScreenPoint(centerLockPosition);
         //    判断锁定的鱼是否存在，存在的话计算锁定的方向角度
-            if (mFishTable.ContainsKey(tempFishId))
+            if (mFishTable.ContainsKey(fishId))
             {
                 float direction = caculateBatteryDirection(screenLockPosition, ownDeskIndex);
                 float rate = FishUtil.GetWeaponInfoById(mGameInfo.CurrentBatteryType).fireRate;
