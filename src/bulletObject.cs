@@ -401,7 +401,7 @@ public class bulletObject : MonoBehaviour {
 
     private List<Defines.MinaFish> createMinaFish(List<fishObject> fishs)
     {
-        List<Defines.MinaFish> tempList = new List<Defines.MinaFish>();
+        List<Defines.MinaFish> minaFishs = new List<Defines.MinaFish>();
 
         for (int i = 0; i < fishs.Count; ++i)
         {
@@ -441,10 +441,10 @@ public class bulletObject : MonoBehaviour {
             msg.nFishSmallType = (byte)fish.SpecialType;
             msg.ndaoju = fish.PropType;
 
-            tempList.Add(msg);
+            minaFishs.Add(msg);
         }
 
-        return tempList;
+        return minaFishs;
     }
 
 
