@@ -144,9 +144,9 @@ public class fishManager : MonoSingleton<fishManager>
     }
 
     //服务器告知客户端，有鱼死了，死去的鱼可能是炸死的，可能是被击杀的
-    public void handleFishDead(Defines.MinaFish[] fishDeadArray, byte num, Defines.MinaFish[] bombFishDeadArray, byte bombNum, bool self=false)
+    public void handleFishDead(Defines.MinaFish[] fishDeadArray, byte fishDeadNum, Defines.MinaFish[] bombFishDeadArray, byte bombNum, bool self=false)
     {
-        for (int i = 0; i < num; ++i)
+        for (int i = 0; i < fishDeadNum; ++i)
         {
             if (fishTable.ContainsKey(fishDeadArray[i].nFishid))
             {
