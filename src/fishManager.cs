@@ -310,9 +310,9 @@ public class fishManager : MonoSingleton<fishManager>
             protos.FishNet.FishTaskReward reward = new protos.FishNet.FishTaskReward();
             reward.rewardType = deadInfo.torpedoId;
             reward.rewardNum = deadInfo.torpedoNum;
-            List<protos.FishNet.FishTaskReward> lstRew = new List<protos.FishNet.FishTaskReward>();
-            lstRew.Add(reward);
-            FishUtil.OpenGetRewardPanel(lstRew);//打开领奖面板
+            List<protos.FishNet.FishTaskReward> rewards = new List<protos.FishNet.FishTaskReward>();
+            rewards.Add(reward);
+            FishUtil.OpenGetRewardPanel(rewards);//打开领奖面板
         }
     }
 
