@@ -28,18 +28,18 @@ public class InstructDialogUI : UIBase
     protected override void V_Init()
     {
         base.V_Init();
-        this._objRealPanel = base.transform.Find("Scroll View/Panel");
-        this._objRealTemplate = base.transform.Find("Scroll View/Template");
-        this._objRealCreate = base.transform.Find("Scroll View/Create");
-        this._fishToggle = base.transform.Find("Sprite_Tabs/Sprite_Fish").gameObject.GetComponent<UIToggle>();
+        this._objRealPanel = transform.Find("Scroll View/Panel");
+        this._objRealTemplate = transform.Find("Scroll View/Template");
+        this._objRealCreate = transform.Find("Scroll View/Create");
+        this._fishToggle = transform.Find("Sprite_Tabs/Sprite_Fish").gameObject.GetComponent<UIToggle>();
         EventDelegate.Add(this._fishToggle.onChange, new EventDelegate.Callback(this.FishToggleClick));
-        this._weaponToggle = base.transform.Find("Sprite_Tabs/Sprite_Weapon").gameObject.GetComponent<UIToggle>();
+        this._weaponToggle = transform.Find("Sprite_Tabs/Sprite_Weapon").gameObject.GetComponent<UIToggle>();
         EventDelegate.Add(this._weaponToggle.onChange, new EventDelegate.Callback(this.WeaponToggleClick));
-        this._propToggle = base.transform.Find("Sprite_Tabs/Sprite_Prop").gameObject.GetComponent<UIToggle>();
+        this._propToggle = transform.Find("Sprite_Tabs/Sprite_Prop").gameObject.GetComponent<UIToggle>();
         EventDelegate.Add(this._propToggle.onChange, new EventDelegate.Callback(this.PropToggleClick));
-        GameObject obj = base.transform.Find("close").gameObject;
+        GameObject obj = transform.Find("close").gameObject;
         UIEventListener.Get(obj).onClick = new UIEventListener.VoidDelegate(this.CloseButtonClick);
-        obj = base.transform.Find("Sprite_Collision").gameObject;
+        obj = transform.Find("Sprite_Collision").gameObject;
         UIEventListener.Get(obj).onClick = new UIEventListener.VoidDelegate(this.CloseButtonClick);
         this.updateRealPanel(InstructTypeE.Fish);
     }

@@ -24,11 +24,11 @@ public class PanelFloatTip : UIBase
 	protected override void V_Init()
 	{
 		base.V_Init();
-		base.transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelFloatTip;
-		base.transform.localPosition = new Vector3(0f, 0f, -200f);
-		this._twAlpha = base.transform.Find("GoTip").gameObject.GetComponent<TweenAlpha>();
-		this._twPosition = base.transform.Find("GoTip").gameObject.GetComponent<TweenPosition>();
-		this._txtMsg = base.transform.Find("GoTip/TxtMsg").gameObject.GetComponent<UILabel>();
+		transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelFloatTip;
+		transform.localPosition = new Vector3(0f, 0f, -200f);
+		this._twAlpha = transform.Find("GoTip").gameObject.GetComponent<TweenAlpha>();
+		this._twPosition = transform.Find("GoTip").gameObject.GetComponent<TweenPosition>();
+		this._txtMsg = transform.Find("GoTip/TxtMsg").gameObject.GetComponent<UILabel>();
         // Ending the alpha tween is what hides the panel, so its duration sets how long the tip
         // stays.
         this._twAlpha.AddOnFinished(new EventDelegate.Callback(this.OnAnimFinish));
@@ -36,7 +36,7 @@ public class PanelFloatTip : UIBase
 
 	public void onShow(string msg)
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		this._txtMsg.text = msg;
         this.RefreshUI();
 	}
@@ -58,7 +58,7 @@ public class PanelFloatTip : UIBase
 
     private void OnAnimFinish()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
 	private static PanelFloatTip _instance = null;

@@ -27,29 +27,29 @@ public class PanelGetRedReward : UIBase
 	protected override void V_Init()
 	{
 		base.V_Init();
-		base.transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelGetRedReward;
-		base.transform.localPosition = new Vector3(0f, 0f, -200f);
-		this._closeButton = base.transform.Find("BtnClose").gameObject;
+		transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelGetRedReward;
+		transform.localPosition = new Vector3(0f, 0f, -200f);
+		this._closeButton = transform.Find("BtnClose").gameObject;
 		UIEventListener.Get(this._closeButton).onClick = new UIEventListener.VoidDelegate(this.onCloseBtClick);
-		this._btnGetReward = base.transform.Find("GoGet/BtnGet").gameObject;
+		this._btnGetReward = transform.Find("GoGet/BtnGet").gameObject;
 		UIEventListener.Get(this._btnGetReward).onClick = new UIEventListener.VoidDelegate(this.onGetReward);
-		this._btnCancel = base.transform.Find("GoGet/BtnContinue").gameObject;
+		this._btnCancel = transform.Find("GoGet/BtnContinue").gameObject;
 		UIEventListener.Get(this._btnCancel).onClick = new UIEventListener.VoidDelegate(this.onCancel);
-		this._nodeGet = base.transform.Find("GoGet").gameObject;
-		this._txtGetMsg = base.transform.Find("GoGet/bg1/TxtMsg").gameObject.GetComponent<UILabel>();
-		this._sprIcon = base.transform.Find("GoGet/bg2/SprIcon").gameObject.GetComponent<UISprite>();
-		this._txtName = base.transform.Find("GoGet/bg2/TxtName").gameObject.GetComponent<UILabel>();
+		this._nodeGet = transform.Find("GoGet").gameObject;
+		this._txtGetMsg = transform.Find("GoGet/bg1/TxtMsg").gameObject.GetComponent<UILabel>();
+		this._sprIcon = transform.Find("GoGet/bg2/SprIcon").gameObject.GetComponent<UISprite>();
+		this._txtName = transform.Find("GoGet/bg2/TxtName").gameObject.GetComponent<UILabel>();
 	}
 
 	public void onShow(int taskIdx)
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		this.RefreshUI(taskIdx);
 	}
 
 	private void onCloseBtClick(GameObject obj)
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void onGetReward(GameObject obj)
@@ -76,7 +76,7 @@ public class PanelGetRedReward : UIBase
 
 	private void onCancel(GameObject obj)
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void RefreshUI(int taskIdx)

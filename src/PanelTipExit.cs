@@ -25,20 +25,20 @@ public class PanelTipExit : UIBase
 	protected override void V_Init()
 	{
 		base.V_Init();
-		base.transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelTipExit;
-		base.transform.localPosition = new Vector3(0f, 0f, -200f);
-		this._closeButton = base.transform.Find("BtnClose").gameObject;
+		transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelTipExit;
+		transform.localPosition = new Vector3(0f, 0f, -200f);
+		this._closeButton = transform.Find("BtnClose").gameObject;
 		UIEventListener.Get(this._closeButton).onClick = new UIEventListener.VoidDelegate(this.onCloseBtClick);
-		this._vipButton = base.transform.Find("GoVip/BtnVip").gameObject;
+		this._vipButton = transform.Find("GoVip/BtnVip").gameObject;
 		UIEventListener.Get(this._vipButton).onClick = new UIEventListener.VoidDelegate(this.onVip);
-		this._exitButton = base.transform.Find("GoVip/BtnExit").gameObject;
+		this._exitButton = transform.Find("GoVip/BtnExit").gameObject;
 		UIEventListener.Get(this._exitButton).onClick = new UIEventListener.VoidDelegate(this.onExit);
-		this._nodeVip = base.transform.Find("GoVip").gameObject;
+		this._nodeVip = transform.Find("GoVip").gameObject;
 	}
 
 	public void onShow()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
         // SetShowPayReward is set true while the prompt is open and false on close; onVip and
         // onExit leave it unchanged.
         LuaFramework.Util.CallMethod("PayUtil", "SetShowPayReward", true);
@@ -48,19 +48,19 @@ public class PanelTipExit : UIBase
 	private void onCloseBtClick(GameObject obj)
 	{
         LuaFramework.Util.CallMethod("PayUtil", "SetShowPayReward", false);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
 	}
 
 	private void onVip(GameObject obj)
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
         //接入支付回调
         LuaFramework.Util.CallMethod("GameCenterUtil", "StartPayFishMonth", false);
     }
 
 	private void onExit(GameObject obj)
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		// The panel is hidden before leaving the scene.
 		SceneMgr.Instance.QuitGameScene();
 	}

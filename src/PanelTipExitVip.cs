@@ -25,18 +25,18 @@ public class PanelTipExitVip : UIBase
 	protected override void V_Init()
 	{
 		base.V_Init();
-		base.transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelTipExit;
-		base.transform.localPosition = new Vector3(0f, 0f, -200f);
-		this._closeButton = base.transform.Find("BtnClose").gameObject;
+		transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.PanelTipExit;
+		transform.localPosition = new Vector3(0f, 0f, -200f);
+		this._closeButton = transform.Find("BtnClose").gameObject;
 		UIEventListener.Get(this._closeButton).onClick = new UIEventListener.VoidDelegate(this.onCloseBtClick);
-        this._exitButton = base.transform.Find("BtnExit").gameObject;
+        this._exitButton = transform.Find("BtnExit").gameObject;
         UIEventListener.Get(this._exitButton).onClick = new UIEventListener.VoidDelegate(this.onExit);
-        this._btnBuy1 = base.transform.Find("BtnBuy1").gameObject;
+        this._btnBuy1 = transform.Find("BtnBuy1").gameObject;
         UIEventListener.Get(this._btnBuy1).onClick = new UIEventListener.VoidDelegate(this.OnBuy1);
-        this._btnBuy2 = base.transform.Find("BtnBuy2").gameObject;
+        this._btnBuy2 = transform.Find("BtnBuy2").gameObject;
         UIEventListener.Get(this._btnBuy2).onClick = new UIEventListener.VoidDelegate(this.OnBuy2);
-        this._txtMsg = base.transform.Find("TxtMsg").gameObject.GetComponent<UILabel>();
-        this._txtMsg1 = base.transform.Find("TxtMsg1").gameObject.GetComponent<UILabel>();
+        this._txtMsg = transform.Find("TxtMsg").gameObject.GetComponent<UILabel>();
+        this._txtMsg1 = transform.Find("TxtMsg1").gameObject.GetComponent<UILabel>();
     }
 
     /// <summary>
@@ -50,7 +50,7 @@ public class PanelTipExitVip : UIBase
     public void onShow(bool bForceExit)
 	{
 		this._bForceExit = bForceExit;
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
         LuaFramework.Util.CallMethod("PayUtil", "SetShowPayReward", true);
         this.RefreshUI();
 	}
@@ -58,13 +58,13 @@ public class PanelTipExitVip : UIBase
 	private void onCloseBtClick(GameObject obj)
 	{
         LuaFramework.Util.CallMethod("PayUtil", "SetShowPayReward", false);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
 	}
 
     private void onExit(GameObject obj)
     {
         LuaFramework.Util.CallMethod("PayUtil", "SetShowPayReward", false);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         SceneMgr.Instance.QuitGameScene();
     }
 

@@ -26,7 +26,7 @@ public class SZUIRenderQueue : MonoBehaviour
 		// turns itself off.
 		if (runOnlyOnce && Application.isPlaying)
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 }
