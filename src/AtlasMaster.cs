@@ -41,12 +41,12 @@ public class AtlasMaster : Singleton<AtlasMaster>
 		string[] atlasList = new string[5] { "Atlas_LF_Num", "Atlas_LF_Game", "Atlas_LF_Help", "Atlas_LF_WhiteNum", "Atlas_TaskRedPackage" };
 		for (int i = 0; i < atlasList.Length; i++)
 		{
-			UnityEngine.Object gameObject = Singleton<MudleResourceLoader>.Instance.LoadFish3dAssetSync<GameObject>("Res/NewAtlas/" + atlasList[i] + ".prefab", null);
-			if (!(gameObject is GameObject))
+			UnityEngine.Object asset = Singleton<MudleResourceLoader>.Instance.LoadFish3dAssetSync<GameObject>("Res/NewAtlas/" + atlasList[i] + ".prefab", null);
+			if (!(asset is GameObject))
 			{
 				continue;
 			}
-			go = gameObject as GameObject;
+			go = asset as GameObject;
 			atlas = go.GetComponent<UIAtlas>();
 			if (atlas != null && atlasMap.ContainsKey(atlas.name))
 			{
@@ -74,20 +74,20 @@ public class AtlasMaster : Singleton<AtlasMaster>
 	{
 		if (!(go == null))
 		{
-			GameObject gameObject = go as GameObject;
-			UIAtlas component = gameObject.GetComponent<UIAtlas>();
-			if (component != null)
+			GameObject atlasObject = go as GameObject;
+			UIAtlas atlas = atlasObject.GetComponent<UIAtlas>();
+			if (atlas != null)
 			{
-				foreach (UISpriteData sprite in component.spriteList)
+				foreach (UISpriteData sprite in atlas.spriteList)
 				{
 					if (!spriteLinkAtlas.ContainsKey(sprite.name))
 					{
-						spriteLinkAtlas.Add(sprite.name, component.name);
+						spriteLinkAtlas.Add(sprite.name, atlas.name);
 					}
 				}
 				// Dictionary.Add throws if an atlas with this name is already registered, unlike
 				// collectAllAtlas, which only logs a warning.
-				atlasMap.Add(component.name, component);
+				atlasMap.Add(atlas.name, atlas);
 			}
 		}
 	}
@@ -118,15 +118,15 @@ public class AtlasMaster : Singleton<AtlasMaster>
 			Debug.LogWarning("Cant find match sprite:" + spriteName);
 			// An unknown name falls back to the "Tidai" sprite when it is registered. Otherwise
 			// the sprite is cleared.
-			if (!spriteLinkAtlas.ContainsKey("Tidai") || !atlasMap.ContainsKey(spriteLinkAtlas["Tidai"]))
+			if (!spriteLinkAtlas.ContainsKey(loseSprite) || !atlasMap.ContainsKey(spriteLinkAtlas[loseSprite]))
 			{
 				uiSprite.atlas = null;
 				uiSprite.spriteName = string.Empty;
 			}
 			else
 			{
-				uiSprite.atlas = atlasMap[spriteLinkAtlas["Tidai"]];
-				uiSprite.spriteName = "Tidai";
+				uiSprite.atlas = atlasMap[spriteLinkAtlas[loseSprite]];
+				uiSprite.spriteName = loseSprite;
 			}
 		}
 	}
@@ -138,26 +138,26 @@ public class AtlasMaster : Singleton<AtlasMaster>
 
 	public static void ReplaceText(GameObject root)
 	{
-		int num = 0;
-		UILabel[] componentsInChildren = root.GetComponentsInChildren<UILabel>(true);
-		foreach (UILabel uILabel in componentsInChildren)
+		int replacedCount = 0;
+		UILabel[] labels = root.GetComponentsInChildren<UILabel>(true);
+		foreach (UILabel label in labels)
 		{
 			// Label text of the form "@key" is replaced with the string table entry for key. Other
 			// labels are left as they are.
-			if (uILabel.text.StartsWith("@"))
+			if (label.text.StartsWith("@"))
 			{
-				string key = uILabel.text.TrimStart('@');
-				uILabel.text = Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(key);
-				num++;
+				string key = label.text.TrimStart('@');
+				label.text = Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(key);
+				replacedCount++;
 			}
 		}
-		if (num == 0)
+		if (replacedCount == 0)
 		{
 			Debug.LogWarning("null text replace on " + root.name);
 		}
 		else
 		{
-			Debug.Log("rpelace text count=" + num + " on " + root.name);
+			Debug.Log("rpelace text count=" + replacedCount + " on " + root.name);
 		}
 	}
 }
