@@ -37,10 +37,10 @@ public class InstructDialogUI : UIBase
         EventDelegate.Add(this._weaponToggle.onChange, new EventDelegate.Callback(this.WeaponToggleClick));
         this._propToggle = transform.Find("Sprite_Tabs/Sprite_Prop").gameObject.GetComponent<UIToggle>();
         EventDelegate.Add(this._propToggle.onChange, new EventDelegate.Callback(this.PropToggleClick));
-        GameObject obj = transform.Find("close").gameObject;
-        UIEventListener.Get(obj).onClick = new UIEventListener.VoidDelegate(this.CloseButtonClick);
-        obj = transform.Find("Sprite_Collision").gameObject;
-        UIEventListener.Get(obj).onClick = new UIEventListener.VoidDelegate(this.CloseButtonClick);
+        GameObject closeObj = transform.Find("close").gameObject;
+        UIEventListener.Get(closeObj).onClick = new UIEventListener.VoidDelegate(this.CloseButtonClick);
+        closeObj = transform.Find("Sprite_Collision").gameObject;
+        UIEventListener.Get(closeObj).onClick = new UIEventListener.VoidDelegate(this.CloseButtonClick);
         this.updateRealPanel(InstructTypeE.Fish);
     }
 
@@ -71,7 +71,7 @@ public class InstructDialogUI : UIBase
         List<int> instructIds = FishUtil.FindInstructFormType(type);
         int count = instructIds.Count;
         // Four entries per row, so 9 entries give 3 rows and 0 entries give 0 rows.
-        int rowCount = Mathf.CeilToInt((float)count / 4f);
+        int rowCount = Mathf.CeilToInt(count / 4f);
         int existingCount = this._objRealPanel.transform.childCount + this._objRealCreate.transform.childCount;
         StringBuilder stringBuilder = new StringBuilder();
         // With one row or none the list is not scrollable; ResetPosition then snaps it back to the
