@@ -43,7 +43,7 @@ public class CommonExpressionsCsv : config.csvloader
     {
         for (int i = 2; i < RowCount; i++)
         {
-            string idStr = this[i, (int)row_id];
+            string idStr = this[i, row_id];
             if (idStr.Equals(System.String.Empty))
             {
                 continue;

@@ -65,7 +65,7 @@ public class GoodsCsv : config.csvloader
 
         for (int i = 2; i < RowCount; i++)
         {
-            string idStr = this[i, (int)row_id];
+            string idStr = this[i, row_id];
             if (idStr.Equals(System.String.Empty))
             {
                 continue;
