@@ -76,7 +76,7 @@ namespace config
             {
 
                 // 取出每一行的第一列数据，作为ID号码
-                string strID = this[i, 0];
+                string strID = this[i, row_id];
 
                 // 如果为空则不做处理
                 if (strID.Equals(string.Empty))
