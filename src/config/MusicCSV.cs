@@ -91,7 +91,7 @@ namespace config
         protected override void postProcess()
         {
             // Data starts at row 2, after the header rows.
-            string stringID = "";
+            string desc = "";
 
             // 每一行一单元
             for (int i = 2; i < this.RowCount; i++)
@@ -108,10 +108,10 @@ namespace config
                 int iID = int.Parse(strID);
 
                 // A blank desc cell is stored as an empty string, not skipped.
-                stringID = GetAttrValue(strID, "desc");      
+                desc = GetAttrValue(strID, "desc");      
                                 
                 // Add throws if an ID appears twice in the file.
-                this.Dict.Add(iID, stringID);
+                this.Dict.Add(iID, desc);
             }
         }
 

@@ -96,7 +96,7 @@ namespace config
         /// </summary>
         protected override void postProcess()
         {
-            string stringID = "";
+            string desc = "";
 
             // 每一行一单元
             for (int i = 2; i < this.RowCount; i++)
@@ -111,12 +111,11 @@ namespace config
                     continue;
                 }
                 int iID = int.Parse(strID);
-                // This stores the desc text for the row; the variable name is misleading, since it
-                // holds text, not an ID.
-                stringID = GetAttrValue(strID, "desc");
+                // This stores the desc text for the row.
+                desc = GetAttrValue(strID, "desc");
                 
                 // Add throws on a repeated ID.
-                this.Dict.Add(iID, stringID);
+                this.Dict.Add(iID, desc);
             }
         }
 
