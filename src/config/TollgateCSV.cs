@@ -26,21 +26,15 @@ namespace config
         /// </summary>
         public string GetMaterial1Name(int iGateIdx, int iMatIdx)
         {
-            string val = this.GetFiledData(iGateIdx, "mat1" );
-            
-            return val;
+            return this.GetFiledData(iGateIdx, "mat1" );
         }
         public string GetMaterial2Name(int iGateIdx, int iMatIdx)
         {
-            string val = this.GetFiledData(iGateIdx, "mat2");
-
-            return val;
+            return this.GetFiledData(iGateIdx, "mat2");
         }
         public string GetMaterial3Name(int iGateIdx, int iMatIdx)
         {
-            string val = this.GetFiledData(iGateIdx, "mat3");
-
-            return val;
+            return this.GetFiledData(iGateIdx, "mat3");
         }
         #endregion
     }

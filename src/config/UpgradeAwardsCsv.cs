@@ -77,8 +77,7 @@ namespace config
                 //依次取出每一个属性的数据，放入到新创建的结构体中
                 UpgradeAwardsStruct gb = new UpgradeAwardsStruct();
                 // The lv column becomes LevelNum.
-                int iName = this.GetAttrValueToInt(iID, "lv");
-                gb.LevelNum = iName;
+                gb.LevelNum = this.GetAttrValueToInt(iID, "lv");
                 gb.exp = this.GetAttrValueToInt(iID, "exp");
                 gb.type = this.GetAttrValueToInt(iID, "type");
 
