@@ -465,7 +465,7 @@ public class Panel_Pay : UIBase
             else
             {
                 bNewTemp = true;
-                objTemplate = (GameObject)GameObject.Instantiate(m_objNoramalTemplate);
+                objTemplate = GameObject.Instantiate(m_objNoramalTemplate);
             }
             
 
@@ -565,7 +565,7 @@ public class Panel_Pay : UIBase
         if (!m_dicChannelBtToType.ContainsKey(obj.GetInstanceID())) return;
 
         //通道类型
-        int nType = m_dicChannelBtToType[(int)obj.GetInstanceID()];
+        int nType = m_dicChannelBtToType[obj.GetInstanceID()];
 
         // Clicking the active channel does nothing, avoiding a needless rebuild.
         if (nType == m_iCurChannel) return;
