@@ -87,15 +87,13 @@ public class TipDialogUI : UIBase
     public void ShowTip(string str, bool isColor = false)
     {
         this.transform.localPosition = new Vector3(0, 0, -300);
-        string msg = str;
-        ShowTipDialog(Defines.Def_Tip_Type.TipType_Only, msg, false);
+        ShowTipDialog(Defines.Def_Tip_Type.TipType_Only, str, false);
     }
 
     public void ShowTips(int type, string str, bool isColor = false, bool isDouble = false, Action cbFunc = null)
     {
         this.transform.localPosition = new Vector3(0, 0, -300);
-        string msg = str;
-        ShowTipDialog(type, msg, isDouble, cbFunc:cbFunc);
+        ShowTipDialog(type, str, isDouble, cbFunc:cbFunc);
     }
 
     private void ShowTipDialog(int type, string str, bool isDouble = false, bool isTurntable = false,Action cbFunc = null )
