@@ -86,9 +86,9 @@ public class PanelTipExitVip : UIBase
 			Defines.RedTaskInfoStat taskStat = RedTaskHelper.GetRedTaskStat();
 			// Points still needed for the red packet, turned into shots by dividing by the gun
 			// value and rounding up: 1000 left with gun value 300 gives 4 shots.
-			long coef = taskStat.totalPoint - taskStat.curPoint;
+			long pointsLeft = taskStat.totalPoint - taskStat.curPoint;
 			this._txtMsg.text = string.Format("船长只需要再发射{0}炮就可以获得红包券，是否现在退出?"
-                , Mathf.Ceil((float)coef / (float)gameInfo.getInstance().UserGameInfo.GunValue));
+                , Mathf.Ceil(pointsLeft / (float)gameInfo.getInstance().UserGameInfo.GunValue));
 
 			// The extra line shows only while the monthly membership has expired.
 			this._txtMsg1.gameObject.SetActive(RedTaskHelper.GetIsMonthVIPExpired());
