@@ -17,14 +17,14 @@ public class RedPointMgr : Singleton<RedPointMgr>
 
 	public void RegisterModel(emRedPointModel emType, GameObject objRedPointParent)
 	{
-		GameObject value = objRedPointParent.transform.Find("Sprite_RedPoint").gameObject;
+		GameObject redPoint = objRedPointParent.transform.Find("Sprite_RedPoint").gameObject;
 		if (m_dicRedObj.ContainsKey(emType))
 		{
-			m_dicRedObj[emType] = value;
+			m_dicRedObj[emType] = redPoint;
 		}
 		else
 		{
-			m_dicRedObj.Add(emType, value);
+			m_dicRedObj.Add(emType, redPoint);
 		}
 	}
 
