@@ -31,15 +31,15 @@ public class RedTaskHelper
 		}
 
 		long taskPoint = gameInfo.getInstance().UserSelf.redTaskPoint;
-		int k = 0;
+		int curTaskIdx = 0;
 		for (int i = 0; i < 3; ++i) {
-			k = i;
+			curTaskIdx = i;
 			if (list[i].value > taskPoint) {
 				break;
 			}
 		}
 
-		return k;
+		return curTaskIdx;
 	}
 
 	// 获取红包已完成阶段索引(就是已领取阶段索引)
@@ -52,15 +52,15 @@ public class RedTaskHelper
 		}
 		
 		long taskPoint = gameInfo.getInstance().UserSelf.redTaskPoint;
-		int k = -1;
+		int finishIdx = -1;
 		for (int i = 2; i >= 0; --i) {
 			if (taskPoint >= list[i].value) {
-				k = i;
+				finishIdx = i;
 				break;
 			}
 		}
 
-		return k;
+		return finishIdx;
 	}
 
 	/// <summary>
