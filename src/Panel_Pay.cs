@@ -476,12 +476,12 @@ public class Panel_Pay : UIBase
             }
             //设置对象位置和名称等
             float panelTopPos = 0;
-            float objPosY = panelTopPos + (objSpace * (i - 1));
+            float objPosX = panelTopPos + (objSpace * (i - 1));
 
             objTemplate.name = sName.ToString();
             objTemplate.transform.parent = m_objNormalPanel.transform;
             objTemplate.transform.localScale = Vector3.one;
-            objTemplate.transform.localPosition = new Vector3(objPosY, 0, 0);
+            objTemplate.transform.localPosition = new Vector3(objPosX, 0, 0);
             objTemplate.SetActive(true);
 
             //游戏币
