@@ -24,17 +24,17 @@ public class Parameters
     {
         get
         {
-            if (mTable.ContainsKey((int)key)) {
-                return mTable[(int)key];
+            if (mTable.ContainsKey(key)) {
+                return mTable[key];
             }
             return null;
         }
         set
         {
-            if (mTable.ContainsKey((int)key)) {
-                mTable[(int)key] = value;
+            if (mTable.ContainsKey(key)) {
+                mTable[key] = value;
             } else {
-                mTable.Add((int)key, value);
+                mTable.Add(key, value);
             }
         }
     }
