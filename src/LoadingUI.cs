@@ -26,25 +26,25 @@ public class LoadingUI : UIBase
 	{
 		base.V_Init();
 		this._loadingType = LoadingTypeE.em_Type_Common;
-		base.transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.Panel_Loading;
+		transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.Panel_Loading;
 	}
 
 	public bool IsLoading
 	{
 		get
 		{
-			return base.gameObject.activeSelf;
+			return gameObject.activeSelf;
 		}
 	}
 
 	public void ShowLoading(float delaySec = 0f, LoadingTypeE loadingType = LoadingTypeE.em_Type_Common)
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		if (delaySec > 0f)
 		{
 			// Auto-close after delaySec; a later call with a delay starts another coroutine and
 			// only the newest handle is kept for stopping.
-			this._outCloseIE = base.StartCoroutine(this.LoadingTipOutEnumerator(delaySec, loadingType));
+			this._outCloseIE = StartCoroutine(this.LoadingTipOutEnumerator(delaySec, loadingType));
 		}
 		if (this._loadingType != loadingType)
 		{
@@ -62,10 +62,10 @@ public class LoadingUI : UIBase
 		{
 			return;
 		}
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		if (this._outCloseIE != null)
 		{
-			base.StopCoroutine(this._outCloseIE);
+			StopCoroutine(this._outCloseIE);
 			this._outCloseIE = null;
 		}
 	}

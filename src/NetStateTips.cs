@@ -21,8 +21,8 @@ public class NetStateTips : UIBase
 	protected override void V_Init()
 	{
 		base.V_Init();
-		base.transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.Panel_NetStateTips;
-		UILabel label = base.transform.Find("Label").GetComponent<UILabel>();
+		transform.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.Panel_NetStateTips;
+		UILabel label = transform.Find("Label").GetComponent<UILabel>();
 		// Message text is fixed once at init from string table entry 1504.
 		label.text = Singleton<CSVLoadMgr>.Instance.m_stringCSV.GetString(1504);
 	}

@@ -25,15 +25,15 @@ public class NetTipUI : UIBase
 	{
 		base.V_Init();
 		// The UILabel must sit on this panel's own GameObject; SetUILabel reads and writes it.
-		this._uiLabel = base.gameObject.GetComponent<UILabel>();
-		base.gameObject.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.Panel_NetTip;
+		this._uiLabel = gameObject.GetComponent<UILabel>();
+		gameObject.GetComponent<UIPanel>().depth = Defines.Def_Panel_Depth.Panel_NetTip;
 	}
 
 	public bool isActive
 	{
 		get
 		{
-			return base.gameObject.activeSelf;
+			return gameObject.activeSelf;
 		}
 	}
 
@@ -51,14 +51,14 @@ public class NetTipUI : UIBase
 
 	public void ShowNetTip()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	public void CloseNetTip()
 	{
 		if (this.isActive)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 

@@ -14,10 +14,10 @@ namespace LuaFramework
         private void Awake()
         {
             if (null == slider)
-                slider = base.transform.Find("bg_bar").GetComponent<Slider>();
+                slider = transform.Find("bg_bar").GetComponent<Slider>();
             if (null == msg)
-                msg = base.transform.Find("txt_msg").GetComponent<Text>();
-            base.transform.Find("txt_percent").gameObject.SetActive(false);
+                msg = transform.Find("txt_msg").GetComponent<Text>();
+            transform.Find("txt_percent").gameObject.SetActive(false);
         }
         /// <summary>
         /// num is a 0..1 fraction that feeds the slider directly. The text shows it as a percentage
