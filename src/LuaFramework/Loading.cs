@@ -20,22 +20,22 @@ namespace LuaFramework
             transform.Find("txt_percent").gameObject.SetActive(false);
         }
         /// <summary>
-        /// num is a 0..1 fraction that feeds the slider directly. The text shows it as a percentage
+        /// progress is a 0..1 fraction that feeds the slider directly. The text shows it as a percentage
         /// with two decimals, so 0.4567 becomes "45.67".
         /// </summary>
-        private void UpdateProgess(float num)
+        private void UpdateProgess(float progress)
         {
-            var val = num * 100;
-            slider.value = num;
-            string progessStr = val.ToString("f2");
+            var percent = progress * 100;
+            slider.value = progress;
+            string progessStr = percent.ToString("f2");
             msg.gameObject.GetComponent<Text>().text = "正在解压文件,当前进度为" + progessStr + "%.....";
         }
 
-        private void DownloadProgess(float num)
+        private void DownloadProgess(float progress)
         {
-            var val = num * 100;
-            slider.value = num;
-            string progessStr = val.ToString("f2");
+            var percent = progress * 100;
+            slider.value = progress;
+            string progessStr = percent.ToString("f2");
             msg.gameObject.GetComponent<Text>().text = "正在更新文件,当前进度为" + progessStr + "%.....";
         }
         /// <summary>
@@ -43,16 +43,16 @@ namespace LuaFramework
         /// </summary>
         private void ShowError(int type)
         {
-            string str = string.Empty;
+            string message = string.Empty;
             if (type==1)
             {
-                str = "更新文件失败,请重启游戏重试！";
+                message = "更新文件失败,请重启游戏重试！";
             }
             else
             {
-                str = "解压文件失败,请重启游戏重试！";
+                message = "解压文件失败,请重启游戏重试！";
             }
-            msg.gameObject.GetComponent<Text>().text = str;
+            msg.gameObject.GetComponent<Text>().text = message;
         }
     }
 }
