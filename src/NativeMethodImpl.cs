@@ -83,20 +83,20 @@ public class NativeMethodImpl
         // Reads Resources/versioninfo as JSON and returns its "subChannelId" as a string. A
         // missing asset or key throws.
         string subChannelStr = null;
-        TextAsset text = Resources.Load<TextAsset>("versioninfo");
-        string str = text.text;
-        JsonData jsonData = JsonMapper.ToObject(str);
+        TextAsset versionInfo = Resources.Load<TextAsset>("versioninfo");
+        string versionJson = versionInfo.text;
+        JsonData jsonData = JsonMapper.ToObject(versionJson);
         subChannelStr = (string)jsonData["subChannelId"];
         return subChannelStr;
     }
     private string GetChannel()
     {
-        string subChannelStr = null;
-        TextAsset text = Resources.Load<TextAsset>("versioninfo");
-        string str = text.text;
-        JsonData jsonData = JsonMapper.ToObject(str);
-        subChannelStr = (string)jsonData["channelId"];
-        return subChannelStr;
+        string channelStr = null;
+        TextAsset versionInfo = Resources.Load<TextAsset>("versioninfo");
+        string versionJson = versionInfo.text;
+        JsonData jsonData = JsonMapper.ToObject(versionJson);
+        channelStr = (string)jsonData["channelId"];
+        return channelStr;
     }
 
 
