@@ -429,12 +429,12 @@ public class NetStateHandle : Singleton<NetStateHandle>
 		{
 			return;	
 		}
-		GameObject obj = SceneMgr.Instance.UIRoot.transform.Find("Camera").gameObject;
-		if (null == obj)
+		GameObject cameraObject = SceneMgr.Instance.UIRoot.transform.Find("Camera").gameObject;
+		if (null == cameraObject)
 		{
 			return;	
 		}
-		UICamera uiCamera = obj.GetComponent<UICamera>();
+		UICamera uiCamera = cameraObject.GetComponent<UICamera>();
 		if (null == uiCamera)
 		{
 			return;
