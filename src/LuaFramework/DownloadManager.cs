@@ -263,9 +263,9 @@ namespace LuaFramework
             object[] param = new object[] { url, file };
 
             ThreadEvent ev = new ThreadEvent();
-            ev.Key = "UpdateDownload";
+            ev.Key = NotiConst.UPDATE_DOWNLOAD;
             ev.evParams.AddRange(param);
-            ThreadManager thread = GameObject.Find("GameManager").GetComponent<ThreadManager>();
+            ThreadManager thread = GameObject.Find(ManagerName.Game).GetComponent<ThreadManager>();
             thread.AddEvent(ev, OnThreadCompleted);  //线程下载
         }
         /// <summary>
@@ -276,9 +276,9 @@ namespace LuaFramework
         {
             switch (data.evName)
             {
-                case "UpdateExtract":  //解压文件阶段
+                case NotiConst.UPDATE_EXTRACT:  //解压文件阶段
                     break;
-                case "UpdateDownload": //下载更新文件完成阶段
+                case NotiConst.UPDATE_DOWNLOAD: //下载更新文件完成阶段
                     downloadFiles.Add(data.evParam.ToString());
                     break;
             }
