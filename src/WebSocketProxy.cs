@@ -147,15 +147,15 @@ public class WebSocketProxy
                 return; // 不够的时候 等待接受下一包消息碰撞在一起的时候 会自动进行解析
             }
 
-            byte[] tmp = new byte[headLen];
+            byte[] msgBytes = new byte[headLen];
 
-            Array.Copy(_buff, 2, tmp, 0, headLen); //拷贝出解析完的数据
+            Array.Copy(_buff, 2, msgBytes, 0, headLen); //拷贝出解析完的数据
             Array.Copy(_buff, headLen + 2, _buff, 0, _position - headLen - 2);
             _position -= (headLen + 2);
 
             if (_luaTable != null)
             {
-                ConvertByteBuffer convertByteBuffer = new ConvertByteBuffer(tmp);
+                ConvertByteBuffer convertByteBuffer = new ConvertByteBuffer(msgBytes);
                 SocketData msgData = new SocketData(convertByteBuffer, headLen);
 
                 luaFuncManager.PushLuaFunc(new LuaFunInfo(_luaTable, "OnData", new object[] { _luaTable, msgData }));
