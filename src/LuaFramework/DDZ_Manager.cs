@@ -42,9 +42,9 @@ namespace LuaFramework
             for (int i = 0; i < upList.Count; i++)
             {
                 // The card's name needs at least three '_'-separated parts; the third is the card.
-                string[] _str = upList[i].name.Split('_');
+                string[] parts = upList[i].name.Split('_');
 
-                string card = _str[2];
+                string card = parts[2];
 
                 // Prepending reverses the order and leaves a trailing '_': cards "3" then "5" give
                 // "5_3_".
