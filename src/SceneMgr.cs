@@ -87,9 +87,9 @@ public class SceneMgr
 		SceneManager.LoadSceneAsync(strScene, LoadSceneMode.Additive);
 	}
 
-	private static void loadedEve(Scene s, LoadSceneMode l)
+	private static void loadedEve(Scene scene, LoadSceneMode mode)
 	{
-		if (s.name == "FishGame")
+		if (scene.name == "FishGame")
 		{
 			FishEnter.CloseMainUI();
 		}
