@@ -50,8 +50,8 @@ namespace LuaFramework
             else if (www.responseCode == 200)
             {
 
-                string ws = www.downloadHandler.text;
-                m_callback.Call<string>(ws);
+                string responseText = www.downloadHandler.text;
+                m_callback.Call<string>(responseText);
 
             }
             else
