@@ -49,8 +49,8 @@ public class LuaFramework_EngineConfigWrap
 		{
 			// Only the zero-argument call is accepted; passing any argument raises a Lua error
 			// instead of being ignored.
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 0)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 0)
 			{
 				LuaFramework.EngineConfig engineConfig = new LuaFramework.EngineConfig();
 				ToLua.PushObject(L, engineConfig);
