@@ -62,22 +62,22 @@ public class LuaFramework_GameManagerWrap
 	{
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// With two arguments the progress defaults to 1f. With three, the third is read as a
 			// Lua number and narrowed to float. Any other count raises a Lua error.
-			if (num == 2)
+			if (count == 2)
 			{
 				GameManager gameManager = (GameManager)ToLua.CheckObject<GameManager>(L, 1);
 				eInitStat stat = (eInitStat)ToLua.CheckObject(L, 2, typeof(eInitStat));
 				gameManager.UpdateInitProgress(stat, 1f);
 				return 0;
 			}
-			if (num == 3)
+			if (count == 3)
 			{
-				GameManager gameManager2 = (GameManager)ToLua.CheckObject<GameManager>(L, 1);
-				eInitStat stat2 = (eInitStat)ToLua.CheckObject(L, 2, typeof(eInitStat));
+				GameManager gameManager = (GameManager)ToLua.CheckObject<GameManager>(L, 1);
+				eInitStat stat = (eInitStat)ToLua.CheckObject(L, 2, typeof(eInitStat));
 				float progress = (float)LuaDLL.luaL_checknumber(L, 3);
-				gameManager2.UpdateInitProgress(stat2, progress);
+				gameManager.UpdateInitProgress(stat, progress);
 				return 0;
 			}
 			return LuaDLL.luaL_throw(L, "invalid arguments to method: LuaFramework.GameManager.UpdateInitProgress");
