@@ -25,10 +25,10 @@ public class LuaFramework_GameObjectPoolWrap
 	{
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// The constructor needs exactly five arguments: name, prefab, initial size, max size
 			// and parent Transform.
-			if (num == 5)
+			if (count == 5)
 			{
 				string name = ToLua.CheckString(L, 1);
 				GameObject prefab = (GameObject)ToLua.CheckObject(L, 2, typeof(GameObject));
@@ -90,13 +90,13 @@ public class LuaFramework_GameObjectPoolWrap
 	{
 		try
 		{
-			// Three arguments: the pool, a class name string and the GameObject being returned.
+			// Three arguments: the pool, a pool name string and the GameObject being returned.
 			// Nothing is pushed back.
 			ToLua.CheckArgsCount(L, 3);
 			GameObjectPool gameObjectPool = (GameObjectPool)ToLua.CheckObject<GameObjectPool>(L, 1);
-			string className = ToLua.CheckString(L, 2);
+			string poolName = ToLua.CheckString(L, 2);
 			GameObject go = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
-			gameObjectPool.ReturnObjectToPool(className, go);
+			gameObjectPool.ReturnObjectToPool(poolName, go);
 			return 0;
 		}
 		catch (Exception e)
