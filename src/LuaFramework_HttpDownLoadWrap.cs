@@ -33,9 +33,9 @@ public class LuaFramework_HttpDownLoadWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// Only the zero-argument constructor is exposed, so New(x) from Lua is rejected.
-			if (num == 0)
+			if (count == 0)
 			{
 				LuaFramework.HttpDownLoad o = new LuaFramework.HttpDownLoad();
 				ToLua.PushObject(L, o);
@@ -59,11 +59,11 @@ public class LuaFramework_HttpDownLoadWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// The overload is chosen only by argument count, self included. Three selects
 			// Download(url, filePath), and four selects Download(url, downFile, filePath). Any
 			// other count raises a Lua error.
-			if (num == 3)
+			if (count == 3)
 			{
 				LuaFramework.HttpDownLoad httpDownLoad = (LuaFramework.HttpDownLoad)ToLua.CheckObject<LuaFramework.HttpDownLoad>(L, 1);
 				string url = ToLua.CheckString(L, 2);
@@ -71,13 +71,13 @@ public class LuaFramework_HttpDownLoadWrap
 				httpDownLoad.Download(url, filePath);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				LuaFramework.HttpDownLoad httpDownLoad2 = (LuaFramework.HttpDownLoad)ToLua.CheckObject<LuaFramework.HttpDownLoad>(L, 1);
-				string url2 = ToLua.CheckString(L, 2);
+				LuaFramework.HttpDownLoad httpDownLoad = (LuaFramework.HttpDownLoad)ToLua.CheckObject<LuaFramework.HttpDownLoad>(L, 1);
+				string url = ToLua.CheckString(L, 2);
 				string downFile = ToLua.CheckString(L, 3);
-				string filePath2 = ToLua.CheckString(L, 4);
-				httpDownLoad2.Download(url2, downFile, filePath2);
+				string filePath = ToLua.CheckString(L, 4);
+				httpDownLoad.Download(url, downFile, filePath);
 				result = 0;
 			}
 			else
@@ -121,8 +121,8 @@ public class LuaFramework_HttpDownLoadWrap
 			// throws. The catch then passes that null obj so the nil-index message is reported.
 			obj = ToLua.ToObject(L, 1);
 			LuaFramework.HttpDownLoad httpDownLoad = (LuaFramework.HttpDownLoad)obj;
-			bool boolean = httpDownLoad.newStat;
-			LuaDLL.lua_pushboolean(L, boolean);
+			bool newStat = httpDownLoad.newStat;
+			LuaDLL.lua_pushboolean(L, newStat);
 			result = 1;
 		}
 		catch (Exception e)
@@ -141,8 +141,8 @@ public class LuaFramework_HttpDownLoadWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			LuaFramework.HttpDownLoad httpDownLoad = (LuaFramework.HttpDownLoad)obj;
-			int number = httpDownLoad.state;
-			LuaDLL.lua_pushinteger(L, number);
+			int state = httpDownLoad.state;
+			LuaDLL.lua_pushinteger(L, state);
 			result = 1;
 		}
 		catch (Exception e)
@@ -161,9 +161,9 @@ public class LuaFramework_HttpDownLoadWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			LuaFramework.HttpDownLoad httpDownLoad = (LuaFramework.HttpDownLoad)obj;
-			float number = httpDownLoad.progress;
+			float progress = httpDownLoad.progress;
 			// Widening float to double loses nothing.
-			LuaDLL.lua_pushnumber(L, (double)number);
+			LuaDLL.lua_pushnumber(L, progress);
 			result = 1;
 		}
 		catch (Exception e)
