@@ -36,11 +36,11 @@ public class LuaFramework_LuaBehaviourWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// The overload is picked by argument count, and slot 2 changes meaning between forms.
 			// With three arguments it is the GameObject. With four it is the Lua self table, and
 			// the GameObject moves to slot 3.
-			if (num == 3)
+			if (count == 3)
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				// CheckObject with typeof(GameObject) rejects other types. Passing a component
@@ -50,13 +50,13 @@ public class LuaFramework_LuaBehaviourWrap
 				luaBehaviour.AddClick(gameObject, func);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				LuaFramework.LuaBehaviour luaBehaviour2 = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
+				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject2 = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
-				LuaFunction func2 = ToLua.CheckLuaFunction(L, 4);
-				luaBehaviour2.AddClick(self, gameObject2, func2);
+				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
+				luaBehaviour.AddClick(self, gameObject, func);
 				result = 0;
 			}
 			else
@@ -166,10 +166,10 @@ public class LuaFramework_LuaBehaviourWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// With four arguments the extra parameter table is passed as null. With five, slot 5
 			// must pass CheckLuaTable.
-			if (num == 4)
+			if (count == 4)
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
@@ -178,14 +178,14 @@ public class LuaFramework_LuaBehaviourWrap
 				luaBehaviour.AddEvent_parameter(self, gameObject, func, null);
 				result = 0;
 			}
-			else if (num == 5)
+			else if (count == 5)
 			{
-				LuaFramework.LuaBehaviour luaBehaviour2 = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
-				LuaTable self2 = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject2 = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
-				LuaFunction func2 = ToLua.CheckLuaFunction(L, 4);
+				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
+				LuaTable self = ToLua.CheckLuaTable(L, 2);
+				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 				LuaTable parameter = ToLua.CheckLuaTable(L, 5);
-				luaBehaviour2.AddEvent_parameter(self2, gameObject2, func2, parameter);
+				luaBehaviour.AddEvent_parameter(self, gameObject, func, parameter);
 				result = 0;
 			}
 			else
@@ -206,10 +206,10 @@ public class LuaFramework_LuaBehaviourWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// Same count dispatch as AddEvent_parameter. Four arguments pass a null parameter
 			// table, and five read it from slot 5.
-			if (num == 4)
+			if (count == 4)
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
@@ -218,14 +218,14 @@ public class LuaFramework_LuaBehaviourWrap
 				luaBehaviour.AddClick_parameter(self, gameObject, func, null);
 				result = 0;
 			}
-			else if (num == 5)
+			else if (count == 5)
 			{
-				LuaFramework.LuaBehaviour luaBehaviour2 = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
-				LuaTable self2 = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject2 = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
-				LuaFunction func2 = ToLua.CheckLuaFunction(L, 4);
+				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
+				LuaTable self = ToLua.CheckLuaTable(L, 2);
+				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 				LuaTable parameter = ToLua.CheckLuaTable(L, 5);
-				luaBehaviour2.AddClick_parameter(self2, gameObject2, func2, parameter);
+				luaBehaviour.AddClick_parameter(self, gameObject, func, parameter);
 				result = 0;
 			}
 			else
@@ -252,9 +252,9 @@ public class LuaFramework_LuaBehaviourWrap
 			LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 			LuaTable self = ToLua.CheckLuaTable(L, 2);
 			LuaFunction func = ToLua.CheckLuaFunction(L, 3);
-			GameObject arg = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 4, typeof(GameObject)));
-			string arg2 = ToLua.CheckString(L, 5);
-			luaBehaviour.OnEvent_parameter(self, func, arg, arg2);
+			GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 4, typeof(GameObject)));
+			string parameter = ToLua.CheckString(L, 5);
+			luaBehaviour.OnEvent_parameter(self, func, gameObject, parameter);
 			result = 0;
 		}
 		catch (Exception e)
