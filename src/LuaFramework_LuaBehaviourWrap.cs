@@ -45,7 +45,7 @@ public class LuaFramework_LuaBehaviourWrap
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				// CheckObject with typeof(GameObject) rejects other types. Passing a component
 				// instead of its GameObject raises a Lua error.
-				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 2, typeof(GameObject)));
+				GameObject gameObject = (GameObject)ToLua.CheckObject(L, 2, typeof(GameObject));
 				LuaFunction func = ToLua.CheckLuaFunction(L, 3);
 				luaBehaviour.AddClick(gameObject, func);
 				result = 0;
@@ -54,7 +54,7 @@ public class LuaFramework_LuaBehaviourWrap
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 				luaBehaviour.AddClick(self, gameObject, func);
 				result = 0;
@@ -82,7 +82,7 @@ public class LuaFramework_LuaBehaviourWrap
 			ToLua.CheckArgsCount(L, 5);
 			LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 			LuaTable self = ToLua.CheckLuaTable(L, 2);
-			GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 			LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 			float t = (float)LuaDLL.luaL_checknumber(L, 5);
 			luaBehaviour.AddClickWithDelay(self, gameObject, func, t);
@@ -106,7 +106,7 @@ public class LuaFramework_LuaBehaviourWrap
 			ToLua.CheckArgsCount(L, 4);
 			LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 			LuaTable self = ToLua.CheckLuaTable(L, 2);
-			GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 			LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 			luaBehaviour.AddClick_NoDelay(self, gameObject, func);
 			result = 0;
@@ -127,7 +127,7 @@ public class LuaFramework_LuaBehaviourWrap
 			ToLua.CheckArgsCount(L, 4);
 			LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 			LuaTable self = ToLua.CheckLuaTable(L, 2);
-			GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 			LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 			luaBehaviour.OnValueChanged(self, gameObject, func);
 			result = 0;
@@ -148,7 +148,7 @@ public class LuaFramework_LuaBehaviourWrap
 			ToLua.CheckArgsCount(L, 4);
 			LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 			LuaTable self = ToLua.CheckLuaTable(L, 2);
-			GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 			LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 			luaBehaviour.OnEndEdit(self, gameObject, func);
 			result = 0;
@@ -173,7 +173,7 @@ public class LuaFramework_LuaBehaviourWrap
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 				luaBehaviour.AddEvent_parameter(self, gameObject, func, null);
 				result = 0;
@@ -182,7 +182,7 @@ public class LuaFramework_LuaBehaviourWrap
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 				LuaTable parameter = ToLua.CheckLuaTable(L, 5);
 				luaBehaviour.AddEvent_parameter(self, gameObject, func, parameter);
@@ -213,7 +213,7 @@ public class LuaFramework_LuaBehaviourWrap
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 				luaBehaviour.AddClick_parameter(self, gameObject, func, null);
 				result = 0;
@@ -222,7 +222,7 @@ public class LuaFramework_LuaBehaviourWrap
 			{
 				LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
-				GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 3, typeof(GameObject)));
+				GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
 				LuaFunction func = ToLua.CheckLuaFunction(L, 4);
 				LuaTable parameter = ToLua.CheckLuaTable(L, 5);
 				luaBehaviour.AddClick_parameter(self, gameObject, func, parameter);
@@ -252,7 +252,7 @@ public class LuaFramework_LuaBehaviourWrap
 			LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
 			LuaTable self = ToLua.CheckLuaTable(L, 2);
 			LuaFunction func = ToLua.CheckLuaFunction(L, 3);
-			GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 4, typeof(GameObject)));
+			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 4, typeof(GameObject));
 			string parameter = ToLua.CheckString(L, 5);
 			luaBehaviour.OnEvent_parameter(self, func, gameObject, parameter);
 			result = 0;
@@ -273,7 +273,7 @@ public class LuaFramework_LuaBehaviourWrap
 			// Takes only the GameObject, with no self table or function.
 			ToLua.CheckArgsCount(L, 2);
 			LuaFramework.LuaBehaviour luaBehaviour = (LuaFramework.LuaBehaviour)ToLua.CheckObject<LuaFramework.LuaBehaviour>(L, 1);
-			GameObject gameObject = (GameObject)((UnityEngine.Object)ToLua.CheckObject(L, 2, typeof(GameObject)));
+			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 2, typeof(GameObject));
 			luaBehaviour.RemoveClick(gameObject);
 			result = 0;
 		}
