@@ -32,9 +32,9 @@ public class FishMovePathWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// New accepts no arguments; any argument raises a Lua error and no object is built.
-			if (num == 0)
+			if (count == 0)
 			{
 				FishMovePath obj = new FishMovePath();
 				ToLua.PushObject(L, obj);
@@ -63,10 +63,10 @@ public class FishMovePathWrap
 			ToLua.CheckArgsCount(L, 4);
 			FishMovePath fishMovePath = (FishMovePath)ToLua.CheckObject<FishMovePath>(L, 1);
 			UnityEngine.GameObject gameObject = (UnityEngine.GameObject)ToLua.CheckObject(L, 2, typeof(UnityEngine.GameObject));
-			UnityEngine.Vector3[] array = ToLua.CheckStructArray<UnityEngine.Vector3>(L, 3);
+			UnityEngine.Vector3[] points = ToLua.CheckStructArray<UnityEngine.Vector3>(L, 3);
 			// Lua numbers are doubles, so the duration is narrowed to float here.
 			float duration = (float)LuaDLL.luaL_checknumber(L, 4);
-			fishMovePath.DoMovePath(gameObject, array, duration);
+			fishMovePath.DoMovePath(gameObject, points, duration);
             // Nothing is pushed, so the call gives Lua no result.
             result = 0;
 		}
@@ -86,9 +86,9 @@ public class FishMovePathWrap
 			ToLua.CheckArgsCount(L, 4);
 			FishMovePath fishMovePath = (FishMovePath)ToLua.CheckObject<FishMovePath>(L, 1);
 			UnityEngine.GameObject gameObject = (UnityEngine.GameObject)ToLua.CheckObject(L, 2, typeof(UnityEngine.GameObject));
-			UnityEngine.Vector3[] array = ToLua.CheckStructArray<UnityEngine.Vector3>(L, 3);
+			UnityEngine.Vector3[] points = ToLua.CheckStructArray<UnityEngine.Vector3>(L, 3);
 			float duration = (float)LuaDLL.luaL_checknumber(L, 4);
-			fishMovePath.DoMovePathNoVector(gameObject, array, duration);
+			fishMovePath.DoMovePathNoVector(gameObject, points, duration);
             result = 0;
 		}
 		catch (Exception e)
@@ -107,9 +107,9 @@ public class FishMovePathWrap
 			ToLua.CheckArgsCount(L, 2);
 			FishMovePath fishMovePath = (FishMovePath)ToLua.CheckObject<FishMovePath>(L, 1);
 			UnityEngine.Camera camera = (UnityEngine.Camera)ToLua.CheckObject(L, 2, typeof(UnityEngine.Camera));
-			string str = fishMovePath.RayFindGameObject(camera);
+			string hitName = fishMovePath.RayFindGameObject(camera);
 			// The string from the component is the single result returned to Lua.
-			LuaDLL.lua_pushstring(L, str);
+			LuaDLL.lua_pushstring(L, hitName);
             result = 1;
 		}
 		catch (Exception e)
@@ -275,8 +275,8 @@ public class FishMovePathWrap
 			obj = ToLua.ToObject(L, 1);
 			FishMovePath fishMovePath = (FishMovePath)obj;
 			// CheckString rejects a non-string value before the field is assigned.
-			string str = ToLua.CheckString(L, 2);
-			fishMovePath.name = str;
+			string name = ToLua.CheckString(L, 2);
+			fishMovePath.name = name;
 			result = 0;
 		}
 		catch (Exception e)
