@@ -26,16 +26,16 @@ public class GetObjectWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int _CreateGetObject(IntPtr L)
 	{
-		int num;
+		int count;
 		int result;
-		GetObject @object;
+		GetObject pool;
 		try
 		{
-			num = LuaDLL.lua_gettop(L);
-			if (num == 0)
+			count = LuaDLL.lua_gettop(L);
+			if (count == 0)
 			{
-				@object = new GetObject();
-				ToLua.PushObject(L, @object);
+				pool = new GetObject();
+				ToLua.PushObject(L, pool);
 				result = 1;
 			}
 			else
@@ -53,18 +53,18 @@ public class GetObjectWrap
 	private static int CreatObject(IntPtr L)
 	{
 		int result;
-		string text;
+		string name;
 		try
 		{
 			// Three stack slots: the pool instance, the name and a GameObject; any other count
 			// throws into the catch and becomes a Lua error.
 			ToLua.CheckArgsCount(L, 3);
-			GetObject object2 = (GetObject)ToLua.CheckObject<GetObject>(L, 1);
-			text = ToLua.CheckString(L, 2);
-			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
-			GameObject result2 = object2.CreatObject(text, gameObject);
+			GetObject pool = (GetObject)ToLua.CheckObject<GetObject>(L, 1);
+			name = ToLua.CheckString(L, 2);
+			GameObject prefab = (GameObject)ToLua.CheckObject(L, 3, typeof(GameObject));
+			GameObject instance = pool.CreatObject(name, prefab);
 			// Pushes the GameObject returned by CreatObject as the single Lua return value.
-			ToLua.PushSealed(L, result2);
+			ToLua.PushSealed(L, instance);
 			result = 1;
 		}
 		catch (Exception e)
@@ -81,10 +81,10 @@ public class GetObjectWrap
 		{
 			// Argument order here is GameObject then name, the reverse of CreatObject.
 			ToLua.CheckArgsCount(L, 3);
-			GetObject @object = (GetObject)ToLua.CheckObject<GetObject>(L, 1);
+			GetObject pool = (GetObject)ToLua.CheckObject<GetObject>(L, 1);
 			GameObject gameObject = (GameObject)ToLua.CheckObject(L, 2, typeof(GameObject));
-			string text = ToLua.CheckString(L, 3);
-			@object.AutoRecycle(gameObject, text);
+			string name = ToLua.CheckString(L, 3);
+			pool.AutoRecycle(gameObject, name);
 			// Nothing is pushed, so the call returns nothing to Lua.
 			result = 0;
 		}
@@ -101,8 +101,8 @@ public class GetObjectWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			GetObject @object = (GetObject)ToLua.CheckObject<GetObject>(L, 1);
-			@object.Clear();
+			GetObject pool = (GetObject)ToLua.CheckObject<GetObject>(L, 1);
+			pool.Clear();
 			result = 0;
 		}
 		catch (Exception e)
