@@ -21,16 +21,16 @@ public class IphoneXDeviceWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int _CreateIphoneXDevice(IntPtr L)
 	{
-		int num;
+		int count;
 		int result;
-		IphoneXDevice @object;
+		IphoneXDevice device;
 		try
 		{
-			num = LuaDLL.lua_gettop(L);
-			if (num == 0)
+			count = LuaDLL.lua_gettop(L);
+			if (count == 0)
 			{
-				@object = new IphoneXDevice();
-				ToLua.PushObject(L, @object);
+				device = new IphoneXDevice();
+				ToLua.PushObject(L, device);
 				result = 1;
 			}
 			else
@@ -53,8 +53,8 @@ public class IphoneXDeviceWrap
 			// The only argument is the instance, so Lua must call it with a colon or pass the
 			// object itself.
 			ToLua.CheckArgsCount(L, 1);
-			IphoneXDevice @object = (IphoneXDevice)ToLua.CheckObject<IphoneXDevice>(L, 1);
-			int iphoneXDeviceWidth = @object.GetIphoneXDeviceWidth();
+			IphoneXDevice device = (IphoneXDevice)ToLua.CheckObject<IphoneXDevice>(L, 1);
+			int iphoneXDeviceWidth = device.GetIphoneXDeviceWidth();
 			// The reserved width is returned to Lua as an integer.
 			LuaDLL.lua_pushinteger(L, iphoneXDeviceWidth);
 			result = 1;
@@ -72,8 +72,8 @@ public class IphoneXDeviceWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			IphoneXDevice @object = (IphoneXDevice)ToLua.CheckObject<IphoneXDevice>(L, 1);
-			int iphoneXDeviceHeight = @object.GetIphoneXDeviceHeight();
+			IphoneXDevice device = (IphoneXDevice)ToLua.CheckObject<IphoneXDevice>(L, 1);
+			int iphoneXDeviceHeight = device.GetIphoneXDeviceHeight();
 			LuaDLL.lua_pushinteger(L, iphoneXDeviceHeight);
 			result = 1;
 		}
