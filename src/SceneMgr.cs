@@ -54,7 +54,7 @@ public class SceneMgr
 	{
 		get
 		{
-			if (m_UIRoot == null && m_UIRoot == null)
+			if (m_UIRoot == null)
 			{
 				Debug.LogWarning("UIRoot == null");
 			}
