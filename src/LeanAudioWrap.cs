@@ -13,22 +13,22 @@ public class LeanAudioWrap {
 		// LeanAudio is registered with object as its base type, so scripts see only the members
 		// listed below.
 		L.BeginClass (typeof(LeanAudio), typeof(object), null);
-		L.RegFunction ("options", (LuaInterface.LuaCSFunction)options);
-		L.RegFunction ("createAudioStream", (LuaInterface.LuaCSFunction)createAudioStream);
-		L.RegFunction ("createAudio", (LuaInterface.LuaCSFunction)createAudio);
-		L.RegFunction ("generateAudioFromCurve", (LuaInterface.LuaCSFunction)generateAudioFromCurve);
-		L.RegFunction ("play", (LuaInterface.LuaCSFunction)play);
-		L.RegFunction ("playClipAt", (LuaInterface.LuaCSFunction)playClipAt);
-		L.RegFunction ("printOutAudioClip", (LuaInterface.LuaCSFunction)printOutAudioClip);
-		L.RegFunction ("New", (LuaInterface.LuaCSFunction)_CreateLeanAudio);
+		L.RegFunction ("options", options);
+		L.RegFunction ("createAudioStream", createAudioStream);
+		L.RegFunction ("createAudio", createAudio);
+		L.RegFunction ("generateAudioFromCurve", generateAudioFromCurve);
+		L.RegFunction ("play", play);
+		L.RegFunction ("playClipAt", playClipAt);
+		L.RegFunction ("printOutAudioClip", printOutAudioClip);
+		L.RegFunction ("New", _CreateLeanAudio);
 		// Lets tostring() on a LeanAudio instance from Lua go through ToLua's generic conversion.
-		L.RegFunction ("__tostring", (LuaInterface.LuaCSFunction)LuaInterface.ToLua.op_ToString);
+		L.RegFunction ("__tostring", LuaInterface.ToLua.op_ToString);
 		// The Lua-side names must match the C# field names exactly as spelled, because scripts
 		// look these members up by the string.
-		L.RegVar ("MIN_FREQEUNCY_PERIOD", (LuaInterface.LuaCSFunction)get_MIN_FREQEUNCY_PERIOD, (LuaInterface.LuaCSFunction)set_MIN_FREQEUNCY_PERIOD);
-		L.RegVar ("PROCESSING_ITERATIONS_MAX", (LuaInterface.LuaCSFunction)get_PROCESSING_ITERATIONS_MAX, (LuaInterface.LuaCSFunction)set_PROCESSING_ITERATIONS_MAX);
-		L.RegVar ("generatedWaveDistances", (LuaInterface.LuaCSFunction)get_generatedWaveDistances, (LuaInterface.LuaCSFunction)set_generatedWaveDistances);
-		L.RegVar ("generatedWaveDistancesCount", (LuaInterface.LuaCSFunction)get_generatedWaveDistancesCount, (LuaInterface.LuaCSFunction)set_generatedWaveDistancesCount);
+		L.RegVar ("MIN_FREQEUNCY_PERIOD", get_MIN_FREQEUNCY_PERIOD, set_MIN_FREQEUNCY_PERIOD);
+		L.RegVar ("PROCESSING_ITERATIONS_MAX", get_PROCESSING_ITERATIONS_MAX, set_PROCESSING_ITERATIONS_MAX);
+		L.RegVar ("generatedWaveDistances", get_generatedWaveDistances, set_generatedWaveDistances);
+		L.RegVar ("generatedWaveDistancesCount", get_generatedWaveDistancesCount, set_generatedWaveDistancesCount);
 		L.EndClass ();
 	}
 

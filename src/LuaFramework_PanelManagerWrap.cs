@@ -3,13 +3,13 @@ public class LuaFramework_PanelManagerWrap
 	public static void Register(LuaInterface.LuaState L)
 	{
 		L.BeginClass(typeof(LuaFramework.PanelManager), typeof(Manager), null);
-		L.RegFunction("CreatePanel", (LuaInterface.LuaCSFunction)CreatePanel);
-		L.RegFunction("LoadPanel", (LuaInterface.LuaCSFunction)LoadPanel);
-		L.RegFunction("ShowGoldEffect", (LuaInterface.LuaCSFunction)ShowGoldEffect);
-		L.RegFunction("HideGoldEffect", (LuaInterface.LuaCSFunction)HideGoldEffect);
-		L.RegFunction("ClosePanel", (LuaInterface.LuaCSFunction)ClosePanel);
-		L.RegFunction("__eq", (LuaInterface.LuaCSFunction)op_Equality);
-		L.RegFunction("__tostring", (LuaInterface.LuaCSFunction)LuaInterface.ToLua.op_ToString);
+		L.RegFunction("CreatePanel", CreatePanel);
+		L.RegFunction("LoadPanel", LoadPanel);
+		L.RegFunction("ShowGoldEffect", ShowGoldEffect);
+		L.RegFunction("HideGoldEffect", HideGoldEffect);
+		L.RegFunction("ClosePanel", ClosePanel);
+		L.RegFunction("__eq", op_Equality);
+		L.RegFunction("__tostring", LuaInterface.ToLua.op_ToString);
 		L.EndClass();
 	}
 	/// <summary>
