@@ -28,8 +28,7 @@ public class flyObject : MonoBehaviour
     public void showCoinTween(Vector3 destPos, float popHeight, float flySpeed, int deskIndex)
     {
         float popTime = popHeight / gameConfig.GameData.coinPopSpeed;
-        // This is a distance, not a time. The flight lasts distance / flySpeed, so a distance of
-        // 10 at speed 5 takes 2 s.
+        // The flight lasts distance / flySpeed, so a distance of 10 at speed 5 takes 2 s.
         float flyDistance = Vector3.Distance(destPos, transform.position);
 
         Vector3 upDir = Vector3.forward;
