@@ -19,6 +19,4 @@ namespace M2Fish
 }
 
 namespace AppD { }
-namespace protos.GPBMsgDefine { }
-namespace protos.PBMsgDefine { }
 namespace gameNetwork { }
